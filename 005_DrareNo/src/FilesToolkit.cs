@@ -49,13 +49,13 @@ namespace DrareNo
 				if (stripRefPath[commonLvl] != stripPath[commonLvl])
 					break;
 
-			// The result always starts with "." and uses backslashes. For example, ref C:\a\b and
-			// path C:\a\c\d.txt give .\..\c\d.txt.
+			// The result always starts with "." and uses the platform's separator. For example, ref
+			// C:\a\b and path C:\a\c\d.txt give .\..\c\d.txt on Windows.
 			for (int i = commonLvl; i < stripRefPath.Length; i++)
-				relativePath += "\\..";
+				relativePath += Path.DirectorySeparatorChar + "..";
 
 			for (int i = commonLvl; i < stripPath.Length; i++)
-				relativePath += "\\" + stripPath[i];
+				relativePath += Path.DirectorySeparatorChar + stripPath[i];
 
 			return relativePath;
 		}

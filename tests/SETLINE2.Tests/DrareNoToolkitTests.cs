@@ -65,6 +65,8 @@ namespace SETLINE2.Tests
 		public void FilesToolkitHashesLocatesDeletesAndCopies()
 		{
 			string dir = NewDirectory();
+			char sep = Path.DirectorySeparatorChar;
+			Assert.Equal("." + sep + ".." + sep + "c" + sep + "d.txt", FilesToolkit.GetRelativePath(Path.Combine(dir, "b"), Path.Combine(dir, "c", "d.txt")));
 			File.WriteAllText(Path.Combine(dir, "abc.txt"), "abc");
 			Assert.Equal("900150983cd24fb0d6963f7d28e17f72", FilesToolkit.GetMD5Hash(Path.Combine(dir, "abc.txt")));
 

@@ -1,0 +1,5 @@
+// Namespaces the parts import without taking anything from them.
+
+namespace Report
+{
+}
