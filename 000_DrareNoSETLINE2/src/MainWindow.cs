@@ -16,6 +16,7 @@ namespace DrareNo.SETLINE2
 	{
 		private readonly ScriptConsole console;
 		private readonly List<InteractiveObject> objects = new List<InteractiveObject>();
+		private readonly List<InteractiveStream> adapters = new List<InteractiveStream>();
 		private readonly Dictionary<string, Func<Activity>> workspaceActivities = new Dictionary<string, Func<Activity>>();
 
 		private readonly MenuStrip menuStrip = new MenuStrip();
@@ -41,6 +42,7 @@ namespace DrareNo.SETLINE2
 			fileMenu.DropDownItems.Add("Open workspace...", null, (s, e) => Run(() => AskFile(new OpenFileDialog(), "Workspace (*.xml)|*.xml", OpenWorkspace)));
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add("Exit", null, (s, e) => Close());
+			devicesMenu.DropDownItems.Add("Detect", null, (s, e) => Run(() => DetectDevices()));
 			toolsMenu.DropDownItems.Add("Script console", null, (s, e) => Run(() => OpenScriptConsole()));
 			menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, devicesMenu, toolsMenu });
 
@@ -158,6 +160,53 @@ namespace DrareNo.SETLINE2
 			ContextMenuStrip menu = new ContextMenuStrip();
 			menu.Items.AddRange(obj.MenuItems);
 			menu.Show(objectListView, e.Location);
+		}
+		#endregion
+
+		#region Devices
+		/// <summary>
+		/// Lists one TELIS USB adapter per attached unit, each opened; one that fails to open shows
+		/// the failure in its state. The adapters of an earlier detection are closed and leave the
+		/// list first; the NullDevice leaves it when something is found.
+		/// </summary>
+		public void DetectDevices()
+		{
+			foreach (InteractiveStream old in adapters.ToArray())
+			{
+				if (!RemoveObject(old))
+					continue;
+				old.Close();
+				adapters.Remove(old);
+			}
+			foreach (InteractiveStream adapter in ZENRETIX_TELIS_USB.DetectAll())
+			{
+				try
+				{
+					adapter.Open();
+				}
+				catch (Exception x)
+				{
+					adapter.StateProperty.Set(IOStateLevels.Error, IOStateKeys.IOState, x.Message);
+				}
+				adapters.Add(adapter);
+				AddObject(adapter);
+			}
+			if (adapters.Count > 0)
+				foreach (InteractiveObject obj in objects.ToArray())
+					if (obj is NullDevice)
+						RemoveObject(obj);
+		}
+
+		/// <summary>
+		/// At exit the adapters are closed and the driver shut down, once.
+		/// </summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			foreach (InteractiveStream adapter in adapters)
+				adapter.Close();
+			if (adapters.Count > 0)
+				adapters[0].FinalizeMaster();
+			base.OnFormClosed(e);
 		}
 		#endregion
 

@@ -15,6 +15,37 @@ namespace SETLINE2.Tests
 		static readonly byte[] ReadIdentity = { 0x01, 0x03, 0x00, 0x12, 0x00, 0x05, 0x25, 0xCC };
 
 		[Fact]
+		public void DetectListsOneOpenedAdapterPerUnit()
+		{
+			TelisBus.Load(UnitsFile);
+			ZENRETIX_TELIS_USB busy = new ZENRETIX_TELIS_USB { DeviceIdentifier = "TELIS 1000" };
+			busy.Open();
+			using (MainWindow window = new MainWindow(new ScriptConsole(TextWriter.Null)))
+			{
+				window.DetectDevices();
+				Assert.Equal(new[] { "TELIS 9000", "TELIS 9000 PHO", "TELIS 1000" }, window.Objects.Cast<ZENRETIX_TELIS_USB>().Select(a => a.DeviceIdentifier));
+				Assert.Equal(new[] { IOStateLevels.IDLE, IOStateLevels.IDLE, IOStateLevels.Error }, window.Objects.Select(o => o.StateProperty.Level).ToArray());
+				Assert.Equal(new[] { "JM Concept", "TELIS USB", "FTDI driver: FT_DEVICE_NOT_OPENED" }, window.GetObjectRow(window.Objects[2]));
+
+				// Detecting again closes the first adapters, so every unit opens this time.
+				busy.Close();
+				InteractiveObject[] first = window.Objects.ToArray();
+				window.DetectDevices();
+				Assert.Equal(3, window.Objects.Count);
+				Assert.Empty(window.Objects.Intersect(first));
+				Assert.All(window.Objects, o => Assert.Equal(IOStateLevels.IDLE, o.StateProperty.Level));
+			}
+
+			TelisBus.Load(Path.GetTempFileName());
+			using (MainWindow window = new MainWindow(new ScriptConsole(TextWriter.Null)))
+			{
+				InteractiveObject nullDevice = window.Objects.Single();
+				window.DetectDevices();
+				Assert.Same(nullDevice, window.Objects.Single());
+			}
+		}
+
+		[Fact]
 		public void ReadHoldingRegistersThroughTheTelisUsbAdapter()
 		{
 			TelisBus.Load(UnitsFile);
