@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace DrareNo.SETLINE2
+{
+	/// <summary>
+	/// A view for editing the settings of one configurable part of an object.
+	/// </summary>
+	public class ConfigurationPanel : UserControl
+	{
+	}
+}
