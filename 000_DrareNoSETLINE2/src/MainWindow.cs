@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using DrareNo.SETLINE2.Devices;
+using EVDANIA.IO;
 
 namespace DrareNo.SETLINE2
 {
@@ -17,6 +18,7 @@ namespace DrareNo.SETLINE2
 		private readonly ScriptConsole console;
 		private readonly List<InteractiveObject> objects = new List<InteractiveObject>();
 		private readonly List<InteractiveStream> adapters = new List<InteractiveStream>();
+		private readonly List<ZENRETIX_ModbusBasedDevice> devices = new List<ZENRETIX_ModbusBasedDevice>();
 		private readonly Dictionary<string, Func<Activity>> workspaceActivities = new Dictionary<string, Func<Activity>>();
 
 		private readonly MenuStrip menuStrip = new MenuStrip();
@@ -41,8 +43,14 @@ namespace DrareNo.SETLINE2
 			fileMenu.DropDownItems.Add("Save workspace...", null, (s, e) => Run(() => AskFile(new SaveFileDialog(), "Workspace (*.xml)|*.xml", SaveWorkspace)));
 			fileMenu.DropDownItems.Add("Open workspace...", null, (s, e) => Run(() => AskFile(new OpenFileDialog(), "Workspace (*.xml)|*.xml", OpenWorkspace)));
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
+			fileMenu.DropDownItems.Add("Save configuration...", null, (s, e) => Run(() => { ZENRETIX_ModbusBasedDevice device = SelectedDevice; AskFile(new SaveFileDialog(), "Configuration (*.xml)|*.xml", file => SaveConfiguration(device, file)); }));
+			fileMenu.DropDownItems.Add("Open configuration...", null, (s, e) => Run(() => { ZENRETIX_ModbusBasedDevice device = SelectedDevice; AskFile(new OpenFileDialog(), "Configuration (*.xml)|*.xml", file => OpenConfiguration(device, file)); }));
+			fileMenu.DropDownItems.Add("Export report...", null, (s, e) => Run(() => { ZENRETIX_ModbusBasedDevice device = SelectedDevice; AskFile(new SaveFileDialog(), "Report (*.ods)|*.ods", file => ExportReport(device, file)); }));
+			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add("Exit", null, (s, e) => Close());
 			devicesMenu.DropDownItems.Add("Detect", null, (s, e) => Run(() => DetectDevices()));
+			devicesMenu.DropDownItems.Add("Read configuration", null, (s, e) => Run(() => ReadConfiguration(SelectedDevice)));
+			devicesMenu.DropDownItems.Add("Write configuration", null, (s, e) => Run(() => WriteConfiguration(SelectedDevice)));
 			toolsMenu.DropDownItems.Add("Script console", null, (s, e) => Run(() => OpenScriptConsole()));
 			menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, devicesMenu, toolsMenu });
 
@@ -171,6 +179,13 @@ namespace DrareNo.SETLINE2
 		/// </summary>
 		public void DetectDevices()
 		{
+			foreach (ZENRETIX_ModbusBasedDevice old in devices.ToArray())
+			{
+				if (!RemoveObject(old))
+					continue;
+				old.Mapping.Dispose();
+				devices.Remove(old);
+			}
 			foreach (InteractiveStream old in adapters.ToArray())
 			{
 				if (!RemoveObject(old))
@@ -180,9 +195,11 @@ namespace DrareNo.SETLINE2
 			}
 			foreach (InteractiveStream adapter in ZENRETIX_TELIS_USB.DetectAll())
 			{
+				ZENRETIX_ModbusBasedDevice device = null;
 				try
 				{
 					adapter.Open();
+					device = CreateDevice(adapter);
 				}
 				catch (Exception x)
 				{
@@ -190,11 +207,150 @@ namespace DrareNo.SETLINE2
 				}
 				adapters.Add(adapter);
 				AddObject(adapter);
+				if (device != null)
+				{
+					devices.Add(device);
+					AddObject(device);
+				}
 			}
 			if (adapters.Count > 0)
 				foreach (InteractiveObject obj in objects.ToArray())
 					if (obj is NullDevice)
 						RemoveObject(obj);
+		}
+
+		/// <summary>
+		/// The Modbus address TELIS units answer at unless configured otherwise.
+		/// </summary>
+		public const byte DefaultModbusAddress = 1;
+
+		/// <summary>
+		/// Finds the speed the unit behind the connection answers at (the adapter's detection
+		/// speeds in turn), reads its identity block and makes the device its family and flags
+		/// name, its whole configuration read; null for a unit of no known family.
+		/// </summary>
+		public static ZENRETIX_ModbusBasedDevice CreateDevice(InteractiveStream connection)
+		{
+			byte[] identity = ReadIdentityBlock(connection);
+			ZENRETIX_ModbusBasedDevice device = null;
+			// Registers 18-22 hold the identity of the 9000 family: family in register 20, flags in
+			// the low byte of register 22 (bit 1: PHO).
+			if (ZENRETIX_TELIS_9000_ID.IsKnownModelType(ModbusToolkit.BytesToUShort(identity, 4)) && (identity[9] & 0x02) == 0)
+				device = new ZENRETIX_TELIS_9000_A(connection);
+			if (device == null)
+				return null;
+			device.ModbusAddressProperty.Update(DefaultModbusAddress);
+			try
+			{
+				ReadConfiguration(device);
+			}
+			catch
+			{
+				device.Mapping.Dispose();
+				throw;
+			}
+			return device;
+		}
+
+		/// <summary>
+		/// Registers 18-26: the identity block of either family, read at the first speed the unit
+		/// answers at.
+		/// </summary>
+		private static byte[] ReadIdentityBlock(InteractiveStream connection)
+		{
+			FTDI_FTD2XX adapter = connection as FTDI_FTD2XX;
+			uint[] speeds = adapter == null ? new uint[1] : adapter.AutoDetectBaudrates;
+			for (int i = 0; ; i++)
+			{
+				if (adapter != null)
+					adapter.BaudRate = speeds[i];
+				try
+				{
+					return ZENRETIX_ModbusMapping.ReadHoldingRegisters(connection, DefaultModbusAddress, 18, 9);
+				}
+				catch (IOException)
+				{
+					if (i == speeds.Length - 1)
+						throw;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The device selected in the object list.
+		/// </summary>
+		private ZENRETIX_ModbusBasedDevice SelectedDevice
+		{
+			get
+			{
+				ZENRETIX_ModbusBasedDevice device = SelectedObject as ZENRETIX_ModbusBasedDevice;
+				if (device == null)
+					throw new InvalidOperationException("Select a device in the list first.");
+				return device;
+			}
+		}
+
+		/// <summary>
+		/// Reads the device's whole configuration, step after step; a failure shows in its state.
+		/// </summary>
+		public static void ReadConfiguration(ZENRETIX_ModbusBasedDevice device)
+		{
+			Report(device, "Configuration read", () =>
+			{
+				for (int step = 0; (step = device.Mapping.ReadEntireConfiguration(step)) > 0; )
+				{
+				}
+			});
+		}
+
+		/// <summary>
+		/// Writes the device's whole configuration to it.
+		/// </summary>
+		public static void WriteConfiguration(ZENRETIX_ModbusBasedDevice device)
+		{
+			Report(device, "Configuration written", device.Mapping.WriteEntireConfiguration);
+		}
+
+		public static void SaveConfiguration(ZENRETIX_ModbusBasedDevice device, string file)
+		{
+			device.SaveConfiguration(file);
+		}
+
+		/// <summary>
+		/// Takes the settings of a configuration file into the device, to be written with Write
+		/// configuration.
+		/// </summary>
+		public static void OpenConfiguration(ZENRETIX_ModbusBasedDevice device, string file)
+		{
+			device.LoadConfiguration(file);
+		}
+
+		/// <summary>
+		/// Writes the device's configuration report to an .ods file; returns its path.
+		/// </summary>
+		public static string ExportReport(ZENRETIX_ModbusBasedDevice device, string file)
+		{
+			OdsReport report = new OdsReport();
+			device.PrintConfiguration(report);
+			return report.ExportToFile(Path.GetDirectoryName(Path.GetFullPath(file)), Path.GetFileName(file));
+		}
+
+		/// <summary>
+		/// Runs a job on the device, its outcome shown in the device's state; a failure is thrown
+		/// on too.
+		/// </summary>
+		private static void Report(ZENRETIX_ModbusBasedDevice device, string done, Action job)
+		{
+			try
+			{
+				job();
+				device.StateProperty.Set(IOStateLevels.Ok, IOStateKeys.IOState, done);
+			}
+			catch (Exception x)
+			{
+				device.StateProperty.Set(IOStateLevels.Error, IOStateKeys.IOState, x.Message);
+				throw;
+			}
 		}
 
 		/// <summary>

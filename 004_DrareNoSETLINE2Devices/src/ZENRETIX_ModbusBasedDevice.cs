@@ -3,6 +3,8 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
+using EVDANIA.IO;
+
 namespace DrareNo.SETLINE2.Devices
 {
     /// <summary>
@@ -43,6 +45,36 @@ namespace DrareNo.SETLINE2.Devices
         }
 
         public InteractiveStream Connection { get; private set; }
+
+        /// <summary>
+        /// How the device is read and written; made by the device once its parts exist.
+        /// </summary>
+        public ZENRETIX_ModbusMapping Mapping { get; protected set; }
+
+        /// <summary>
+        /// The speeds of the devices' Modbus baud rate codes: code 3 is 9600 baud.
+        /// </summary>
+        public static readonly uint[] ModbusBaudrates = { 1200, 2400, 4800, 9600, 19200, 38400 };
+
+        /// <summary>
+        /// Gives the unit of that serial number ("AB1001": two letters and a number) its Modbus
+        /// address and baud rate code, whatever its address is now: the serial-number request,
+        /// broadcast to slave 0 with function 0x41 [00, 41, letters, number (high byte first),
+        /// address, baud rate code, crc], which no unit answers. An adapter that has a speed of its
+        /// own follows to the new one.
+        /// </summary>
+        public static void ConfigureModbusSlaveAndSpeed(InteractiveStream connection, byte baudrate, byte address, string serialNumber)
+        {
+            byte[] pdu = new byte[] { 0x41, (byte)serialNumber[0], (byte)serialNumber[1], 0, 0, address, baudrate };
+            ModbusToolkit.UShortToBytes(ushort.Parse(serialNumber.Substring(2)), pdu, 3);
+            byte[] frame = ZENRETIX_ModbusMapping.Frame(0, pdu);
+            lock (connection)
+                if (!connection.SendBytes(frame, 0, frame.Length))
+                    throw new IOException("Modbus request not sent: " + connection.LastError);
+            FTDI_FTD2XX adapter = connection as FTDI_FTD2XX;
+            if (adapter != null && baudrate < ModbusBaudrates.Length)
+                adapter.BaudRate = ModbusBaudrates[baudrate];
+        }
 
         #region Components
         public ZENRETIX_Identification Identity { get; protected set; }

@@ -26,6 +26,7 @@ namespace DrareNo.SETLINE2.Devices
                 AnalogOutputs[i] = new ZENRETIX_TELIS_9000_PHO_AO(this, i);
             Hmi = new ZENRETIX_TELIS_Hmi(this);
             OnSwitchesChanged();
+            Mapping = new ZENRETIX_TELIS_9000_Mapping(this);
         }
 
         public ZENRETIX_TELIS_9000_AI AnalogInput
@@ -62,7 +63,7 @@ namespace DrareNo.SETLINE2.Devices
 
         public override string ProductDesignation
         {
-            get { return "TELIS " + Identity.ProductModelProperty; }
+            get { return "TELIS " + Identity.ProductModelProperty + (SerialNumber == null ? "" : " " + SerialNumber); }
         }
     }
 }

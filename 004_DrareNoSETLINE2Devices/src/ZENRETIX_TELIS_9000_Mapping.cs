@@ -1543,8 +1543,8 @@ namespace DrareNo.SETLINE2.Devices
                     ZENRETIX_TELIS_9000_AI2 CAL1 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
                     ZENRETIX_TELIS_9000_CALC CAL2 = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
                     CAL2.CalculationOperatorProperty.Update(ch2_fid);
-                    CAL2.CalculationScalar1Property.RawUpdate(lmbd1);
-                    CAL2.CalculationScalar2Property.RawUpdate(lmbd2);
+                    CAL2.CalculationScalar1Property.RawUpdate(mth1);
+                    CAL2.CalculationScalar2Property.RawUpdate(mth2);
                 }
                 base.ReadProcessInputSegments(device.AnalogInput.ProcessInputSegmentsProperty, 2768, 174);
                 // Resistance linearization segments are only read on release 'B' and later. The

@@ -2,6 +2,7 @@
 // over a plain register bank. It stores what is written and answers what is stored; it computes
 // no measurements. The FTD2XX_NET and LibUsbDotNet stand-ins carry the bytes to it.
 using System;
+using System.Collections.Generic;
 
 namespace TelisSimulation
 {
@@ -70,11 +71,18 @@ namespace TelisSimulation
 		{
 			if (frame.Length < 4 || Crc(frame, frame.Length - 2) != (frame[frame.Length - 2] | frame[frame.Length - 1] << 8))
 				return null;
-			// The serial-number request (it sets address and speed of the unit whose serial it
-			// carries, whatever the current address) is to be recognised here, before the address
-			// check; its frame format is not defined yet.
+			if (frame[0] == 0 && frame[1] == 0x41 && frame.Length == 10)
+			{
+				ConfigureBySerialNumber(frame);
+				return null;
+			}
 			if (frame[0] != Address)
 				return null;
+			if (IgnoredRequests > 0)
+			{
+				IgnoredRequests--;
+				return null;
+			}
 			lock (registers)
 			{
 				switch (frame[1])
@@ -87,6 +95,42 @@ namespace TelisSimulation
 						return WriteMultipleCoils(frame);
 					default:
 						return ExceptionReply(frame[1], 0x01);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The speeds of the baud rate codes the serial-number request carries.
+		/// </summary>
+		public static readonly uint[] Baudrates = { 1200, 2400, 4800, 9600, 19200, 38400 };
+
+		/// <summary>
+		/// Registers a register write may not cover: the unit takes them by coils only.
+		/// </summary>
+		public readonly HashSet<int> CoilOnlyRegisters = new HashSet<int>();
+
+		/// <summary>
+		/// The number of coming requests to this unit it leaves unanswered, as a unit that misses
+		/// frames on a noisy line.
+		/// </summary>
+		public int IgnoredRequests { get; set; }
+
+		/// <summary>
+		/// The serial-number request, broadcast to slave 0 with function 0x41: [00, 41, two serial
+		/// letters, serial number (high byte first), new address, baud rate code, crc]. The unit
+		/// whose identity block (registers 18 or 22 on) holds that serial takes the new address and
+		/// speed, stores them in the register after the block, and answers nothing.
+		/// </summary>
+		private void ConfigureBySerialNumber(byte[] frame)
+		{
+			foreach (int identity in new int[] { 18, 22 })
+			{
+				if (registers[identity] == Word(frame, 2) && registers[identity + 1] == Word(frame, 4) && frame[7] < Baudrates.Length)
+				{
+					Address = frame[6];
+					Baudrate = Baudrates[frame[7]];
+					registers[identity + 5] = (ushort)Word(frame, 6);
+					return;
 				}
 			}
 		}
@@ -125,6 +169,9 @@ namespace TelisSimulation
 				return ExceptionReply(0x10, 0x03);
 			if (start + count > BankSize)
 				return ExceptionReply(0x10, 0x02);
+			for (int i = 0; i < count; i++)
+				if (CoilOnlyRegisters.Contains(start + i))
+					return ExceptionReply(0x10, 0x02);
 			for (int i = 0; i < count; i++)
 				registers[start + i] = (ushort)Word(frame, 7 + 2 * i);
 			return Reply(0x10, Echo(frame));

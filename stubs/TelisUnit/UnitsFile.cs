@@ -11,6 +11,7 @@
 //   baud <n>                     serial speed (default 9600)
 //   reg <register> <w> <w> ...   words stored from that register on
 //   float <register> <value>     an IEEE-754 single in two registers, high word first
+//   coilonly <register> ...      registers the unit takes by coils only, not by a register write
 // Numbers are decimal, or hexadecimal with 0x; float values use a '.' decimal point.
 using System;
 using System.Collections.Generic;
@@ -77,6 +78,10 @@ namespace TelisSimulation
 							break;
 						case "float":
 							unit.SetFloat(Number(words[0]), float.Parse(words[1], CultureInfo.InvariantCulture));
+							break;
+						case "coilonly":
+							foreach (string word in words)
+								unit.CoilOnlyRegisters.Add(Number(word));
 							break;
 						default:
 							throw new FormatException("unknown statement '" + key + "'");

@@ -23,17 +23,18 @@ namespace SETLINE2.Tests
 			using (MainWindow window = new MainWindow(new ScriptConsole(TextWriter.Null)))
 			{
 				window.DetectDevices();
-				Assert.Equal(new[] { "TELIS 9000", "TELIS 9000 PHO", "TELIS 1000" }, window.Objects.Cast<ZENRETIX_TELIS_USB>().Select(a => a.DeviceIdentifier));
-				Assert.Equal(new[] { IOStateLevels.IDLE, IOStateLevels.IDLE, IOStateLevels.Error }, window.Objects.Select(o => o.StateProperty.Level).ToArray());
-				Assert.Equal(new[] { "JM Concept", "TELIS USB", "FTDI driver: FT_DEVICE_NOT_OPENED" }, window.GetObjectRow(window.Objects[2]));
+				Assert.Equal(new[] { "TELIS 9000", "TELIS 9000 PHO", "TELIS 1000" }, window.Objects.OfType<ZENRETIX_TELIS_USB>().Select(a => a.DeviceIdentifier));
+				ZENRETIX_TELIS_USB[] adapters = window.Objects.OfType<ZENRETIX_TELIS_USB>().ToArray();
+				Assert.Equal(new[] { IOStateLevels.IDLE, IOStateLevels.IDLE, IOStateLevels.Error }, adapters.Select(o => o.StateProperty.Level).ToArray());
+				Assert.Equal(new[] { "JM Concept", "TELIS USB", "FTDI driver: FT_DEVICE_NOT_OPENED" }, window.GetObjectRow(adapters[2]));
 
 				// Detecting again closes the first adapters, so every unit opens this time.
 				busy.Close();
 				InteractiveObject[] first = window.Objects.ToArray();
 				window.DetectDevices();
-				Assert.Equal(3, window.Objects.Count);
+				Assert.Equal(3, window.Objects.OfType<ZENRETIX_TELIS_USB>().Count());
 				Assert.Empty(window.Objects.Intersect(first));
-				Assert.All(window.Objects, o => Assert.Equal(IOStateLevels.IDLE, o.StateProperty.Level));
+				Assert.All(window.Objects.OfType<ZENRETIX_TELIS_USB>(), o => Assert.Equal(IOStateLevels.IDLE, o.StateProperty.Level));
 			}
 
 			TelisBus.Load(Path.GetTempFileName());
