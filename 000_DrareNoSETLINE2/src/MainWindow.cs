@@ -237,6 +237,9 @@ namespace DrareNo.SETLINE2
 			// the low byte of register 22 (bit 1: PHO).
 			if (ZENRETIX_TELIS_9000_ID.IsKnownModelType(ModbusToolkit.BytesToUShort(identity, 4)) && (identity[9] & 0x02) == 0)
 				device = new ZENRETIX_TELIS_9000_A(connection);
+			// Otherwise registers 22-26 may hold the identity of the 1000 family: family in register 24.
+			else if (ModbusToolkit.BytesToUShort(identity, 12) / 1000 == 1)
+				device = new ZENRETIX_TELIS_1000(connection);
 			if (device == null)
 				return null;
 			device.ModbusAddressProperty.Update(DefaultModbusAddress);
@@ -291,7 +294,8 @@ namespace DrareNo.SETLINE2
 		}
 
 		/// <summary>
-		/// Reads the device's whole configuration, step after step; a failure shows in its state.
+		/// Reads the device's whole configuration, step after step, then its live values; a failure
+		/// shows in its state.
 		/// </summary>
 		public static void ReadConfiguration(ZENRETIX_ModbusBasedDevice device)
 		{
@@ -300,6 +304,7 @@ namespace DrareNo.SETLINE2
 				for (int step = 0; (step = device.Mapping.ReadEntireConfiguration(step)) > 0; )
 				{
 				}
+				device.Mapping.ReadAllVariables();
 			});
 		}
 

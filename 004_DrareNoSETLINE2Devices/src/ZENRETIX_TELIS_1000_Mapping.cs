@@ -1176,7 +1176,7 @@ namespace DrareNo.SETLINE2.Devices
 				if (device.AnalogInput.TypeUnite == 2)
 				{
 					string str = ModbusToolkit.BytesToString(regs, 0x09, 5);
-					((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Update(str);
+					((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Update(str.Trim());
 				}
 			}
 		}
