@@ -7,5 +7,9 @@ namespace DrareNo.SETLINE2
 	/// </summary>
 	public class ConfigurationPanel : UserControl
 	{
+		/// <summary>
+		/// The caption the configuration activity shows above the panel.
+		/// </summary>
+		public string Title { get; protected set; }
 	}
 }

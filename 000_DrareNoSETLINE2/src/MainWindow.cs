@@ -51,6 +51,7 @@ namespace DrareNo.SETLINE2
 			devicesMenu.DropDownItems.Add("Detect", null, (s, e) => Run(() => DetectDevices()));
 			devicesMenu.DropDownItems.Add("Read configuration", null, (s, e) => Run(() => ReadConfiguration(SelectedDevice)));
 			devicesMenu.DropDownItems.Add("Write configuration", null, (s, e) => Run(() => WriteConfiguration(SelectedDevice)));
+			devicesMenu.DropDownItems.Add("Configuration", null, (s, e) => Run(() => OpenConfigurationActivity(SelectedDevice)));
 			toolsMenu.DropDownItems.Add("Script console", null, (s, e) => Run(() => OpenScriptConsole()));
 			menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, devicesMenu, toolsMenu });
 
@@ -338,6 +339,24 @@ namespace DrareNo.SETLINE2
 			OdsReport report = new OdsReport();
 			device.PrintConfiguration(report);
 			return report.ExportToFile(Path.GetDirectoryName(Path.GetFullPath(file)), Path.GetFileName(file));
+		}
+
+		/// <summary>
+		/// Shows the device's configuration panels in a tab, one tab per device: the device's open
+		/// one comes forward.
+		/// </summary>
+		public ActivityTab OpenConfigurationActivity(ZENRETIX_ModbusBasedDevice device)
+		{
+			foreach (ActivityTab open in ActivityTabs)
+			{
+				ConfigurationActivity configuration = open.Activity as ConfigurationActivity;
+				if (configuration != null && configuration.Device == device)
+				{
+					activityTabControl.SelectedTab = open;
+					return open;
+				}
+			}
+			return OpenActivity(new ConfigurationActivity(device));
 		}
 
 		/// <summary>

@@ -14,6 +14,8 @@ namespace DrareNo.SETLINE2.Devices
             TagProperty = new InteractiveString(this, "Tag", false);
             MaintainDisplayProperty = new InteractiveBoolean(this, "MaintainDisplay", false);
             DisplayContrastProperty = new InteractiveDecimal(this, "DisplayContrast", false);
+            DisplayContrastProperty.Minimum = byte.MinValue;
+            DisplayContrastProperty.Maximum = byte.MaxValue;
             AutoQuitMenusProperty = new InteractiveBoolean(this, "AutoQuitMenus", false);
         }
 
@@ -27,6 +29,9 @@ namespace DrareNo.SETLINE2.Devices
         /// </summary>
         public InteractiveString TagProperty { get; private set; }
         public InteractiveBoolean MaintainDisplayProperty { get; private set; }
+        /// <summary>
+        /// The device takes it as one byte.
+        /// </summary>
         public InteractiveDecimal DisplayContrastProperty { get; private set; }
         public InteractiveBoolean AutoQuitMenusProperty { get; private set; }
 
