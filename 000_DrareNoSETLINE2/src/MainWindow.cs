@@ -439,6 +439,10 @@ namespace DrareNo.SETLINE2
 		{
 			if (tab == null || !tab.Activity.IsActivitySafeToClose)
 				return false;
+			// Focus leaves the tab first: Mono's tab control fails when the last tab goes with the
+			// focused control in it.
+			if (tab.ContainsFocus)
+				activityTabControl.Focus();
 			activityTabControl.TabPages.Remove(tab);
 			tab.Activity.Dispose();
 			tab.Dispose();

@@ -49,9 +49,11 @@ namespace SETLINE2.Tests
 				MainWindow.ReadConfiguration(device);
 				Assert.Equal(new object[] { true, 7m }, new object[] { maintainDisplay.Checked, contrast.Value });
 
-				// The tab closes as its device leaves, with the focus in it.
+				// The tab closes, by its Close command or as its device leaves, with the focus in it.
 				window.Show();
 				tag.Focus();
+				Assert.True(window.CloseActivity(tab));
+				Panel(window.OpenConfigurationActivity(device)).Controls.OfType<TextBox>().Single().Focus();
 				window.AddObject(device);
 				Assert.True(window.RemoveObject(device));
 				Assert.Empty(window.ActivityTabs);
