@@ -236,8 +236,11 @@ namespace DrareNo.SETLINE2
 			ZENRETIX_ModbusBasedDevice device = null;
 			// Registers 18-22 hold the identity of the 9000 family: family in register 20, flags in
 			// the low byte of register 22 (bit 1: PHO).
-			if (ZENRETIX_TELIS_9000_ID.IsKnownModelType(ModbusToolkit.BytesToUShort(identity, 4)) && (identity[9] & 0x02) == 0)
+			ushort family = ModbusToolkit.BytesToUShort(identity, 4);
+			if (ZENRETIX_TELIS_9000_ID.IsKnownModelType(family) && (identity[9] & 0x02) == 0)
 				device = new ZENRETIX_TELIS_9000_A(connection);
+			else if (ZENRETIX_TELIS_9000_PHO_ID.IsKnownModelType(family) && (identity[9] & 0x02) != 0)
+				device = new ZENRETIX_TELIS_9000_PHO_A(connection);
 			// Otherwise registers 22-26 may hold the identity of the 1000 family: family in register 24.
 			else if (ModbusToolkit.BytesToUShort(identity, 12) / 1000 == 1)
 				device = new ZENRETIX_TELIS_1000(connection);

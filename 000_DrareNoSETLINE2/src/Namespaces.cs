@@ -23,3 +23,11 @@ namespace DrareNo.SETLINE2.Measurement
 namespace DrareNo.SETLINE2.UnitPool
 {
 }
+
+namespace Modbus
+{
+}
+
+namespace DrareNo.SETLINE2.Devices.ZENRETIX_TELIS_9000_PHO_props
+{
+}

@@ -2291,21 +2291,21 @@ namespace DrareNo.SETLINE2.Devices
 
 	    void CalculationScalar2_PropertyWritten(object sender, EventArgs e)
 	    {
-	        var calcdevice = (ZENRETIX_TELIS_9000_CALC) device.AnalogInputs[3];
+	        var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
 	        float val = (float)(float)calcdevice.CalculationScalar2Property.RawValue;
 	        WriteOneFloat(val, 67);
 	    }
 
 	    void CalculationScalar1_PropertyWritten(object sender, EventArgs e)
 	    {
-	        var calcdevice = (ZENRETIX_TELIS_9000_CALC) device.AnalogInputs[3];
+	        var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
 	        float val = (float)(float)calcdevice.CalculationScalar1Property.RawValue;
 	        WriteOneFloat(val, 65);
 	    }
 
         void CalculationOperator_PropertyWritten(object sender, EventArgs e)
         {
-            var calcdevice = (ZENRETIX_TELIS_9000_CALC)this.device.AnalogInputs[3];
+            var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC)this.device.AnalogInputs[3];
             var data = (byte)calcdevice.CalculationOperatorProperty.Index;
             WriteEightBits(data   , 808);
         }

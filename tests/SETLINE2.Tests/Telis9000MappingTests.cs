@@ -31,7 +31,7 @@ namespace SETLINE2.Tests
 			return MainWindow.CreateDevice(usb);
 		}
 
-		private static float Float(TelisUnit unit, int register)
+		internal static float Float(TelisUnit unit, int register)
 		{
 			byte[] bytes = { (byte)unit.Registers[register + 1], (byte)(unit.Registers[register + 1] >> 8), (byte)unit.Registers[register], (byte)(unit.Registers[register] >> 8) };
 			return BitConverter.ToSingle(bytes, 0);

@@ -1,0 +1,80 @@
+using System.IO;
+using System.Linq;
+using DrareNo.SETLINE2;
+using DrareNo.SETLINE2.Devices;
+using TelisSimulation;
+using Xunit;
+
+namespace SETLINE2.Tests
+{
+	public class Telis9000PhoTests
+	{
+		private const string Pho = "TELIS 9000 PHO";
+
+		[Fact]
+		public void DetectListsThePhoUnitAsTelis9000PhoWithItsConfiguration()
+		{
+			Telis9000MappingTests.Unit(Pho);
+			using (MainWindow window = new MainWindow(new ScriptConsole(TextWriter.Null)))
+			{
+				window.DetectDevices();
+				ZENRETIX_TELIS_9000_PHO_A device = window.Objects.OfType<ZENRETIX_TELIS_9000_PHO_A>().Single();
+				Assert.Equal(new[] { "JM Concept", "TELIS 9000T2-PHO AB1002", "Configuration read" }, window.GetObjectRow(device));
+				Assert.Single(window.Objects.OfType<ZENRETIX_TELIS_9000_A>());
+
+				// Voltage caliber code 11 on the one-row grids: 0 .. 100 mV, bounds in tenths of a mV.
+				Assert.Equal("0 .. 100 mV", device.AnalogInput.Caliber.Name);
+				Assert.Equal(100m, device.AnalogInput.HigherCaliber);
+				Assert.Equal(3.5m, device.AnalogOutputs[2].FallbackValueProperty.Value);
+
+				string file = Path.Combine(DrareNoToolkitTests.NewDirectory(), "pho.ods");
+				Assert.Equal(file, MainWindow.ExportReport(device, file));
+			}
+		}
+
+		[Fact]
+		public void WrittenPhoConfigurationReachesTheRegistersAndReadsBack()
+		{
+			TelisUnit unit = Telis9000MappingTests.Unit(Pho);
+			ZENRETIX_TELIS_9000_PHO_A device = (ZENRETIX_TELIS_9000_PHO_A)Telis9000MappingTests.Detect(Pho);
+			device.AnalogInput.VoltageCaliberProperty.Update(18);
+			device.AnalogInput.FormattedValueDecimalsProperty.Update(2);
+			device.Hmi.TagProperty.Update("BOILER");
+			MainWindow.WriteConfiguration(device);
+			Assert.Equal(IOStateLevels.Ok, device.StateProperty.Level);
+			Assert.Equal(0x0012, unit.Registers[28]);
+			Assert.Equal(2, unit.Registers[31] & 0xFF);
+			Assert.Equal(0x424F, unit.Registers[6118]);
+
+			device.Connection.Close();
+			ZENRETIX_TELIS_9000_PHO_A read = (ZENRETIX_TELIS_9000_PHO_A)Telis9000MappingTests.Detect(Pho);
+			Assert.Equal("0 .. 10 V", read.AnalogInput.Caliber.Name);
+			Assert.Equal(10m, read.AnalogInput.HigherCaliber);
+			Assert.Equal(2m, read.AnalogInput.FormattedValueDecimalsProperty.Value);
+			Assert.Equal("BOILER", read.Hmi.TagProperty.Value);
+		}
+
+		[Fact]
+		public void EditsOfTheCalculationReachTheirRegistersAndAFileRestoresThem()
+		{
+			TelisUnit unit = Telis9000MappingTests.Unit(Pho);
+			ZENRETIX_TELIS_9000_PHO_A device = (ZENRETIX_TELIS_9000_PHO_A)Telis9000MappingTests.Detect(Pho);
+			string file = Path.GetTempFileName();
+			MainWindow.SaveConfiguration(device, file);
+
+			device.AnalogInput3.CalculationOperatorProperty.Write(2);
+			Assert.Equal(2, unit.Registers[50] & 0xFF);
+			device.AnalogInput3.CalculationScalar1Property.Write(1.5m);
+			device.AnalogInput3.CalculationScalar2Property.Write(-2m);
+			Assert.Equal(new[] { 1500f, -2000f }, new[] { Telis9000MappingTests.Float(unit, 65), Telis9000MappingTests.Float(unit, 67) });
+			device.AnalogInput.FormattedValueDecimalsProperty.Write(0);
+			Assert.Equal(0, unit.Registers[31] & 0xFF);
+
+			MainWindow.OpenConfiguration(device, file);
+			MainWindow.WriteConfiguration(device);
+			Assert.Equal(0, unit.Registers[50] & 0xFF);
+			Assert.Equal(new[] { 1000f, 1000f }, new[] { Telis9000MappingTests.Float(unit, 65), Telis9000MappingTests.Float(unit, 67) });
+			Assert.Equal(1, unit.Registers[31] & 0xFF);
+		}
+	}
+}
