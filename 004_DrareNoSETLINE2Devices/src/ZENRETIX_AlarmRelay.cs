@@ -75,6 +75,8 @@ namespace DrareNo.SETLINE2.Devices
             AlarmThreshold1Property.RawUpdate(DefaultThreshold);
             AlarmThreshold2Property.RawUpdate(DefaultThreshold);
             InputAssignmentProperty.PropertyChanged += InputAssignmentProperty_PropertyChanged;
+            AlarmStateProperty.PropertyChanged += AlarmStateProperty_PropertyChanged;
+            MemorizedAlarmStateProperty.PropertyChanged += AlarmStateProperty_PropertyChanged;
         }
 
         public int ID { get; private set; }
@@ -183,6 +185,14 @@ namespace DrareNo.SETLINE2.Devices
                 boundInput.CaliberChanged += AnalogInput_CaliberChanged;
                 CaliberChanged();
             }
+        }
+
+        /// <summary>
+        /// A state read or acknowledged: the device tells its alarms changed.
+        /// </summary>
+        private void AlarmStateProperty_PropertyChanged(object sender, EventArgs e)
+        {
+            parentDevice.OnAlarmsChanged();
         }
 
         private void AnalogInput_CaliberChanged(object sender, ZENRETIX_Input.CaliberEventArgs e)
