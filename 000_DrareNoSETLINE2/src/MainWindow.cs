@@ -45,13 +45,14 @@ namespace DrareNo.SETLINE2
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add("Save configuration...", null, (s, e) => Run(() => { ZENRETIX_ModbusBasedDevice device = SelectedDevice; AskFile(new SaveFileDialog(), "Configuration (*.xml)|*.xml", file => SaveConfiguration(device, file)); }));
 			fileMenu.DropDownItems.Add("Open configuration...", null, (s, e) => Run(() => { ZENRETIX_ModbusBasedDevice device = SelectedDevice; AskFile(new OpenFileDialog(), "Configuration (*.xml)|*.xml", file => OpenConfiguration(device, file)); }));
-			fileMenu.DropDownItems.Add("Export report...", null, (s, e) => Run(() => { ZENRETIX_ModbusBasedDevice device = SelectedDevice; AskFile(new SaveFileDialog(), "Report (*.ods)|*.ods", file => ExportReport(device, file)); }));
+			fileMenu.DropDownItems.Add("Export report...", null, (s, e) => Run(() => AskExportReport()));
 			fileMenu.DropDownItems.Add(new ToolStripSeparator());
 			fileMenu.DropDownItems.Add("Exit", null, (s, e) => Close());
 			devicesMenu.DropDownItems.Add("Detect", null, (s, e) => Run(() => DetectDevices()));
 			devicesMenu.DropDownItems.Add("Read configuration", null, (s, e) => Run(() => ReadConfiguration(SelectedDevice)));
 			devicesMenu.DropDownItems.Add("Write configuration", null, (s, e) => Run(() => WriteConfiguration(SelectedDevice)));
 			devicesMenu.DropDownItems.Add("Configuration", null, (s, e) => Run(() => OpenConfigurationActivity(SelectedDevice)));
+			devicesMenu.DropDownItems.Add("Supervision", null, (s, e) => Run(() => OpenSupervision(SelectedDevice)));
 			toolsMenu.DropDownItems.Add("Script console", null, (s, e) => Run(() => OpenScriptConsole()));
 			menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, devicesMenu, toolsMenu });
 
@@ -363,6 +364,33 @@ namespace DrareNo.SETLINE2
 		}
 
 		/// <summary>
+		/// Writes the charts of the supervision and its device's configuration to an .ods file;
+		/// returns its path.
+		/// </summary>
+		public static string ExportReport(SupervisionActivity supervision, string file)
+		{
+			OdsReport report = new OdsReport();
+			supervision.Panel.GenerateReport(report, supervision.Panel.StartTime);
+			return report.ExportToFile(Path.GetDirectoryName(Path.GetFullPath(file)), Path.GetFileName(file));
+		}
+
+		/// <summary>
+		/// The report of the supervision shown, or else of the selected device.
+		/// </summary>
+		private void AskExportReport()
+		{
+			ActivityTab tab = activityTabControl.SelectedTab as ActivityTab;
+			SupervisionActivity supervision = tab == null ? null : tab.Activity as SupervisionActivity;
+			if (supervision != null)
+			{
+				AskFile(new SaveFileDialog(), "Report (*.ods)|*.ods", file => ExportReport(supervision, file));
+				return;
+			}
+			ZENRETIX_ModbusBasedDevice device = SelectedDevice;
+			AskFile(new SaveFileDialog(), "Report (*.ods)|*.ods", file => ExportReport(device, file));
+		}
+
+		/// <summary>
 		/// Runs a job on the device, its outcome shown in the device's state; a failure is thrown
 		/// on too.
 		/// </summary>
@@ -462,6 +490,34 @@ namespace DrareNo.SETLINE2
 		public ActivityTab OpenScriptConsole()
 		{
 			return OpenActivity(new ScriptConsoleActivity(console));
+		}
+
+		/// <summary>
+		/// Seconds between two polls of a supervised device, and seconds its charts show.
+		/// </summary>
+		private const decimal SupervisionPeriod = 1, SupervisionWindow = 60;
+
+		/// <summary>
+		/// Opens the supervision of the device and starts polling it, or brings forward the one
+		/// already open for it.
+		/// </summary>
+		public ActivityTab OpenSupervision(ZENRETIX_ModbusBasedDevice device)
+		{
+			foreach (ActivityTab open in ActivityTabs)
+			{
+				SupervisionActivity supervision = open.Activity as SupervisionActivity;
+				if (supervision != null && supervision.Device == device)
+				{
+					activityTabControl.SelectedTab = open;
+					return open;
+				}
+			}
+			ZENRETIX_SupervisionPanel panel = device.CreateSupervisionPanel();
+			if (panel == null)
+				throw new NotSupportedException(device.ProductDesignation + " has no supervision.");
+			ActivityTab tab = OpenActivity(new SupervisionActivity(device, panel));
+			panel.Start(SupervisionPeriod, SupervisionWindow);
+			return tab;
 		}
 		#endregion
 

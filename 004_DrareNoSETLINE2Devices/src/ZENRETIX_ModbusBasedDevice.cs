@@ -159,6 +159,14 @@ namespace DrareNo.SETLINE2.Devices
         public decimal[] DefaultRemappingValues { get; private set; }
         #endregion
 
+        /// <summary>
+        /// The panel that supervises the device; null for a device without one.
+        /// </summary>
+        public virtual ZENRETIX_SupervisionPanel CreateSupervisionPanel()
+        {
+            return null;
+        }
+
         public void OnAlarmsChanged()
         {
             EventHandler handler = AlarmsChanged;
