@@ -96,6 +96,22 @@ namespace SETLINE2.Tests
 		}
 
 		[Fact]
+		public void ClosingTheLastTabWhileItHasTheFocusLeavesNoTabSelected()
+		{
+			using (MainWindow window = new MainWindow(new ScriptConsole(TextWriter.Null)))
+			{
+				window.Show();
+				ActivityTab tab = window.OpenScriptConsole();
+				Application.DoEvents();
+				tab.Activity.ActivityUI.Controls.OfType<TextBox>().First().Focus();
+				Assert.True(tab.ContainsFocus);
+				Assert.True(window.CloseActivity(tab));
+				Application.DoEvents();
+				Assert.Equal(-1, window.ActivityTabControl.SelectedIndex);
+			}
+		}
+
+		[Fact]
 		public void DraggedActivityTabTakesThePlaceItIsDraggedOver()
 		{
 			using (Form form = new Form())
