@@ -58,6 +58,11 @@ namespace DrareNo.SETLINE2.Devices
             }
         }
 
+        public override ZENRETIX_SupervisionPanel CreateSupervisionPanel()
+        {
+            return new SupervisionPanel_Telis9000_PHO(this);
+        }
+
         public override string Manufacturer
         {
             get { return "JM Concept"; }

@@ -124,12 +124,12 @@ namespace SETLINE2.Tests
 			}
 		}
 
-		private static T Find<T>(Control panel, string name) where T : Control
+		internal static T Find<T>(Control panel, string name) where T : Control
 		{
 			return (T)panel.Controls.Find(name, true).Single();
 		}
 
-		private static string Text(decimal value)
+		internal static string Text(decimal value)
 		{
 			return value.ToString(CultureInfo.CurrentCulture);
 		}

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Devices;
 using TelisSimulation;
@@ -75,6 +76,27 @@ namespace SETLINE2.Tests
 			Assert.Equal(0, unit.Registers[50] & 0xFF);
 			Assert.Equal(new[] { 1000f, 1000f }, new[] { Telis9000MappingTests.Float(unit, 65), Telis9000MappingTests.Float(unit, 67) });
 			Assert.Equal(1, unit.Registers[31] & 0xFF);
+		}
+
+		[Fact]
+		public void ThePhoSupervisionPollShowsTheUnitsValues()
+		{
+			TelisUnit unit = Telis9000MappingTests.Unit(Pho);
+			ZENRETIX_ModbusBasedDevice device = Telis9000MappingTests.Detect(Pho);
+			using (MainWindow window = new MainWindow(new ScriptConsole(TextWriter.Null)))
+			{
+				window.Show();
+				ZENRETIX_SupervisionPanel panel = ((SupervisionActivity)window.OpenSupervision(device).Activity).Panel;
+				Assert.IsType<SupervisionPanel_Telis9000_PHO>(panel);
+				Application.DoEvents();
+				panel.Poll();
+				Assert.Equal(new[] { 42.5m, 38.1m, 47.9m }.Select(SupervisionTests.Text), new[] { "valeurAffichageTextBox", "minAffichageTextBox", "maxAffichageTextBox" }.Select(n => SupervisionTests.Find<TextBox>(panel, n).Text));
+				unit.SetFloat(0, 44f);
+				panel.Poll();
+				Assert.Equal(SupervisionTests.Text(44m), SupervisionTests.Find<TextBox>(panel, "valeurAffichageTextBox").Text);
+				Assert.NotEqual("", SupervisionTests.Find<TextBox>(panel, "output2TextBox").Text);
+			}
+			device.Connection.Close();
 		}
 	}
 }
