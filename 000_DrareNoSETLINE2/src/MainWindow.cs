@@ -351,16 +351,24 @@ namespace DrareNo.SETLINE2
 		/// </summary>
 		public ActivityTab OpenConfigurationActivity(ZENRETIX_ModbusBasedDevice device)
 		{
+			return BringForward<ConfigurationActivity>(a => a.Device == device) ?? OpenActivity(new ConfigurationActivity(device));
+		}
+
+		/// <summary>
+		/// Selects the open tab of the first activity of that kind the test accepts; null for none.
+		/// </summary>
+		private ActivityTab BringForward<T>(Func<T, bool> accepts) where T : Activity
+		{
 			foreach (ActivityTab open in ActivityTabs)
 			{
-				ConfigurationActivity configuration = open.Activity as ConfigurationActivity;
-				if (configuration != null && configuration.Device == device)
+				T activity = open.Activity as T;
+				if (activity != null && accepts(activity))
 				{
 					activityTabControl.SelectedTab = open;
 					return open;
 				}
 			}
-			return OpenActivity(new ConfigurationActivity(device));
+			return null;
 		}
 
 		/// <summary>
@@ -503,15 +511,9 @@ namespace DrareNo.SETLINE2
 		/// </summary>
 		public ActivityTab OpenSupervision(ZENRETIX_ModbusBasedDevice device)
 		{
-			foreach (ActivityTab open in ActivityTabs)
-			{
-				SupervisionActivity supervision = open.Activity as SupervisionActivity;
-				if (supervision != null && supervision.Device == device)
-				{
-					activityTabControl.SelectedTab = open;
-					return open;
-				}
-			}
+			ActivityTab open = BringForward<SupervisionActivity>(a => a.Device == device);
+			if (open != null)
+				return open;
 			ZENRETIX_SupervisionPanel panel = device.CreateSupervisionPanel();
 			if (panel == null)
 				throw new NotSupportedException(device.ProductDesignation + " has no supervision.");

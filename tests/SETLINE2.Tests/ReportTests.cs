@@ -31,20 +31,10 @@ namespace SETLINE2.Tests
 			Assert.Equal(Path.Combine(dir, "report.ods"), file);
 			Assert.Equal(IOStateLevels.Ok, report.StateProperty.Level);
 			Assert.Contains(file, report.StateProperty.Message);
-			XmlDocument content = new XmlDocument();
 			using (ZipFile zip = ZipFile.Read(file))
-			{
 				Assert.Equal(new[] { "META-INF/manifest.xml", "content.xml", "mimetype" }, zip.Entries.Select(e => e.FileName).OrderBy(n => n, StringComparer.Ordinal));
-				using (MemoryStream stream = new MemoryStream())
-				{
-					zip["content.xml"].Extract(stream);
-					stream.Position = 0;
-					content.Load(stream);
-				}
-			}
-			XmlNamespaceManager ns = new XmlNamespaceManager(content.NameTable);
-			ns.AddNamespace("table", OdsReport.XMLNS_TABLE);
-			ns.AddNamespace("office", OdsReport.XMLNS_OFFICE);
+			XmlNamespaceManager ns;
+			XmlDocument content = Content(file, out ns);
 			Assert.Equal(new[] { "Charts", "Configuration" }, content.SelectNodes("//table:table/@table:name", ns).Cast<XmlNode>().Select(n => n.Value));
 			XmlNodeList rows = content.SelectNodes("//table:table[@table:name='Charts']/table:table-row", ns);
 			Assert.Equal(3, rows.Count);
@@ -72,6 +62,25 @@ namespace SETLINE2.Tests
 			NullFileReport report = new NullFileReport();
 			Assert.ThrowsAny<Exception>(() => report.ExportToFile(Path.GetTempPath(), "x.null"));
 			Assert.ThrowsAny<Exception>(() => report.ExportToPrinter(false));
+		}
+
+		/// <summary>
+		/// The content.xml of an .ods file, with the table and office prefixes.
+		/// </summary>
+		internal static XmlDocument Content(string file, out XmlNamespaceManager ns)
+		{
+			XmlDocument content = new XmlDocument();
+			using (ZipFile zip = ZipFile.Read(file))
+			using (MemoryStream stream = new MemoryStream())
+			{
+				zip["content.xml"].Extract(stream);
+				stream.Position = 0;
+				content.Load(stream);
+			}
+			ns = new XmlNamespaceManager(content.NameTable);
+			ns.AddNamespace("table", OdsReport.XMLNS_TABLE);
+			ns.AddNamespace("office", OdsReport.XMLNS_OFFICE);
+			return content;
 		}
 
 		private static string[] Cells(XmlNode row, XmlNamespaceManager ns)

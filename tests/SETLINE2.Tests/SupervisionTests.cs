@@ -8,7 +8,6 @@ using System.Xml;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Chart;
 using DrareNo.SETLINE2.Devices;
-using Ionic.Zip;
 using TelisSimulation;
 using Xunit;
 
@@ -47,16 +46,8 @@ namespace SETLINE2.Tests
 
 					string file = Path.Combine(DrareNoToolkitTests.NewDirectory(), "supervision.ods");
 					Assert.Equal(file, MainWindow.ExportReport(supervision, file));
-					XmlDocument content = new XmlDocument();
-					using (ZipFile zip = ZipFile.Read(file))
-					using (MemoryStream stream = new MemoryStream())
-					{
-						zip["content.xml"].Extract(stream);
-						stream.Position = 0;
-						content.Load(stream);
-					}
-					XmlNamespaceManager ns = new XmlNamespaceManager(content.NameTable);
-					ns.AddNamespace("table", OdsReport.XMLNS_TABLE);
+					XmlNamespaceManager ns;
+					XmlDocument content = ReportTests.Content(file, out ns);
 					Assert.Equal(new[] { "Charts", "Configuration" }, content.SelectNodes("//table:table/@table:name", ns).Cast<XmlNode>().Select(n => n.Value));
 					// Per sample: the seconds since the start, the measure and the displayed value of
 					// input 1 with its minimum and maximum, the gap left empty.
