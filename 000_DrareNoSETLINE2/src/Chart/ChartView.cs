@@ -207,6 +207,10 @@ namespace DrareNo.SETLINE2.Chart
 				yMin -= d;
 				yMax += d;
 			}
+			// A margin of a tenth of the span keeps the extreme values and lines off the frame.
+			double margin = (yMax - yMin) / 10;
+			yMin -= margin;
+			yMax += margin;
 			double yStep = NiceStep(yMax - yMin);
 			yMin = Math.Floor(yMin / yStep) * yStep;
 			yMax = Math.Ceiling(yMax / yStep) * yStep;
