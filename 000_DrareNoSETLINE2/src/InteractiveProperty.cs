@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 
 namespace DrareNo.SETLINE2
 {
@@ -75,23 +76,33 @@ namespace DrareNo.SETLINE2
 
 		public void OnPropertyUpdated()
 		{
-			EventHandler handler = PropertyUpdated;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
+			Raise(PropertyUpdated);
 		}
 
 		public void OnPropertyWritten()
 		{
-			EventHandler handler = PropertyWritten;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
+			Raise(PropertyWritten);
 		}
 
 		protected void OnPropertyChanged()
 		{
-			EventHandler handler = PropertyChanged;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
+			Raise(PropertyChanged);
+		}
+
+		/// <summary>
+		/// Calls the handlers, but those of a view that has been disposed: a closed view follows
+		/// the value no more, though it never unsubscribed.
+		/// </summary>
+		private void Raise(EventHandler handler)
+		{
+			if (handler == null)
+				return;
+			foreach (EventHandler each in handler.GetInvocationList())
+			{
+				Control view = each.Target as Control;
+				if (view == null || !view.IsDisposed)
+					each(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>

@@ -59,8 +59,11 @@ namespace SETLINE2.Tests
 					Assert.Equal(new[] { "", "", "", "", "" }, rows[2].Skip(1));
 					Assert.All(rows, r => decimal.Parse(r[0], CultureInfo.InvariantCulture));
 
-					// A panel closed with its tab reacts no more to the device a new one polls.
+					// A panel closed with its tab reacts no more to the device: reading a changed
+					// output caliber goes on, and a new panel polls.
 					Assert.True(window.CloseActivity(tab));
+					unit.Registers[99] = 0x0100;
+					MainWindow.ReadConfiguration(device);
 					panel = ((SupervisionActivity)window.OpenSupervision(device).Activity).Panel;
 					Application.DoEvents();
 					unit.SetFloat(0, 14f);
