@@ -66,11 +66,7 @@ namespace DrareNo.SETLINE2.Devices
             AlarmStateProperty = new InteractiveBoolean(this, "AlarmState", true);
             RelayStateProperty = new InteractiveBoolean(this, "RelayState", IsRelayStatePropertyReadOnly);
             foreach (ScalableValue value in new[] { AlarmThreshold1Property, AlarmThreshold2Property, HysteresisAmplitudeProperty })
-            {
-                value.ScaleRow = () => AnalogInput == null ? -1 : AnalogInput.ScaleRow;
-                value.ScaleColumn = () => AnalogInput == null ? -1 : AnalogInput.CaliberIndex;
-                value.ScaleDecimals = () => AnalogInput == null ? 0 : AnalogInput.ScaleDecimals;
-            }
+                ZENRETIX_Input.DriveScale(value, () => AnalogInput);
             TriggerModeProperty.Update(DefaultTriggerMode);
             AlarmThreshold1Property.RawUpdate(DefaultThreshold);
             AlarmThreshold2Property.RawUpdate(DefaultThreshold);

@@ -35,11 +35,7 @@ namespace DrareNo.SETLINE2.Devices
                 OutputHigherCaliberProperty, LowerOutputLimitProperty, HigherOutputLimitProperty, FallbackValueProperty })
                 value.ScaleColumn = () => (int)OutputCaliberProperty.Value;
             foreach (ScalableValue value in new[] { LowerInputProperty, HigherInputProperty })
-            {
-                value.ScaleRow = () => AnalogInput == null ? -1 : AnalogInput.ScaleRow;
-                value.ScaleColumn = () => AnalogInput == null ? -1 : AnalogInput.CaliberIndex;
-                value.ScaleDecimals = () => AnalogInput == null ? 0 : AnalogInput.ScaleDecimals;
-            }
+                ZENRETIX_Input.DriveScale(value, () => AnalogInput);
             OutputLowerCaliberProperty.OutputScales = OutputCaliberScales;
             OutputHigherCaliberProperty.OutputScales = OutputCaliberScales;
             FallbackValueProperty.OutputScales = FallbackValueScales;

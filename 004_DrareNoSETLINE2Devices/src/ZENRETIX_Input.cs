@@ -197,9 +197,18 @@ namespace DrareNo.SETLINE2.Devices
         /// </summary>
         internal void DriveScale(ScalableValue value)
         {
-            value.ScaleRow = () => ScaleRow;
-            value.ScaleColumn = () => CaliberIndex;
-            value.ScaleDecimals = () => ScaleDecimals;
+            DriveScale(value, () => this);
+        }
+
+        /// <summary>
+        /// Links the value's scale to the type row, caliber index and decimals of whichever input
+        /// the function gives at the time; with no input, the factor is 1.
+        /// </summary>
+        internal static void DriveScale(ScalableValue value, Func<ZENRETIX_Input> input)
+        {
+            value.ScaleRow = () => input() == null ? -1 : input().ScaleRow;
+            value.ScaleColumn = () => input() == null ? -1 : input().CaliberIndex;
+            value.ScaleDecimals = () => input() == null ? 0 : input().ScaleDecimals;
         }
 
         /// <summary>

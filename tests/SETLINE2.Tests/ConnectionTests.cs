@@ -10,7 +10,7 @@ namespace SETLINE2.Tests
 {
 	public class ConnectionTests
 	{
-		static readonly string UnitsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "stubs", "units.txt");
+		static readonly string UnitsFile = Telis9000MappingTests.UnitsFile;
 		// Read holding registers 18-22 (the 9000 identity block) of slave 1.
 		static readonly byte[] ReadIdentity = { 0x01, 0x03, 0x00, 0x12, 0x00, 0x05, 0x25, 0xCC };
 
