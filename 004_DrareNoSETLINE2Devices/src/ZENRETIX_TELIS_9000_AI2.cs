@@ -9,6 +9,10 @@ namespace DrareNo.SETLINE2.Devices
         public ZENRETIX_TELIS_9000_AI2(ZENRETIX_ModbusBasedDevice parent, int id)
             : base(parent, id)
         {
+            // Input 2 scales its calibers as analog input 1 does for the same type and caliber
+            // index, its own. That input must already exist in parent.AnalogInputs.
+            MeasuredValueLowerCaliberProperty.ScalesGrid = parent.AnalogInputs[1].MeasuredValueLowerCaliberProperty.ScalesGrid;
+            MeasuredValueHigherCaliberProperty.ScalesGrid = parent.AnalogInputs[1].MeasuredValueHigherCaliberProperty.ScalesGrid;
         }
 
         public override ZENRETIX_Caliber[] AvailableCurrentCalibers

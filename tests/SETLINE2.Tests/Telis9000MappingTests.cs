@@ -55,6 +55,9 @@ namespace SETLINE2.Tests
 				Assert.Equal(2m, device.AnalogInputsCount);
 				Assert.Equal(2m, device.AnalogInput.FormattedValueDecimalsProperty.Value);
 				Assert.Equal(4m, device.AnalogInput.LowerCaliber);
+				// Input 2's calibers are scaled as input 1's are for the same 4-20 mA caliber.
+				Func<string, string> input2 = setting => rows.Single(r => r.Values.ElementAt(0).Title == "Input 2" && r.Values.ElementAt(1).Title == setting).Values.ElementAt(2).Title;
+				Assert.Equal(new[] { "4", "20" }, new[] { input2("MeasuredValueLowerCaliber"), input2("MeasuredValueHigherCaliber") });
 				// The scalars come from registers 65 and 67, where they are written.
 				Assert.Equal(new[] { 1m, 2m }, new[] { device.AnalogInput3.Scalar1, device.AnalogInput3.Scalar2 });
 
