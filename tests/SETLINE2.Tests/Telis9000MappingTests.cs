@@ -50,14 +50,13 @@ namespace SETLINE2.Tests
 				OdsReport report = new OdsReport();
 				device.PrintConfiguration(report);
 				ReportGroup[] rows = report.GetTable(ZENRETIX_Component.PRINT_CONFIG_TABLE_NAME).Rows.ToArray();
-				Func<string, string> value = setting => rows.Single(r => r.Values.ElementAt(1).Title == setting).Values.ElementAt(2).Title;
-				Assert.Equal("TANK LEVEL", value("Tag"));
+				Func<string, string, string> value = (component, setting) => rows.Single(r => r.Values.ElementAt(0).Title == component && r.Values.ElementAt(1).Title == setting).Values.ElementAt(2).Title;
+				Assert.Equal("TANK LEVEL", value("HMI", "Tag"));
 				Assert.Equal(2m, device.AnalogInputsCount);
 				Assert.Equal(2m, device.AnalogInput.FormattedValueDecimalsProperty.Value);
 				Assert.Equal(4m, device.AnalogInput.LowerCaliber);
 				// Input 2's calibers are scaled as input 1's are for the same 4-20 mA caliber.
-				Func<string, string> input2 = setting => rows.Single(r => r.Values.ElementAt(0).Title == "Input 2" && r.Values.ElementAt(1).Title == setting).Values.ElementAt(2).Title;
-				Assert.Equal(new[] { "4", "20" }, new[] { input2("MeasuredValueLowerCaliber"), input2("MeasuredValueHigherCaliber") });
+				Assert.Equal(new[] { "4", "20" }, new[] { value("Input 2", "MeasuredValueLowerCaliber"), value("Input 2", "MeasuredValueHigherCaliber") });
 				// The scalars come from registers 65 and 67, where they are written.
 				Assert.Equal(new[] { 1m, 2m }, new[] { device.AnalogInput3.Scalar1, device.AnalogInput3.Scalar2 });
 
