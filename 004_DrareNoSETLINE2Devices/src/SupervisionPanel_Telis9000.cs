@@ -77,6 +77,32 @@ namespace DrareNo.SETLINE2.Devices
         }
 
         /// <summary>
+        /// Undoes RegisterEvents. The outputs are guarded by the most the device can have, as their
+        /// count may have changed since.
+        /// </summary>
+        protected override void UnregisterEvents()
+        {
+            base.UnregisterEvents();
+            if(this.telis.MaxAnalogInputs >= 1)
+            {
+                this.telis.AnalogInputs[1].FormattedValueOffsetProperty.PropertyChanged -= ch1_FormattedValueOffsetProperty_PropertyChanged;
+                this.telis.AnalogInputs[1].FormattedValueProperty.PropertyChanged -= ch1_FormattedValueProperty_PropertyChanged;
+                this.telis.AnalogInputs[1].CaliberChanged -= AnalogInput1_CaliberChanged;
+            }
+            if(this.telis.MaxAnalogInputs >= 2)
+            {
+                this.telis.AnalogInputs[2].FormattedValueOffsetProperty.PropertyChanged -= ch2_FormattedValueOffsetProperty_PropertyChanged;
+                this.telis.AnalogInputs[2].FormattedValueProperty.PropertyChanged -= ch2_FormattedValueProperty_PropertyChanged;
+                this.telis.AnalogInputs[2].CaliberChanged -= AnalogInput2_CaliberChanged;
+            }
+            this.telis.AlarmsChanged -= telis_AlarmsChanged;
+            if(this.telis.MaxAnalogOutputs >= 1)
+                this.telis.AnalogOutputs[1].OutputCaliberProperty.PropertyUpdated -= Output1CaliberProperty_PropertyUpdated;
+            if(this.telis.MaxAnalogOutputs >= 2)
+                this.telis.AnalogOutputs[2].OutputCaliberProperty.PropertyUpdated -= Output2CaliberProperty_PropertyUpdated;
+        }
+
+        /// <summary>
         /// A new value can change its validity, which decides whether taring is allowed.
         /// </summary>
         void ch1_FormattedValueProperty_PropertyChanged(object sender, System.EventArgs e)

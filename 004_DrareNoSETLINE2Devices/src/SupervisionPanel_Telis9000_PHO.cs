@@ -586,6 +586,36 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
+		/// <summary>
+		/// Undoes RegisterEvents. The outputs are guarded by the most the device can have, as their
+		/// count may have changed since.
+		/// </summary>
+		protected override void UnregisterEvents()
+		{
+			base.UnregisterEvents();
+
+			if (telis.MaxAnalogInputs >= 1)
+			{
+				telis.AnalogInputs[1].FormattedValueOffsetProperty.PropertyChanged -= ch1_FormattedValueOffsetProperty_PropertyChanged;
+				telis.AnalogInputs[1].FormattedValueProperty.PropertyChanged -= ch1_FormattedValueProperty_PropertyChanged;
+				telis.AnalogInputs[1].CaliberChanged -= AnalogInput1_CaliberChanged;
+			}
+
+			if (telis.MaxAnalogInputs >= 2)
+			{
+				telis.AnalogInputs[2].FormattedValueOffsetProperty.PropertyChanged -= ch2_FormattedValueOffsetProperty_PropertyChanged;
+				telis.AnalogInputs[2].FormattedValueProperty.PropertyChanged -= ch2_FormattedValueProperty_PropertyChanged;
+				telis.AnalogInputs[2].CaliberChanged -= AnalogInput2_CaliberChanged;
+			}
+
+			telis.AlarmsChanged -= telis_AlarmsChanged;
+
+			if (telis.MaxAnalogOutputs >= 1)
+				telis.AnalogOutputs[1].OutputCaliberProperty.PropertyUpdated -= Output1CaliberProperty_PropertyUpdated;
+			if (telis.MaxAnalogOutputs >= 2)
+				telis.AnalogOutputs[2].OutputCaliberProperty.PropertyUpdated -= Output2CaliberProperty_PropertyUpdated;
+		}
+
 		private void ch1_FormattedValueProperty_PropertyChanged(object sender, EventArgs e)
 		{
 			update_taring_button_1();

@@ -54,6 +54,14 @@ namespace DrareNo.SETLINE2.Devices
         }
 
         /// <summary>
+        /// Unsubscribes what RegisterEvents subscribed, when the panel is disposed, so the device
+        /// keeps no closed panel; overrides call this first.
+        /// </summary>
+        protected virtual void UnregisterEvents()
+        {
+        }
+
+        /// <summary>
         /// Shows the sections of the inputs the device has now; runs on the UI thread.
         /// </summary>
         protected virtual void InputsCount_SYNC(object sender)
@@ -194,8 +202,7 @@ namespace DrareNo.SETLINE2.Devices
 
         /// <summary>
         /// Posts the call to the UI thread; dropped (null) when the panel has no window, as once
-        /// it is disposed: the device's events the subclasses subscribed to outlive the panel, and
-        /// a poll may end after it.
+        /// it is disposed: a poll may end after it.
         /// </summary>
         public new IAsyncResult BeginInvoke(Delegate method)
         {
@@ -309,7 +316,10 @@ namespace DrareNo.SETLINE2.Devices
             {
                 Stop();
                 if (registered)
+                {
+                    UnregisterEvents();
                     device.Identity.AnalogInputsCountProperty.PropertyUpdated -= AnalogInputsCount_PropertyUpdated;
+                }
                 registered = false;
                 DisposeCharts();
             }

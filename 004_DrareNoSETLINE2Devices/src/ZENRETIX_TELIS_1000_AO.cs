@@ -121,7 +121,7 @@ namespace DrareNo.SETLINE2.Devices {
         /// <summary>
         /// Order matters here, because calibers are picked by position.
         /// </summary>
-        public static readonly ZENRETIX_Caliber[] SupportedCalibers_SA1 = { MA_0_20, MA_4_20, MA_0_10, V_0_5, V_1_5, V_0_10, V_2_10, MA_0_22_spec, V_0_11_spec };
+        public static readonly ZENRETIX_Caliber[] SupportedCalibers_SA1 = { MA_0_20, MA_4_20, MA_0_10, V_0_5, V_1_5, V_0_10, V_2_10, MA_0_22_spec, V_0_11_spec, V_pm_11_spec };
 
         /// <summary>
         /// Ten entries, all 10. The caliber array below has 1 for its first seven entries and 10

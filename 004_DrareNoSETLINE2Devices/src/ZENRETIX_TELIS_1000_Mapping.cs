@@ -780,7 +780,7 @@ namespace DrareNo.SETLINE2.Devices
 			device.Identity.ProductModelProperty.Update(productModelStr);
 			device.Identity.ProductFamilyProperty.Update(productFamily);
 			device.Identity.AlarmsCountProperty.Update(alarmRelayCount);
-			device.Identity.AnalogOutputsCountProperty.Update(analogInputCount);
+			device.Identity.AnalogOutputsCountProperty.Update(analogOutputCount);
 
 			device.Identity.FirmwareIndexProperty.Update(firmwareIndex);
 			// The firmware index is split into hundreds and remainder. For example, 123 shows as

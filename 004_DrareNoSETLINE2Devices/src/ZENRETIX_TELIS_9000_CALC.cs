@@ -145,12 +145,14 @@ namespace DrareNo.SETLINE2.Devices
                         // to 5 becomes -5 to -2, so its lowest value is -5.
                         return Math.Min(Min1, Max1) + Math.Min(-Min2, -Max2);
                     case 2:
-                        // For multiplication only the product of the two low ends is taken.
-                        return Math.Min(Min1, Max1) * Math.Min(Min2, Max2);
+                        // For multiplication the lowest of the four products of the ends is taken,
+                        // as negative ends can give it.
+                        return Math.Min(Math.Min(Min1 * Min2, Min1 * Max2), Math.Min(Max1 * Min2, Max1 * Max2));
                     case 3:
-                        // For division only the reciprocal ends of the second range are used. If
-                        // Min2 or Max2 is zero, this throws DivideByZeroException.
-                        return Math.Min(Min1, Max1) * Math.Min(1 / Min2, 1 / Max2);
+                        // For division the lowest of the four quotients of the ends. A second range
+                        // that reaches zero bounds no quotient, so the input's own limit stands.
+                        if (Min2 * Max2 <= 0) return base.EffectiveLowerLimit;
+                        return Math.Min(Math.Min(Min1 / Min2, Min1 / Max2), Math.Min(Max1 / Min2, Max1 / Max2));
                     default: return base.EffectiveLowerLimit;
                 }
             }
@@ -167,11 +169,12 @@ namespace DrareNo.SETLINE2.Devices
                     case 1:
                         return Math.Max(Min1, Max1) + Math.Max(-Min2, -Max2);
                     case 2:
-                        return Math.Max(Min1, Max1) * Math.Max(Min2, Max2);
+                        return Math.Max(Math.Max(Min1 * Min2, Min1 * Max2), Math.Max(Max1 * Min2, Max1 * Max2));
                     case 3:
-                        // This uses the same reciprocals as the lower limit and also throws when
-                        // Min2 or Max2 is zero.
-                        return Math.Max(Min1, Max1) * Math.Max(1 / Min2, 1 / Max2);
+                        // The same quotients as the lower limit, with the same fallback when the
+                        // second range reaches zero.
+                        if (Min2 * Max2 <= 0) return base.EffectiveHigherLimit;
+                        return Math.Max(Math.Max(Min1 / Min2, Min1 / Max2), Math.Max(Max1 / Min2, Max1 / Max2));
                     default: return base.EffectiveHigherLimit;
                 }
             }

@@ -1870,7 +1870,7 @@ namespace DrareNo.SETLINE2.Devices
 		public override int ReadEntireConfiguration(int step)
 		{
 			// Each call performs one bus transaction group. The caller feeds the returned step
-			// back in. After step 10 this returns 0, and any unknown step returns -1.
+			// back in. After step 10, as for any unknown step, this returns -1.
 			switch(step)
 			{
 				case 0:
@@ -1919,7 +1919,7 @@ namespace DrareNo.SETLINE2.Devices
                     // Remapping is read last, after identity has been read and the device has been
                     // set up.
                     ReadModbusRemapping();
-                    return 0;
+                    return -1;
 				default:
 					return -1;
 			}

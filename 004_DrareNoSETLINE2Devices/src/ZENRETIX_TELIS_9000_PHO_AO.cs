@@ -4,8 +4,8 @@ using System;
 using ClsSv;
 
     /// <summary>
-    /// Analog output configuration; output channel 1 uses the SA1 tables and channel 2 the SA2
-    /// tables for its ranges and scale factors.
+    /// Analog output configuration; output channel 1 uses the SA1 tables (the SA2 ones on a family
+    /// ending in 150) and channel 2 the SA2 tables for its ranges and scale factors.
     /// </summary>
     public class ZENRETIX_TELIS_9000_PHO_AO : ZENRETIX_AnalogOutput
     {
@@ -45,6 +45,8 @@ using ClsSv;
             // Output minimum and maximum are hidden for this module.
             OutputValueMinimumProperty.IsSupported = false;
             OutputValueMaximumProperty.IsSupported = false;
+            // The family read from the device decides channel 1's ranges, and so their scales.
+            Parent.Identity.ProductFamilyProperty.PropertyChanged += (s, e) => { OutputLowerCaliberProperty.OutputScales = OutputHigherCaliberProperty.OutputScales = OutputCaliberScales; RescaleValues(); };
         }
 
         /// <summary>
@@ -135,7 +137,7 @@ using ClsSv;
             get {
                 switch(ID)
                 {
-                    case 1: return CaliberOutputScales_SA1;
+                    case 1: return AvailableCalibers == SupportedCalibers_SA2 ? CaliberOutputScales_SA2 : CaliberOutputScales_SA1;
                     case 2: return CaliberOutputScales_SA2;
                 }
                 return CaliberOutputScales_SA2;

@@ -95,14 +95,16 @@ using TRANSLATIONS;
                 switch (Operator)
                 {
                     // Interval bounds for the chosen operator. Subtraction negates input 2's
-                    // bounds; division uses 1/bound, so a zero bound on input 2 raises
-                    // DivideByZeroException.
+                    // bounds; multiplication and division take the lowest of the four products or
+                    // quotients of the ends, and an input 2 range that reaches zero bounds no
+                    // quotient, so the base limit stands.
                     case 0: return Math.Min(Min1, Max1) + Math.Min(Min2, Max2);
                     case 1: return Math.Min(Min1, Max1) + Math.Min(-Min2, -Max2);
-                    case 2: return Math.Min(Min1, Max1) * Math.Min(Min2, Max2);
-                    case 3: return Math.Min(Min1, Max1) * Math.Min(1 / Min2, 1 / Max2);
+                    case 2: return Math.Min(Math.Min(Min1 * Min2, Min1 * Max2), Math.Min(Max1 * Min2, Max1 * Max2));
+                    case 3: if (Min2 * Max2 <= 0) break; return Math.Min(Math.Min(Min1 / Min2, Min1 / Max2), Math.Min(Max1 / Min2, Max1 / Max2));
                 }
-                // An unknown operator index falls back to the base limits.
+                // An unknown operator index, like a quotient with no bound, falls back to the base
+                // limits.
                 return base.EffectiveLowerLimit;
             }
         }
@@ -118,8 +120,8 @@ using TRANSLATIONS;
                     // and -50..50, the result spans -50..250.
                     case 0: return Math.Max(Min1, Max1) + Math.Max(Min2, Max2);
                     case 1: return Math.Max(Min1, Max1) + Math.Max(-Min2, -Max2);
-                    case 2: return Math.Max(Min1, Max1) * Math.Max(Min2, Max2);
-                    case 3: return Math.Max(Min1, Max1) * Math.Max(1 / Min2, 1 / Max2);
+                    case 2: return Math.Max(Math.Max(Min1 * Min2, Min1 * Max2), Math.Max(Max1 * Min2, Max1 * Max2));
+                    case 3: if (Min2 * Max2 <= 0) break; return Math.Max(Math.Max(Min1 / Min2, Min1 / Max2), Math.Max(Max1 / Min2, Max1 / Max2));
                 }
                 return base.EffectiveHigherLimit;
             }

@@ -62,6 +62,7 @@ namespace SETLINE2.Tests
 					// A panel closed with its tab reacts no more to the device: reading a changed
 					// output caliber goes on, and a new panel polls.
 					Assert.True(window.CloseActivity(tab));
+					Assert.DoesNotContain(panel, Listeners(device.AnalogInputs[1], typeof(ZENRETIX_Input), "CaliberChanged"));
 					unit.Registers[99] = 0x0100;
 					MainWindow.ReadConfiguration(device);
 					panel = ((SupervisionActivity)window.OpenSupervision(device).Activity).Panel;
@@ -121,6 +122,15 @@ namespace SETLINE2.Tests
 		internal static T Find<T>(Control panel, string name) where T : Control
 		{
 			return (T)panel.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// The objects whose handlers the owner's event, declared by that type, calls.
+		/// </summary>
+		internal static object[] Listeners(object owner, Type declaring, string name)
+		{
+			Delegate handlers = (Delegate)declaring.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+			return handlers == null ? new object[0] : handlers.GetInvocationList().Select(h => h.Target).ToArray();
 		}
 
 		internal static string Text(decimal value)

@@ -26,6 +26,8 @@ namespace SETLINE2.Tests
 				Assert.Equal(300m, device.Alarms[1].AlarmThreshold1Property.Value);
 				Assert.Equal(245.6m, device.AnalogInput.FormattedValueProperty.Value);
 				Assert.Equal(12m, device.AnalogOutputs[1].OutputValueProperty.Value);
+				// Ten output calibers, as many as their scales: the last is the symmetric -11 to 11 V.
+				Assert.Same(ZENRETIX_TELIS_1000_AO.V_pm_11_spec, device.AnalogOutputs[1].AvailableCalibers[9]);
 
 				OdsReport report = new OdsReport();
 				device.PrintConfiguration(report);
@@ -34,6 +36,12 @@ namespace SETLINE2.Tests
 				string file = Path.Combine(DrareNoToolkitTests.NewDirectory(), "telis1000.ods");
 				Assert.Equal(file, MainWindow.ExportReport(device, file));
 			}
+
+			// A model byte without the output bit (0x09): one input, two relays and no output.
+			Telis9000MappingTests.Unit("TELIS 1000").Registers[25] = 0x0978;
+			ZENRETIX_ModbusBasedDevice bare = Telis9000MappingTests.Detect("TELIS 1000");
+			Assert.Equal(new[] { 1, 2, 0 }, new[] { bare.AnalogInputsCount, bare.AlarmsCount, bare.AnalogOutputsCount });
+			bare.Connection.Close();
 		}
 
 		[Fact]

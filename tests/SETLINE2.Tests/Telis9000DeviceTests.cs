@@ -108,6 +108,31 @@ namespace SETLINE2.Tests
 			device.AnalogInputs[2].FormattedValueHigherLimitProperty.Update(5);
 			calc.Operator = 1;
 			Assert.Equal(new[] { -5m, 198m }, new[] { calc.EffectiveLowerLimit, calc.EffectiveHigherLimit });
+
+			// Products and quotients take the extremes of the ends, negative ones included (-30 to
+			// 10 by -50 to 5, then by 2 to 5); a second range that reaches zero leaves the channel's
+			// own limits.
+			device.AnalogInputs[1].FormattedValueLowerLimitProperty.Update(-15);
+			device.AnalogInputs[1].FormattedValueHigherLimitProperty.Update(5);
+			device.AnalogInputs[2].FormattedValueLowerLimitProperty.Update(-50);
+			calc.Operator = 2;
+			Assert.Equal(new[] { -500m, 1500m }, new[] { calc.EffectiveLowerLimit, calc.EffectiveHigherLimit });
+			device.AnalogInputs[2].FormattedValueLowerLimitProperty.Update(2);
+			calc.Operator = 3;
+			Assert.Equal(new[] { -15m, 5m }, new[] { calc.EffectiveLowerLimit, calc.EffectiveHigherLimit });
+			device.AnalogInputs[2].FormattedValueLowerLimitProperty.Update(0);
+			Assert.Equal(new[] { calc.FormattedValueLowerLimitProperty.Value, calc.FormattedValueHigherLimitProperty.Value }, new[] { calc.EffectiveLowerLimit, calc.EffectiveHigherLimit });
+
+			// The PHO's calculated channel follows the same rules.
+			ZENRETIX_TELIS_9000_PHO_A pho = new ZENRETIX_TELIS_9000_PHO_A(null);
+			pho.AnalogInputs[1].FormattedValueLowerLimitProperty.Update(-30);
+			pho.AnalogInputs[1].FormattedValueHigherLimitProperty.Update(10);
+			pho.AnalogInputs[2].FormattedValueLowerLimitProperty.Update(-50);
+			pho.AnalogInputs[2].FormattedValueHigherLimitProperty.Update(5);
+			pho.AnalogInput3.Operator = 2;
+			Assert.Equal(new[] { -500m, 1500m }, new[] { pho.AnalogInput3.EffectiveLowerLimit, pho.AnalogInput3.EffectiveHigherLimit });
+			pho.AnalogInput3.Operator = 3;
+			Assert.Equal(new[] { pho.AnalogInput3.FormattedValueLowerLimitProperty.Value, pho.AnalogInput3.FormattedValueHigherLimitProperty.Value }, new[] { pho.AnalogInput3.EffectiveLowerLimit, pho.AnalogInput3.EffectiveHigherLimit });
 		}
 
 		[Fact]

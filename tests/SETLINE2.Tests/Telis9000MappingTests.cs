@@ -59,6 +59,8 @@ namespace SETLINE2.Tests
 				Assert.Equal(new[] { "4", "20" }, new[] { value("Input 2", "MeasuredValueLowerCaliber"), value("Input 2", "MeasuredValueHigherCaliber") });
 				// The scalars come from registers 65 and 67, where they are written.
 				Assert.Equal(new[] { 1m, 2m }, new[] { device.AnalogInput3.Scalar1, device.AnalogInput3.Scalar2 });
+				// The last step of the configuration read says it is done.
+				Assert.Equal(-1, device.Mapping.ReadEntireConfiguration(10));
 
 				string file = Path.Combine(DrareNoToolkitTests.NewDirectory(), "telis.ods");
 				Assert.Equal(file, MainWindow.ExportReport(device, file));

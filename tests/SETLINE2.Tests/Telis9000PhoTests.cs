@@ -79,6 +79,18 @@ namespace SETLINE2.Tests
 		}
 
 		[Fact]
+		public void Output1OfAFamilyEndingIn150ScalesItsRangesAsChannel2()
+		{
+			ZENRETIX_TELIS_9000_PHO_A device = new ZENRETIX_TELIS_9000_PHO_A(null);
+			ZENRETIX_AnalogOutput output = device.AnalogOutputs[1];
+			device.Identity.ProductFamilyProperty.Update(9150);
+			Assert.Same(ZENRETIX_TELIS_9000_PHO_AO.SupportedCalibers_SA2, output.AvailableCalibers);
+			output.OutputCaliberProperty.Update(7);
+			output.OutputHigherCaliberProperty.RawUpdate(200);
+			Assert.Equal(20m, output.OutputHigherCaliberProperty.Value);
+		}
+
+		[Fact]
 		public void ThePhoSupervisionPollShowsTheUnitsValues()
 		{
 			TelisUnit unit = Telis9000MappingTests.Unit(Pho);
@@ -95,6 +107,11 @@ namespace SETLINE2.Tests
 				panel.Poll();
 				Assert.Equal(SupervisionTests.Text(44m), SupervisionTests.Find<TextBox>(panel, "valeurAffichageTextBox").Text);
 				Assert.NotEqual("", SupervisionTests.Find<TextBox>(panel, "output2TextBox").Text);
+
+				// Closed with its tab, the panel is no longer among the device's listeners.
+				Assert.True(window.CloseActivity(window.OpenSupervision(device)));
+				Assert.DoesNotContain(panel, SupervisionTests.Listeners(device, typeof(ZENRETIX_ModbusBasedDevice), "AlarmsChanged"));
+				Assert.DoesNotContain(panel, SupervisionTests.Listeners(device.AnalogInputs[1], typeof(ZENRETIX_Input), "CaliberChanged"));
 			}
 			device.Connection.Close();
 		}
