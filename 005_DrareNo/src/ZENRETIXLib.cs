@@ -317,6 +317,7 @@ namespace DrareNo
 	{
 		private System.ComponentModel.Container components = null;
 		private TabPage currentlySelected = null;
+		private TabPage previouslySelected = null;
 		
 		/// <summary>
 		/// Create a new DraggableTabControl.
@@ -470,17 +471,19 @@ namespace DrareNo
 		
 		protected override void OnSelected(TabControlEventArgs e)
 		{
-			// Stores the page being selected now. PreviouslySelected returns this value.
+			// The page selected until now becomes the previous one, which PreviouslySelected
+			// returns, and the page being selected now the current one.
+			previouslySelected = currentlySelected;
 			currentlySelected = e.TabPage;
 			base.OnSelected(e);
 		}
 		
 		/// <summary>
-		/// Returns the page recorded at the last selection, or null if none was.
+		/// Returns the page selected before the last selection, or null if none was.
 		/// </summary>
 		public TabPage PreviouslySelected {
 			get {
-				return currentlySelected;
+				return previouslySelected;
 			}
 		}
 	}
@@ -607,7 +610,8 @@ namespace DrareNo
 				bool acquired;
 				// thrLock is taken before _myLock_ is released. A releaser needs thrLock to call
 				// Pulse, so it cannot pulse until this thread is inside Monitor.Wait, and the
-				// pulse cannot be lost.
+				// pulse cannot be lost. _myLock_ is taken again only once thrLock is let go, as a
+				// releaser holding _myLock_ may be waiting for thrLock.
 				lock (thrLock) {
 					
 					if (DEBUG_OUTPUT) {
@@ -624,20 +628,26 @@ namespace DrareNo
 						
 					} catch (ThreadAbortException) {
 						
-						// The thread leaves the waiters and passes ownership on before rethrowing,
-						// so an abort does not leave the mutex assigned to this thread.
+						// The thread leaves the waiters and, if it had been made the owner, passes
+						// ownership on before rethrowing, so an abort does not leave the mutex
+						// assigned to this thread nor take it from the thread inside.
 						lock (_myLock_) {
 							activeLocks.Remove (thrLock);
 							
-							WakeupNextThread();
+							if (threadInCriticalSection == currentThread)
+								WakeupNextThread();
 						}
 						
 						throw;
 					}
 					
-					Monitor.Enter (_myLock_);
-					
 				}
+				
+				Monitor.Enter (_myLock_);
+				
+				// A release that chose this thread just as its wait timed out still made it the
+				// owner, so ownership, not the wait's result, says whether it got the mutex.
+				acquired = threadInCriticalSection == currentThread;
 				
 				// Once the mutex is closed, the call returns false even if this thread was pulsed.
 				if (hasBeenClosed) {

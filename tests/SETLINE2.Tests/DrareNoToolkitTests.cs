@@ -39,6 +39,28 @@ namespace SETLINE2.Tests
 			Assert.False(OnOtherThread(() => mutex.WaitOne(100)));
 			mutex.ReleaseMutex();
 			Assert.True(OnOtherThread(() => { bool got = mutex.WaitOne(1000); mutex.ReleaseMutex(); return got; }));
+
+			// A wait that times out just as the owner lets go gets the mutex or leaves it free: it
+			// neither deadlocks with the release nor answers false and keeps the mutex.
+			int left = -1;
+			Thread races = new Thread(() =>
+			{
+				for (left = 500; left > 0; left--)
+				{
+					FairMutex raced = new FairMutex();
+					raced.WaitOne();
+					Thread waiter = new Thread(() => { if (raced.WaitOne(5)) raced.ReleaseMutex(); }) { IsBackground = true };
+					waiter.Start();
+					Thread.Sleep(5);
+					raced.ReleaseMutex();
+					waiter.Join();
+					if (!OnOtherThread(() => { bool got = raced.WaitOne(1000); raced.ReleaseMutex(); return got; }))
+						return;
+				}
+			}) { IsBackground = true };
+			races.Start();
+			Assert.True(races.Join(30000));
+			Assert.Equal(0, left);
 		}
 
 		[Fact]
@@ -59,6 +81,23 @@ namespace SETLINE2.Tests
 			foreach (Thread waiter in waiters)
 				Assert.True(waiter.Join(5000));
 			Assert.Equal(new[] { "first", "second", "third" }, order);
+
+			// A waiter aborted while the owner is inside hands nothing on: the next one still waits.
+			mutex.WaitOne();
+			bool entered = false;
+			Thread aborted = new Thread(() => mutex.WaitOne());
+			Thread next = new Thread(() => { entered = mutex.WaitOne(-1); mutex.ReleaseMutex(); });
+			aborted.Start();
+			Thread.Sleep(200);
+			next.Start();
+			Thread.Sleep(200);
+			aborted.Abort();
+			Assert.True(aborted.Join(5000));
+			Thread.Sleep(200);
+			Assert.False(entered);
+			mutex.ReleaseMutex();
+			Assert.True(next.Join(5000));
+			Assert.True(entered);
 		}
 
 		[Fact]
