@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using Generic.Report;
 using Ionic.Zip;
@@ -80,6 +81,7 @@ namespace DrareNo.SETLINE2.Devices
             string workingDir = this.GenerateOdsWorkingCopy();
             ProduceReport(workingDir);
             RepackOdsWorkingCopy(workingDir, null);
+            Directory.Delete(workingDir, true);
         }
 
         /// <summary>
@@ -103,7 +105,7 @@ namespace DrareNo.SETLINE2.Devices
 
         /// <summary>
         /// Returns a fresh random directory under the temp path holding the unpacked template; the
-        /// temp zip file and the directory are left behind afterwards.
+        /// temp zip file is deleted, the directory is for the caller to delete once repacked.
         /// </summary>
         private string GenerateOdsWorkingCopy()
         {
@@ -126,6 +128,7 @@ namespace DrareNo.SETLINE2.Devices
                     e.Extract(workingDir, ExtractExistingFileAction.OverwriteSilently);
                 }
             }
+            File.Delete(tmp);
             return workingDir;
         }
 
@@ -141,6 +144,7 @@ namespace DrareNo.SETLINE2.Devices
                 ProduceReport(workingDir);
                 string outputFile = Path.Combine(dir, file);
                 RepackOdsWorkingCopy(workingDir, outputFile);
+                Directory.Delete(workingDir, true);
                 StateProperty.Set(IOStateLevels.Ok, IOStateKeys.IOState, "Report exported to " + outputFile);
                 return outputFile;
             }
@@ -290,18 +294,17 @@ namespace DrareNo.SETLINE2.Devices
                 styleAttribute.Value = "ro1";
                 rowNode.Attributes.Append(styleAttribute);
 
-                // Sized by the number of values, not headers: a value whose header column is at or
-                // beyond this count, or which has no header (-1), makes the index assignment
-                // throw.
-                ReportValue[] sortedValues = new ReportValue[group.Values.Count];
+                // One cell per header column: a value whose nickname names no column has no cell,
+                // and a column that no value fills gets an empty one.
+                ReportValue[] sortedValues = new ReportValue[headers.Max(h => h.Length)];
                 foreach (ReportValue value in group.Values)
                 {
                     int index = this.FindColumnIndexOf(value, headers);
-                    sortedValues[index] = value;
+                    if (index >= 0)
+                        sortedValues[index] = value;
                 }
 
-                // Slots not filled by any value stay null and would fail on rv.Title.
-                foreach (ReportValue rv in sortedValues)
+                foreach (ReportValue rv in sortedValues.Select(v => v ?? new ReportValue(null, "")))
                 {
                     XmlNode colNode = doc.CreateElement("table:table-cell", XMLNS_TABLE);
                     rowNode.AppendChild(colNode);

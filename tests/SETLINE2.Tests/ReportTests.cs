@@ -24,6 +24,15 @@ namespace SETLINE2.Tests
 			charts.CreateRow().SetValue("time", "1");
 			report.CreateTable("config", "Configuration").AddColumn("name", "Name");
 			report.GetTable("config").CreateRow().SetValue("name", "Tag");
+			// A row made before its table's last columns and filled later, and a value that names no
+			// column: each row still has one cell per column.
+			ReportTable late = report.CreateTable("late", "Late");
+			late.AddColumn("a", "A");
+			ReportGroup early = late.CreateRow(), stray = late.CreateRow();
+			late.AddColumn("b", "B");
+			late.AddColumn("c", "C");
+			early.Values.Add(new ReportValue("c", "3"));
+			stray.Values.Add(new ReportValue("none", "lost"));
 
 			string dir = DrareNoToolkitTests.NewDirectory();
 			string file = report.ExportToFile(dir, "report.ods");
@@ -35,7 +44,7 @@ namespace SETLINE2.Tests
 				Assert.Equal(new[] { "META-INF/manifest.xml", "content.xml", "mimetype" }, zip.Entries.Select(e => e.FileName).OrderBy(n => n, StringComparer.Ordinal));
 			XmlNamespaceManager ns;
 			XmlDocument content = Content(file, out ns);
-			Assert.Equal(new[] { "Charts", "Configuration" }, content.SelectNodes("//table:table/@table:name", ns).Cast<XmlNode>().Select(n => n.Value));
+			Assert.Equal(new[] { "Charts", "Configuration", "Late" }, content.SelectNodes("//table:table/@table:name", ns).Cast<XmlNode>().Select(n => n.Value));
 			XmlNodeList rows = content.SelectNodes("//table:table[@table:name='Charts']/table:table-row", ns);
 			Assert.Equal(3, rows.Count);
 			Assert.Equal(new[] { "string:Time", "string:Value" }, Cells(rows[0], ns));
@@ -43,6 +52,9 @@ namespace SETLINE2.Tests
 			// The value left unset stays an empty text cell in its column.
 			Assert.Equal(new[] { "float:1", "string:" }, Cells(rows[2], ns));
 			Assert.Equal(new[] { "string:Tag" }, Cells(content.SelectNodes("//table:table[@table:name='Configuration']/table:table-row", ns)[1], ns));
+			rows = content.SelectNodes("//table:table[@table:name='Late']/table:table-row", ns);
+			Assert.Equal(new[] { "string:", "string:", "float:3" }, Cells(rows[1], ns));
+			Assert.Equal(new[] { "string:", "string:", "string:" }, Cells(rows[2], ns));
 		}
 
 		[Fact]
