@@ -275,8 +275,8 @@ namespace DrareNo.SETLINE2.Devices
                     IUsbDevice wholeDevice = usbDevice as IUsbDevice;
                     if (!ReferenceEquals(wholeDevice, null))
                     {
-                        // Release interface #0.
-                        wholeDevice.ReleaseInterface(0);
+                        // Release the interface Connect claimed.
+                        wholeDevice.ReleaseInterface(usbInterface);
                     }
                     reader.Abort();
                     reader.ReadFlush();
@@ -313,7 +313,7 @@ namespace DrareNo.SETLINE2.Devices
                     break;
                 }
             }
-            // Only a missing device throws; the search stops at the first symbolic name that
+            // A missing device throws here; the search stops at the first symbolic name that
             // matches exactly.
             if (!found)
                 throw new DeviceNotFoundException();
@@ -329,6 +329,15 @@ namespace DrareNo.SETLINE2.Devices
                     // the desired configuration and interface must be selected.
                     wholeDevice.SetConfiguration(usbConfiguration);
                     bool claimed = wholeDevice.ClaimInterface(usbInterface);
+                    // An interface held by another program or driver leaves nothing to talk
+                    // through: the device is let go and the failure told now.
+                    if (!claimed)
+                    {
+                        usbDevice.Close();
+                        usbDevice = null;
+                        connected = false;
+                        throw new System.IO.IOException("USB interface " + usbInterface + " could not be claimed");
+                    }
                 }
 
                 reader = usbDevice.OpenEndpointReader(readEndPoint);
