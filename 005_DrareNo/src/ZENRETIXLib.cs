@@ -624,7 +624,7 @@ namespace DrareNo
 					try {
 						
 						// Go to sleep, maybe for a while
-						acquired = Monitor.Wait (thrLock, millisecondsTimeout);
+						Monitor.Wait (thrLock, millisecondsTimeout);
 						
 					} catch (ThreadAbortException) {
 						
