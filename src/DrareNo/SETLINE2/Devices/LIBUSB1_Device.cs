@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using LibUsbDotNet;
 using LibUsbDotNet.Main;
-using usbdf = LibUsbDotNet.DeviceNotify;
 
 using DrareNo.SETLINE2;
 using System.Text.RegularExpressions;

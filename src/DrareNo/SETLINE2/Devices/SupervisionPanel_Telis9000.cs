@@ -1,5 +1,4 @@
 using DrareNo.SETLINE2.Chart;
-using Report;
 
 namespace DrareNo.SETLINE2.Devices
 {

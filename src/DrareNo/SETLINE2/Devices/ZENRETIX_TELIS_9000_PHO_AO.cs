@@ -1,7 +1,6 @@
 namespace DrareNo.SETLINE2.Devices
 {
 using System;
-using ClsSv;
 
     /// <summary>
     /// Analog output configuration; output channel 1 uses the SA1 tables (the SA2 ones on a family

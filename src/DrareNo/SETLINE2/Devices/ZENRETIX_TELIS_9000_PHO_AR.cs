@@ -1,6 +1,5 @@
 namespace DrareNo.SETLINE2.Devices
 {
-using ClsSv;
     /// <summary>
     /// Alarm relay settings: thresholds and hysteresis follow the decimals of the input, as in the
     /// analog output.

@@ -1,7 +1,6 @@
 namespace DrareNo.SETLINE2.Devices
 {
 using System;
-using ClsSv;
 using System.IO;
 using System.Xml;
 using System.Globalization;

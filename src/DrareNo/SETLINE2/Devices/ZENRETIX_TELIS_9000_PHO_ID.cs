@@ -1,7 +1,6 @@
 namespace DrareNo.SETLINE2.Devices
 {
 using System;
-using ClsSv;
     /// <summary>
     /// Identification for the single model 9000T2-PHO: one analog input, no relays, two analog
     /// outputs.

@@ -1,8 +1,6 @@
 using System;
 using System.Text;
-using Modbus;
 using DrareNo.SETLINE2;
-using DrareNo.SETLINE2.Devices.ZENRETIX_TELIS_9000_PHO_props;
 using DrareNo.SETLINE2.Devices;
 
 namespace DrareNo.SETLINE2.Devices

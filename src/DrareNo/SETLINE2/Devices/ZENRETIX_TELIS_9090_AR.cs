@@ -1,6 +1,4 @@
 using DrareNo.SETLINE2;
-using DrareNo.SETLINE2.Measurement;
-using DrareNo.SETLINE2.UnitPool;
 
 namespace DrareNo.SETLINE2.Devices
 {

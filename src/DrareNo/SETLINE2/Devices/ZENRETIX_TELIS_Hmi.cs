@@ -1,10 +1,7 @@
 using System.IO;
 using System.Collections.Generic;
 
-using DrareNo.Processors;
 using DrareNo.SETLINE2;
-
-using DrareNo.UI.Popup;
 
 namespace DrareNo.SETLINE2.Devices
 {
