@@ -199,25 +199,25 @@ namespace DrareNo
 				if (match.Captures.Count > 0)
 				{
 					StringBuilder firmwareName = new StringBuilder();
-					bool confirm = true;
-					bool needComma = false;
+					bool isWholeMatch = true;
+					bool needDot = false;
 					foreach (Group matchGroup in match.Groups)
 					{
 						// checa grupo externo
-						if (confirm)
+						if (isWholeMatch)
 						{	// o grupo externo não interessa, apenas os internos.
-							confirm = false;
+							isWholeMatch = false;
 							continue;
 						}
 						
 						// junta os grupos internos no seguinte formato
 						// project_board.version
-						if (needComma)
+						if (needDot)
 							firmwareName.Append('.');
 						// Groups 1 and up are joined with '.'. For example, groups "proj_board"
 						// and "2" give the key "proj_board.2".
 						firmwareName.Append(matchGroup.Value);
-						needComma = true;
+						needDot = true;
 					}
 
 					// A later file that produces the same key replaces the earlier one.
