@@ -97,12 +97,12 @@ namespace DrareNo
 		{
 			// Works on a copy, so the state is unchanged. Obtain can be called repeatedly, and
 			// more data can still be fed afterwards.
-			ulong rcrc = crc;
-			rcrc ^= ~0UL;
+			ulong result = crc;
+			result ^= ~0UL;
 			
-			Console.Out.WriteLine("CRC64: --final-- {0,16:X16}", rcrc);
+			Console.Out.WriteLine("CRC64: --final-- {0,16:X16}", result);
 			
-			return rcrc;
+			return result;
 		}
 		
 		/// <summary>
@@ -110,21 +110,21 @@ namespace DrareNo
 		/// </summary>
 		public byte[] GetBytes()
 		{
-			ulong rcrc = Obtain();
-			byte[] crcr = new byte[8];
+			ulong value = Obtain();
+			byte[] bytes = new byte[8];
 			
 			// Big-endian layout with the most significant byte first. For example,
 			// 0x0102030405060708 becomes 01 02 03 04 05 06 07 08.
-			crcr[7] = (byte)((rcrc >> 0) & 0xff);
-			crcr[6] = (byte)((rcrc >> 8) & 0xff);
-			crcr[5] = (byte)((rcrc >> 16) & 0xff);
-			crcr[4] = (byte)((rcrc >> 24) & 0xff);
-			crcr[3] = (byte)((rcrc >> 32) & 0xff);
-			crcr[2] = (byte)((rcrc >> 40) & 0xff);
-			crcr[1] = (byte)((rcrc >> 48) & 0xff);
-			crcr[0] = (byte)((rcrc >> 56) & 0xff);
+			bytes[7] = (byte)((value >> 0) & 0xff);
+			bytes[6] = (byte)((value >> 8) & 0xff);
+			bytes[5] = (byte)((value >> 16) & 0xff);
+			bytes[4] = (byte)((value >> 24) & 0xff);
+			bytes[3] = (byte)((value >> 32) & 0xff);
+			bytes[2] = (byte)((value >> 40) & 0xff);
+			bytes[1] = (byte)((value >> 48) & 0xff);
+			bytes[0] = (byte)((value >> 56) & 0xff);
 			
-			return crcr;
+			return bytes;
 		}
 		
 		/// <summary>
@@ -254,12 +254,12 @@ namespace DrareNo
 		{
 			Graphics g = pe.Graphics;
 			if (image != null) {
-				int hi = Height;
-				int wi = Width;
+				int height = Height;
+				int width = Width;
 				
 				// The image is stretched to the full control size. Only the resize handler keeps
 				// it undistorted.
-				g.DrawImage(image, 0, 0, wi, hi);
+				g.DrawImage(image, 0, 0, width, height);
 			}
 			
 			base.OnPaint(pe);
@@ -361,7 +361,7 @@ namespace DrareNo
 			Point pt = new Point(e.X, e.Y);
 			pt = PointToClient(pt);
 			
-			TabPage page = GetTabPageByTab(pt);
+			TabPage page = GetTabPageAt(pt);
 			if (page != null) {
 				TabPage draggedTab = null;
 				// Both accepted formats are cast to TabPage. Data stored under the named format
@@ -384,17 +384,17 @@ namespace DrareNo
 						// The dragged tab is left out and then inserted at the target's index, so
 						// it lands where the target was. For example, with tabs A B C D, dragging
 						// A over C gives B C A D, and dragging D over B gives A D B C.
-						ArrayList al = new ArrayList();
+						ArrayList pages = new ArrayList();
 						for (int i = 0; i < TabPages.Count; i++) {
 							if (i != curIndex)
-								al.Add(TabPages[i]);
+								pages.Add(TabPages[i]);
 						}
-						al.Insert(destIndex, draggedTab);
+						pages.Insert(destIndex, draggedTab);
 						
 						// Rebuilding the collection changes the selection, so the dragged tab is
 						// selected again afterwards.
 						TabPages.Clear();
-						TabPages.AddRange((TabPage[]) al.ToArray(typeof(TabPage)));
+						TabPages.AddRange((TabPage[]) pages.ToArray(typeof(TabPage)));
 						
 						SelectedTab = draggedTab;
 					}
@@ -415,7 +415,7 @@ namespace DrareNo
 			
 			if (e.Button == MouseButtons.Left) {
 				Point pt = new Point(e.X, e.Y);
-				TabPage tab = GetTabPageByTab(pt);
+				TabPage tab = GetTabPageAt(pt);
 				if (tab != null) {
 					// DoDragDrop does not return until the drag ends. Every left press on a tab
 					// goes through the drag loop, even a plain click.
@@ -427,7 +427,7 @@ namespace DrareNo
 		/// <summary>
 		/// Get the TabPage containing a particular point on the TabControl.
 		/// </summary>
-		private TabPage GetTabPageByTab(Point pt)
+		private TabPage GetTabPageAt(Point pt)
 		{
 			TabPage page = null;
 			for (int i = 0; i < TabPages.Count; i++) {
@@ -511,7 +511,7 @@ namespace DrareNo
 		/// <summary>
 		/// Local lock.
 		/// </summary>
-		private readonly object _myLock_ = new object ();
+		private readonly object outerLock = new object ();
 		
 		/// <summary>
 		/// Lock objects that might be in the Wait list.
@@ -548,13 +548,13 @@ namespace DrareNo
 		public bool WaitOne(int millisecondsTimeout)
 		{			
 			// Enter and Exit are used instead of a lock block because the waiting branch must
-			// release _myLock_ while it already holds thrLock.
-			Monitor.Enter(_myLock_);
+			// release outerLock while it already holds thrLock.
+			Monitor.Enter(outerLock);
 			if (hasBeenClosed) {
 				if (DEBUG_OUTPUT) {
 					Console.WriteLine ("The mutex has been closed");
 				}
-				Monitor.Exit (_myLock_);
+				Monitor.Exit (outerLock);
 				return false;
 				
 			}
@@ -584,7 +584,7 @@ namespace DrareNo
 				threadInCriticalSection = currentThread;
 				reentrancyCounter = 1;
 				
-				Monitor.Exit (_myLock_);
+				Monitor.Exit (outerLock);
 				
 				return true;
 				
@@ -597,7 +597,7 @@ namespace DrareNo
 				}
 				reentrancyCounter ++;
 				
-				Monitor.Exit (_myLock_);
+				Monitor.Exit (outerLock);
 				
 				return true;
 				
@@ -608,10 +608,10 @@ namespace DrareNo
 				activeLocks.Add (thrLock);
 				
 				bool acquired;
-				// thrLock is taken before _myLock_ is released. A releaser needs thrLock to call
+				// thrLock is taken before outerLock is released. A releaser needs thrLock to call
 				// Pulse, so it cannot pulse until this thread is inside Monitor.Wait, and the
-				// pulse cannot be lost. _myLock_ is taken again only once thrLock is let go, as a
-				// releaser holding _myLock_ may be waiting for thrLock.
+				// pulse cannot be lost. outerLock is taken again only once thrLock is let go, as a
+				// releaser holding outerLock may be waiting for thrLock.
 				lock (thrLock) {
 					
 					if (DEBUG_OUTPUT) {
@@ -619,7 +619,7 @@ namespace DrareNo
 					}
 					
 					// (Outer) mutex critical section ends here
-					Monitor.Exit (_myLock_);
+					Monitor.Exit (outerLock);
 					
 					try {
 						
@@ -631,7 +631,7 @@ namespace DrareNo
 						// The thread leaves the waiters and, if it had been made the owner, passes
 						// ownership on before rethrowing, so an abort does not leave the mutex
 						// assigned to this thread nor take it from the thread inside.
-						lock (_myLock_) {
+						lock (outerLock) {
 							activeLocks.Remove (thrLock);
 							
 							if (threadInCriticalSection == currentThread)
@@ -643,7 +643,7 @@ namespace DrareNo
 					
 				}
 				
-				Monitor.Enter (_myLock_);
+				Monitor.Enter (outerLock);
 				
 				// A release that chose this thread just as its wait timed out still made it the
 				// owner, so ownership, not the wait's result, says whether it got the mutex.
@@ -672,7 +672,7 @@ namespace DrareNo
 				// From here on WakeupNextThread no longer considers this thread.
 				activeLocks.Remove (thrLock);
 				
-				Monitor.Exit (_myLock_);
+				Monitor.Exit (outerLock);
 				
 				return acquired;
 				
@@ -734,7 +734,7 @@ namespace DrareNo
 		/// </summary>
 		public void ReleaseMutex()
 		{
-			lock (_myLock_) {
+			lock (outerLock) {
 				
 				// Pruning on every release keeps the tables from growing with each thread that
 				// ever called WaitOne.
@@ -787,11 +787,11 @@ namespace DrareNo
 			}
 			
 			foreach (Thread thr in deadThreads) {
-				object o = threadsAndLocks [thr];
+				object thrLock = threadsAndLocks [thr];
 				
 				threadsAndLocks.Remove (thr);
 				orderedThreads.Remove (thr);
-				activeLocks.Remove (o);
+				activeLocks.Remove (thrLock);
 			
 			}
 		}
