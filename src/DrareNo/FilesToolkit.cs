@@ -24,8 +24,7 @@ namespace DrareNo
 				builder.Append (b.ToString ("x2").ToLower ());
 			}
 
-			string result = builder.ToString ();
-			return result;
+			return builder.ToString ();
 		}
 
 		public static string GetRelativePath (string refPath, string path)

@@ -274,9 +274,7 @@ namespace DrareNo
 			// ratio 1.333 gives width 400, truncated. Setting Width raises Resize again, but with
 			// the same height the same width results, so the chain stops.
 			if (image != null && ratio > 0) {
-				int newh = Height;
-				int neww = (int) (newh * ratio);
-				Width = neww;
+				Width = (int) (Height * ratio);
 			}
 		}
 		
