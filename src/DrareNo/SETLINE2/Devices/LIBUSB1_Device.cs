@@ -142,10 +142,10 @@ namespace DrareNo.SETLINE2.Devices
         {
             try
             {
-                int iRecserved = 0;
+                int received = 0;
 
                 // The timeout is cast to int, so it must fit in an int number of milliseconds.
-                ErrorCode er = reader.Read(readBuffer, (int)base.ReadTimeout, out iRecserved);
+                ErrorCode er = reader.Read(readBuffer, (int)base.ReadTimeout, out received);
                 lastError = er.ToString();
 
                 // A read error returns null rather than throwing; only exceptions from the reader
@@ -158,8 +158,8 @@ namespace DrareNo.SETLINE2.Devices
 
                 // Only the bytes actually received are returned, copied out of the shared
                 // 1024-byte buffer. Zero bytes with no error gives an empty array, not null.
-                byte[] result = new byte[iRecserved];
-                Array.Copy(readBuffer, result, iRecserved);
+                byte[] result = new byte[received];
+                Array.Copy(readBuffer, result, received);
 
                 StateProperty.Reset(InteractiveStreamStates.READ);
                 return result;
@@ -189,9 +189,9 @@ namespace DrareNo.SETLINE2.Devices
                 byte[] safeArray = new byte[length];
                 Array.Copy(array, offset, safeArray, 0, length);
 
-                int iSent;
+                int sent;
 
-                ErrorCode er = writer.Write(safeArray, (int)base.WriteTimeout, out iSent);
+                ErrorCode er = writer.Write(safeArray, (int)base.WriteTimeout, out sent);
                 lastError = er.ToString();
 
                 StateProperty.Reset(InteractiveStreamStates.WRITE);
@@ -374,13 +374,13 @@ namespace DrareNo.SETLINE2.Devices
         #region ProtocolMaster
         public override bool SupportsMultipleDevices { get { return false; } }
         static bool exitCalled = false;
-        static object _exit_lock_ = new object();
+        static object exitLock = new object();
         
         public override void  FinalizeMaster()
         {
         	  // UsbDevice.Exit shuts the library down for the whole process, so the shared static
         	  // flag under the lock makes it run at most once across all instances.
-        	  lock(_exit_lock_)
+        	  lock(exitLock)
             	if(!exitCalled)
 	            {
 	                UsbDevice.Exit();
