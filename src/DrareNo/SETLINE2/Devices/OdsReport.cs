@@ -179,17 +179,17 @@ namespace DrareNo.SETLINE2.Devices
 
             // A single column definition repeated 16384 times gives every column of the sheet the
             // co1 style and ce1 cell style.
-            XmlNode contentNode = doc.CreateElement("table:table-column", XMLNS_TABLE);
-            tableNode.AppendChild(contentNode);
-            XmlAttribute contentStyleAttribute = doc.CreateAttribute("table:style-name", XMLNS_TABLE);
-            contentStyleAttribute.Value = "co1";
-            contentNode.Attributes.Append(contentStyleAttribute);
-            XmlAttribute contentDefaultStyleAttribute = doc.CreateAttribute("table:default-cell-style-name", XMLNS_TABLE);
-            contentDefaultStyleAttribute.Value = "ce1";
-            contentNode.Attributes.Append(contentDefaultStyleAttribute);
+            XmlNode columnNode = doc.CreateElement("table:table-column", XMLNS_TABLE);
+            tableNode.AppendChild(columnNode);
+            XmlAttribute columnStyleAttribute = doc.CreateAttribute("table:style-name", XMLNS_TABLE);
+            columnStyleAttribute.Value = "co1";
+            columnNode.Attributes.Append(columnStyleAttribute);
+            XmlAttribute columnDefaultStyleAttribute = doc.CreateAttribute("table:default-cell-style-name", XMLNS_TABLE);
+            columnDefaultStyleAttribute.Value = "ce1";
+            columnNode.Attributes.Append(columnDefaultStyleAttribute);
             XmlAttribute numberColumnsRepeatedAttribute = doc.CreateAttribute("table:number-columns-repeated", XMLNS_TABLE);
             numberColumnsRepeatedAttribute.Value = "16384";
-            contentNode.Attributes.Append(numberColumnsRepeatedAttribute);
+            columnNode.Attributes.Append(numberColumnsRepeatedAttribute);
 
             // Header rows must come before content rows because both are appended to the same
             // table node in order.
@@ -308,9 +308,9 @@ namespace DrareNo.SETLINE2.Devices
                 {
                     XmlNode colNode = doc.CreateElement("table:table-cell", XMLNS_TABLE);
                     rowNode.AppendChild(colNode);
-                    XmlAttribute styleAttribute2 = doc.CreateAttribute("table:style-name", XMLNS_TABLE);
-                    styleAttribute2.Value = "ce1";
-                    colNode.Attributes.Append(styleAttribute2);
+                    XmlAttribute cellStyleAttribute = doc.CreateAttribute("table:style-name", XMLNS_TABLE);
+                    cellStyleAttribute.Value = "ce1";
+                    colNode.Attributes.Append(cellStyleAttribute);
                     decimal decValue;
                     // Parsed with the invariant culture and any number style, so "1,234.5" and
                     // "(5)" count as numbers while "1,5" does not.
