@@ -218,13 +218,13 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			// The table goes to register 2752 (0xAC0), 174 (0xAE) registers, the same area
 			// WriteInputConfig and ReadInputConfig use.
-			base.WriteProcessInputSegments((ZENRETIX_InputTable)((ZENRETIX_ScalableInput)device.AnalogInput).ProcessInputSegmentsProperty, 2752, 174);
+			base.WriteProcessInputSegments(device.AnalogInput.ProcessInputSegmentsProperty, 2752, 174);
 		}
 
 		private void FormattedValueDecimalsProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			
-			byte formattedValueDecimals = (byte)((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueDecimalsProperty.Value;
+			byte formattedValueDecimals = (byte)device.AnalogInput.FormattedValueDecimalsProperty.Value;
 			WriteEightBits(formattedValueDecimals, 0x298);
 		}
 
@@ -236,7 +236,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			int unitCategorieIndex;
 
-			byte displayUnit = (byte)((ZENRETIX_ScalableInput)device.AnalogInput).DisplayUnitProperty.Value;
+			byte displayUnit = (byte)device.AnalogInput.DisplayUnitProperty.Value;
 			WriteEightBits(displayUnit, 0x2A0);
 
 			unitCategorieIndex = device.AnalogInput.FindUnitCategorieIndex();
@@ -261,68 +261,68 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void VoltageCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte voltageCaliber = (byte)((ZENRETIX_UniversalInput)device.AnalogInput).VoltageCaliberProperty.Value;
+			byte voltageCaliber = (byte)device.AnalogInput.VoltageCaliberProperty.Value;
 			WriteEightBits(voltageCaliber, 0x268);
 		}
 
 
 		private void FormattedValueFunctionProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte formattedValueFunction = (byte)((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueFunctionProperty.Value;
+			byte formattedValueFunction = (byte)device.AnalogInput.FormattedValueFunctionProperty.Value;
 			WriteEightBits(formattedValueFunction, 0x288);
 		}
 
 		private void FormattedValueHigherLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueHigherLimitProperty).RawValue;
+			float val = (float)device.AnalogInput.FormattedValueHigherLimitProperty.RawValue;
 			WriteOneFloat(val, 52);
 		}
 
 		private void FormattedValueLowerLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueLowerLimitProperty).RawValue;
+			float val = (float)device.AnalogInput.FormattedValueLowerLimitProperty.RawValue;
 			WriteOneFloat(val, 50);
 		}
 
 		private void MeasuredValueHigherCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueHigherCaliberProperty).RawValue;
+			float val = (float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue;
 			WriteOneFloat(val, 48);
 		}
 
 		private void MeasuredValueLowerCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueLowerCaliberProperty).RawValue;
+			float val = (float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue;
 			WriteOneFloat(val, 46);
 		}
 
 		private void FormattedValueOffsetProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueOffsetProperty).RawValue;
+			float val = (float)device.AnalogInput.FormattedValueOffsetProperty.RawValue;
 			WriteOneFloat(val, 56);
 		}
 
 		private void FormattedValueCutOffProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).CutOffValueProperty).RawValue;
+			float val = (float)device.AnalogInput.CutOffValueProperty.RawValue;
 			WriteOneFloat(val, 54);
 		}
 
 		private void CutOffEnabledProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte val = ((ZENRETIX_Input)device.AnalogInput).CutOffEnabledProperty.Value ? (byte)01 : (byte)00;
+			byte val = device.AnalogInput.CutOffEnabledProperty.Value ? (byte)01 : (byte)00;
 			WriteEightBits(val, 0x2C0);
 		}
 
 		private void SimulatedValueProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float simVal = (float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).SimulatedValueProperty).RawValue;
+			float simVal = (float)device.AnalogInput.SimulatedValueProperty.RawValue;
 			base.WriteOneFloat(simVal, 8);
 		}
 
 		private void SimulationEnabledProperty_PropertyWritten(object sender, EventArgs e)
 		{
-			byte val = ((ZENRETIX_Input)device.AnalogInput).SimulationEnabledProperty.Value ? (byte)01 : (byte)00;
+			byte val = device.AnalogInput.SimulationEnabledProperty.Value ? (byte)01 : (byte)00;
 			WriteEightBits(val, 0x240);
 		}
 
@@ -334,7 +334,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			byte[] regs = new byte[2];
 
-			byte formattedValueFilter = (byte)((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).FormattedValueFilterProperty).Value;
+			byte formattedValueFilter = (byte)device.AnalogInput.FormattedValueFilterProperty.Value;
 			if (formattedValueFilter == 0)
 			{
 				regs[0] = 0x00;
@@ -350,14 +350,14 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void FormattedValueResolutionProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte formattedValueResolution = ((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueResolutionProperty.Value ? (byte)01 : (byte)00;
+			byte formattedValueResolution = device.AnalogInput.FormattedValueResolutionProperty.Value ? (byte)01 : (byte)00;
 			WriteEightBits(formattedValueResolution, 0x290);
 		}
 
 		// Texte libre (Z19..Z23)
 		private void FormattedValueCustomUnitProperty_PropertyWritten(object sender, EventArgs e)
 		{
-			string s = ((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Value;
+			string s = device.AnalogInput.FormattedValueCustomUnitProperty.Value;
 			if (s == null)
 			{
 				WriteEightBits(0x01, 0x250); //anormal
@@ -391,7 +391,7 @@ namespace DrareNo.SETLINE2.Devices
 		}
 		private void AL1_HysteresisAmplitudeProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float alarmHysteresisAmplitude = (float)((ScalableValue)device.Alarms[1].HysteresisAmplitudeProperty).RawValue;
+			float alarmHysteresisAmplitude = (float)device.Alarms[1].HysteresisAmplitudeProperty.RawValue;
 			WriteOneFloat(alarmHysteresisAmplitude, 68);
 		}
 
@@ -404,14 +404,14 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void AL1_OnDelayProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte alarmOnDelay = (byte)((InteractiveDecimal)device.Alarms[1].OnDelayProperty).Value;
+			byte alarmOnDelay = (byte)device.Alarms[1].OnDelayProperty.Value;
 			int addr = 976;
 			WriteEightBits(alarmOnDelay, addr);
 		}
 
 		private void AL1_OffDelayProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte alarmOffDelay = (byte)((InteractiveDecimal)device.Alarms[1].OffDelayProperty).Value;
+			byte alarmOffDelay = (byte)device.Alarms[1].OffDelayProperty.Value;
 			int addr = 984;
 			WriteEightBits(alarmOffDelay, addr);
 		}
@@ -473,13 +473,13 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
 		{
-			float alarmThreshold1 = (float)((ScalableValue)device.Alarms[1].AlarmThreshold1Property).RawValue;
+			float alarmThreshold1 = (float)device.Alarms[1].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(alarmThreshold1, 64);
 		}
 
 		private void AL1_AlarmThreshold2Property_PropertyWritten(object sender, EventArgs args)
 		{
-			float alarmThreshold2 = (float)((ScalableValue)device.Alarms[1].AlarmThreshold2Property).RawValue;
+			float alarmThreshold2 = (float)device.Alarms[1].AlarmThreshold2Property.RawValue;
 			WriteOneFloat(alarmThreshold2, 66);
 		}
 
@@ -502,14 +502,14 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void AL2_OnDelayProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte alarmOnDelay = (byte)((InteractiveDecimal)device.Alarms[2].OnDelayProperty).Value;
+			byte alarmOnDelay = (byte)device.Alarms[2].OnDelayProperty.Value;
 			int addr = 1168;
 			WriteEightBits(alarmOnDelay, addr);
 		}
 
 		private void AL2_OffDelayProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte alarmOffDelay = (byte)((InteractiveDecimal)device.Alarms[2].OffDelayProperty).Value;
+			byte alarmOffDelay = (byte)device.Alarms[2].OffDelayProperty.Value;
 			int addr = 1176;
 			WriteEightBits(alarmOffDelay, addr);
 		}
@@ -570,19 +570,19 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
 		{
-			float AlarmThreshold1 = (float)((ScalableValue)device.Alarms[2].AlarmThreshold1Property).RawValue;
+			float AlarmThreshold1 = (float)device.Alarms[2].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(AlarmThreshold1, 76);
 		}
 
 		private void AL2_AlarmThreshold2Property_PropertyWritten(object sender, EventArgs args)
 		{
-			float AlarmThreshold2 = (float)((ScalableValue)device.Alarms[2].AlarmThreshold2Property).RawValue;
+			float AlarmThreshold2 = (float)device.Alarms[2].AlarmThreshold2Property.RawValue;
 			WriteOneFloat(AlarmThreshold2, 78);
 		}
 
 		private void AL2_HysteresisAmplitudeProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float AlarmHysteresisAmplitude = (float)((ScalableValue)device.Alarms[2].HysteresisAmplitudeProperty).RawValue;
+			float AlarmHysteresisAmplitude = (float)device.Alarms[2].HysteresisAmplitudeProperty.RawValue;
 			WriteOneFloat(AlarmHysteresisAmplitude, 80);
 		}
 
@@ -591,7 +591,7 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		private void AO1_FallbackValueProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			ushort fallbackvalue = (ushort)((ScalableValue)device.AnalogOutputs[1].FallbackValueProperty).RawValue;
+			ushort fallbackvalue = (ushort)device.AnalogOutputs[1].FallbackValueProperty.RawValue;
 			WriteOneWord(fallbackvalue, 0x75);
 		}
 
@@ -614,34 +614,34 @@ namespace DrareNo.SETLINE2.Devices
 
 		private void AO1_LowerOutputLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float lowerOutputLimit = (float)((ScalableValue)device.AnalogOutputs[1].LowerOutputLimitProperty).RawValue;
+			float lowerOutputLimit = (float)device.AnalogOutputs[1].LowerOutputLimitProperty.RawValue;
 			WriteOneFloat(lowerOutputLimit, 118);
 		}
 
 		private void AO1_HigherOutputLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float higherOutputLimit = (float)((ScalableValue)device.AnalogOutputs[1].HigherOutputLimitProperty).RawValue;
+			float higherOutputLimit = (float)device.AnalogOutputs[1].HigherOutputLimitProperty.RawValue;
 			WriteOneFloat(higherOutputLimit, 120);
 		}
 
 		private void AO1_HigherInputProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)((ScalableValue)device.AnalogOutputs[1].HigherInputProperty).RawValue, 114);
+			WriteOneFloat((float)device.AnalogOutputs[1].HigherInputProperty.RawValue, 114);
 		}
 
 		private void AO1_LowerInputProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)((ScalableValue)device.AnalogOutputs[1].LowerInputProperty).RawValue, 112);
+			WriteOneFloat((float)device.AnalogOutputs[1].LowerInputProperty.RawValue, 112);
 		}
 
 		private void AO1_OutputLowerCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)((ScalableValue)device.AnalogOutputs[1].OutputLowerCaliberProperty).RawValue, 108);
+			WriteOneFloat((float)device.AnalogOutputs[1].OutputLowerCaliberProperty.RawValue, 108);
 		}
 
 		private void AO1_OutputHigherCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)((ScalableValue)device.AnalogOutputs[1].OutputHigherCaliberProperty).RawValue, 110);
+			WriteOneFloat((float)device.AnalogOutputs[1].OutputHigherCaliberProperty.RawValue, 110);
 		}
 
 		/// <summary>
@@ -690,12 +690,12 @@ namespace DrareNo.SETLINE2.Devices
 			float simAnalogOut = ModbusToolkit.BytesToFloat(regs, 0x10);
 			// The formatted and gross values pass through AlignInputConditions before they are
 			// stored.
-			ZENRETIX_Mapping.AlignInputConditions((ZENRETIX_Input)device.AnalogInput, ref fmtInputVal, ref grsInputVal);
-			((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueProperty).RawUpdate(fmtInputVal);
-			((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueMinimumProperty).RawUpdate(fmtMinVal);
-			((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueMaximumProperty).RawUpdate(fmtMaxVal);
-			((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueProperty).RawUpdate(grsInputVal);
-			((ScalableValue)((ZENRETIX_Input)device.AnalogInput).SimulatedValueProperty).RawUpdate(simAnalogOut);
+			ZENRETIX_Mapping.AlignInputConditions(device.AnalogInput, ref fmtInputVal, ref grsInputVal);
+			device.AnalogInput.FormattedValueProperty.RawUpdate(fmtInputVal);
+			device.AnalogInput.FormattedValueMinimumProperty.RawUpdate(fmtMinVal);
+			device.AnalogInput.FormattedValueMaximumProperty.RawUpdate(fmtMaxVal);
+			device.AnalogInput.MeasuredValueProperty.RawUpdate(grsInputVal);
+			device.AnalogInput.SimulatedValueProperty.RawUpdate(simAnalogOut);
 
 			// Read Alarm & Output Status
 			regs = ReadRegisters(0x0012, 4);
@@ -724,15 +724,15 @@ namespace DrareNo.SETLINE2.Devices
 			// previous value. Min and max are updated anyway.
 			if (float.IsNaN(currentAnalogOut1) || float.IsInfinity(currentAnalogOut1))
 			{
-				((InteractiveProperty)device.AnalogOutputs[1].OutputValueProperty).Valid = false;
+				device.AnalogOutputs[1].OutputValueProperty.Valid = false;
 			}
 			else
 			{
-				((InteractiveProperty)device.AnalogOutputs[1].OutputValueProperty).Valid = true;
-				((ScalableValue)device.AnalogOutputs[1].OutputValueProperty).RawUpdate(currentAnalogOut1);
+				device.AnalogOutputs[1].OutputValueProperty.Valid = true;
+				device.AnalogOutputs[1].OutputValueProperty.RawUpdate(currentAnalogOut1);
 			}
-			((ScalableValue)device.AnalogOutputs[1].OutputValueMinimumProperty).RawUpdate(currentAnalogOut1Min);
-			((ScalableValue)device.AnalogOutputs[1].OutputValueMaximumProperty).RawUpdate(currentAnalogOut1Max);
+			device.AnalogOutputs[1].OutputValueMinimumProperty.RawUpdate(currentAnalogOut1Min);
+			device.AnalogOutputs[1].OutputValueMaximumProperty.RawUpdate(currentAnalogOut1Max);
 		}
 
 		/// <summary>
@@ -864,35 +864,35 @@ namespace DrareNo.SETLINE2.Devices
 				float formattedValueOffset = ModbusToolkit.BytesToFloat(regs, 0x26);
 				
 				device.AnalogInput.TypeMontageProperty.Update(typeMontage == 0 ? false : true);
-				((ZENRETIX_UniversalInput)device.AnalogInput).VoltageCaliberProperty.Update((int)jaugeVoltageCaliber);
+				device.AnalogInput.VoltageCaliberProperty.Update(jaugeVoltageCaliber);
 				// The device stores this value in thousandths, so 10500 reads back as 10.5.
 				device.AnalogInput.AlimPontJaugeProperty.Update((decimal)alimPontJauge / 1000);
-				((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueFunctionProperty.Update((int)formattedValueFunction);
+				device.AnalogInput.FormattedValueFunctionProperty.Update(formattedValueFunction);
 
-				((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueLowerCaliberProperty).RawUpdate(measuredValueLowerCaliber);
-				((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueHigherCaliberProperty).RawUpdate(measuredValueHigherCaliber);
-				((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).MeasuredValueProperty).Minimum = ((ZENRETIX_Input)device.AnalogInput).LowerCaliber;
-				((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).MeasuredValueProperty).Maximum = ((ZENRETIX_Input)device.AnalogInput).HigherCaliber;
-				((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueOffsetProperty).RawUpdate(formattedValueOffset);
+				device.AnalogInput.MeasuredValueLowerCaliberProperty.RawUpdate(measuredValueLowerCaliber);
+				device.AnalogInput.MeasuredValueHigherCaliberProperty.RawUpdate(measuredValueHigherCaliber);
+				device.AnalogInput.MeasuredValueProperty.Minimum = device.AnalogInput.LowerCaliber;
+				device.AnalogInput.MeasuredValueProperty.Maximum = device.AnalogInput.HigherCaliber;
+				device.AnalogInput.FormattedValueOffsetProperty.RawUpdate(formattedValueOffset);
 
-				((ScalableValue)((ZENRETIX_Input)device.AnalogInput).CutOffValueProperty).RawUpdate(formattedValueCutOff);
-				((ZENRETIX_Input)device.AnalogInput).CutOffEnabledProperty.Update(formattedValueCutOffEnabled == 0 ? false : true);
-				((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueResolutionProperty.Update(formattedValueResolution == 0 ? false : true);
+				device.AnalogInput.CutOffValueProperty.RawUpdate(formattedValueCutOff);
+				device.AnalogInput.CutOffEnabledProperty.Update(formattedValueCutOffEnabled == 0 ? false : true);
+				device.AnalogInput.FormattedValueResolutionProperty.Update(formattedValueResolution == 0 ? false : true);
 				// A zero enable byte means the filter is off and the filter value is ignored.
 				// Otherwise the second byte holds the filter value.
 				if (formattedValueFilter == 0)
-					((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).FormattedValueFilterProperty).Update(0);
+					device.AnalogInput.FormattedValueFilterProperty.Update(0);
 				else
-					((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).FormattedValueFilterProperty).Update(formattedValueFilter2);
-				((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueDecimalsProperty.Update((int)formattedValueDecimals);
-				((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueLowerLimitProperty).RawUpdate(formattedValueLowerLimit);
-				((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueHigherLimitProperty).RawUpdate(formattedValueHigherLimit);
+					device.AnalogInput.FormattedValueFilterProperty.Update(formattedValueFilter2);
+				device.AnalogInput.FormattedValueDecimalsProperty.Update(formattedValueDecimals);
+				device.AnalogInput.FormattedValueLowerLimitProperty.RawUpdate(formattedValueLowerLimit);
+				device.AnalogInput.FormattedValueHigherLimitProperty.RawUpdate(formattedValueHigherLimit);
 				// This needs the raw block, because the unit type, unit id and category are at
 				// bytes 0x00, 0x0A and 0x0B.
 				ReadConfiguration_Unite(regs);
 
 				// Input Linearization Table
-				base.ReadProcessInputSegments((ZENRETIX_InputTable)((ZENRETIX_ScalableInput)device.AnalogInput).ProcessInputSegmentsProperty, 0xAC0, 0xAE);
+				base.ReadProcessInputSegments(device.AnalogInput.ProcessInputSegmentsProperty, 0xAC0, 0xAE);
 			}
 		}
 
@@ -910,12 +910,12 @@ namespace DrareNo.SETLINE2.Devices
 			{
 				case 0: // Pas d'unité
 				default:
-					((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Update("");
+					device.AnalogInput.FormattedValueCustomUnitProperty.Update("");
 					break;
 				case 1: // Unité pré-difinies 
-					((ZENRETIX_ScalableInput)device.AnalogInput).DisplayUnitProperty.Update((int)displayUnit);
+					device.AnalogInput.DisplayUnitProperty.Update(displayUnit);
 					device.AnalogInput.CategorieUniteProperty.Update(unitCategorieIndex);
-					((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Update(null);
+					device.AnalogInput.FormattedValueCustomUnitProperty.Update(null);
 					break;
 				case 2: // Unité specifique du device
 					break;
@@ -931,31 +931,31 @@ namespace DrareNo.SETLINE2.Devices
 			byte[] regs = new byte[0x2A];
 			regs[0x01] = device.AnalogInput.TypeMontageProperty.Value ? (byte)01 : (byte)00;
 			regs[0x02] = 00;
-			regs[0x03] = (byte)((ZENRETIX_UniversalInput)device.AnalogInput).VoltageCaliberProperty.Value;
+			regs[0x03] = (byte)device.AnalogInput.VoltageCaliberProperty.Value;
 			ModbusToolkit.UShortToBytes((ushort)(device.AnalogInput.AlimPontJaugeProperty.Value * 1000), regs, 0x04);
 			regs[0x06] = 0x00;
-			regs[0x07] = (byte)((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueFunctionProperty.Value;
-			regs[0x08] = ((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueResolutionProperty.Value ? (byte)01 : (byte)00;
+			regs[0x07] = (byte)device.AnalogInput.FormattedValueFunctionProperty.Value;
+			regs[0x08] = device.AnalogInput.FormattedValueResolutionProperty.Value ? (byte)01 : (byte)00;
 			// The filter is sent as two bytes: an enable flag (0 when the value is 0) and the
 			// value itself, the same pair FormattedValueFilterProperty_PropertyWritten writes.
-			regs[0x0C] = ((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).FormattedValueFilterProperty).Value == 0 ? (byte)00 : (byte)01;
-			regs[0x0D] = (byte)((InteractiveDecimal)((ZENRETIX_Input)device.AnalogInput).FormattedValueFilterProperty).Value;
-			regs[0x0E] = ((ZENRETIX_Input)device.AnalogInput).CutOffEnabledProperty.Value ? (byte)01 : (byte)00; 
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueLowerCaliberProperty).RawValue, regs, 0x12);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).MeasuredValueHigherCaliberProperty).RawValue, regs, 0x16);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).CutOffValueProperty).RawValue, regs, 0x22);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueOffsetProperty).RawValue, regs, 0x26);
-			regs[0x09] = (byte)((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueDecimalsProperty.Value;
+			regs[0x0C] = device.AnalogInput.FormattedValueFilterProperty.Value == 0 ? (byte)00 : (byte)01;
+			regs[0x0D] = (byte)device.AnalogInput.FormattedValueFilterProperty.Value;
+			regs[0x0E] = device.AnalogInput.CutOffEnabledProperty.Value ? (byte)01 : (byte)00; 
+			ModbusToolkit.FloatToBytes((float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue, regs, 0x12);
+			ModbusToolkit.FloatToBytes((float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue, regs, 0x16);
+			ModbusToolkit.FloatToBytes((float)device.AnalogInput.CutOffValueProperty.RawValue, regs, 0x22);
+			ModbusToolkit.FloatToBytes((float)device.AnalogInput.FormattedValueOffsetProperty.RawValue, regs, 0x26);
+			regs[0x09] = (byte)device.AnalogInput.FormattedValueDecimalsProperty.Value;
 			regs[0x0F] = 0;
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueLowerLimitProperty).RawValue, regs, 0x1A);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)((ZENRETIX_Input)device.AnalogInput).FormattedValueHigherLimitProperty).RawValue, regs, 0x1E);
+			ModbusToolkit.FloatToBytes((float)device.AnalogInput.FormattedValueLowerLimitProperty.RawValue, regs, 0x1A);
+			ModbusToolkit.FloatToBytes((float)device.AnalogInput.FormattedValueHigherLimitProperty.RawValue, regs, 0x1E);
 			// This must run before the block is sent, because it fills the unit bytes 0x00, 0x0A
 			// and 0x0B.
 			WriteConfiguration_Unite(regs);
 			WriteRegisters(0x25, 0x15, regs);
 		
 			// Input Linearization Table
-			base.WriteProcessInputSegments((ZENRETIX_InputTable)((ZENRETIX_ScalableInput)device.AnalogInput).ProcessInputSegmentsProperty, 0xAC0, 0xAE);
+			base.WriteProcessInputSegments(device.AnalogInput.ProcessInputSegmentsProperty, 0xAC0, 0xAE);
 		}
 
 		/// <summary>
@@ -965,15 +965,15 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		protected void WriteConfiguration_Unite(byte[] regs) // Prepares all the bytes to send for unity
 		{
-			if (((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Value == null) // Si on chosit une unité prédéfinie
+			if (device.AnalogInput.FormattedValueCustomUnitProperty.Value == null) // Si on chosit une unité prédéfinie
 			{
 				regs[0x00] = 1;
-				regs[0x0A] = (byte)((ZENRETIX_ScalableInput)device.AnalogInput).DisplayUnitProperty.Value;
+				regs[0x0A] = (byte)device.AnalogInput.DisplayUnitProperty.Value;
 				regs[0x0B] = (byte)device.AnalogInput.CategorieUniteProperty.Value;
 			}
 			else
 			{
-				if (((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Value == "") // Si on chosit : pas d'unité
+				if (device.AnalogInput.FormattedValueCustomUnitProperty.Value == "") // Si on chosit : pas d'unité
 				{
 					regs[0x00] = 0;
 				}
@@ -1000,7 +1000,7 @@ namespace DrareNo.SETLINE2.Devices
 				byte relayMemorizing = regsAlm[0x01];
 				byte ledLogic = regsAlm[0x02];
 				byte relayLogic = regsAlm[0x03];
-				alarm.TriggerModeProperty.Update((int)regsAlm[0x04]);
+				alarm.TriggerModeProperty.Update(regsAlm[0x04]);
 				byte hysteresisType = regsAlm[0x05];
 				byte onDelay = regsAlm[0x06];
 				byte offDelay = regsAlm[0x07];
@@ -1009,18 +1009,18 @@ namespace DrareNo.SETLINE2.Devices
 				// regsAlm[0x0A] Not used
 				decimal threshold1 = (decimal)ModbusToolkit.BytesToFloat(regsAlm, 0x0C);
 				decimal threshold2 = (decimal)ModbusToolkit.BytesToFloat(regsAlm, 0x10);
-				((ScalableValue)alarm.AlarmThreshold1Property).RawUpdate(threshold1);
-				((ScalableValue)alarm.AlarmThreshold2Property).RawUpdate(threshold2);
+				alarm.AlarmThreshold1Property.RawUpdate(threshold1);
+				alarm.AlarmThreshold2Property.RawUpdate(threshold2);
 				float hysteresisAmplitude = ModbusToolkit.BytesToFloat(regsAlm, 0x14);
 				alarm.AlarmMemorizingProperty.Update(alarmMemorizing == 0 ? false : true);
 				alarm.RelayMemorizingProperty.Update(relayMemorizing == 0 ? false : true);
 				alarm.LedLogicProperty.Update(ledLogic == 0 ? false : true);
 				alarm.RelayLogicProperty.Update(relayLogic == 0 ? false : true);
 				alarm.TriggerOnRuptureProperty.Update(triggerOnRupture == 0 ? false : true);
-				((InteractiveDecimal)alarm.OnDelayProperty).Update((decimal)onDelay);
-				((InteractiveDecimal)alarm.OffDelayProperty).Update((decimal)offDelay);
-				alarm.HysteresisTypeProperty.Update((int)hysteresisType);
-				((ScalableValue)alarm.HysteresisAmplitudeProperty).RawUpdate(hysteresisAmplitude);
+				alarm.OnDelayProperty.Update(onDelay);
+				alarm.OffDelayProperty.Update(offDelay);
+				alarm.HysteresisTypeProperty.Update(hysteresisType);
+				alarm.HysteresisAmplitudeProperty.RawUpdate(hysteresisAmplitude);
 				alarm.TriggerOnGrossValueProperty.Update(triggerOnGrossValue == 0 ? false : true);
 			}
 		}
@@ -1039,15 +1039,15 @@ namespace DrareNo.SETLINE2.Devices
 			regsAlm[0x03] = alarm.RelayLogicProperty.Value ? (byte)01 : (byte)00;
 			regsAlm[0x04] = (byte)alarm.TriggerModeProperty.Value;
 			regsAlm[0x05] = (byte)alarm.HysteresisTypeProperty.Value;
-			regsAlm[0x06] = (byte)((InteractiveDecimal)alarm.OnDelayProperty).Value;
-			regsAlm[0x07] = (byte)((InteractiveDecimal)alarm.OffDelayProperty).Value;
+			regsAlm[0x06] = (byte)alarm.OnDelayProperty.Value;
+			regsAlm[0x07] = (byte)alarm.OffDelayProperty.Value;
 			regsAlm[0x08] = alarm.TriggerOnRuptureProperty.Value ? (byte)01 : (byte)00;
 			regsAlm[0x09] = alarm.TriggerOnGrossValueProperty.Value ? (byte)01 : (byte)00;
 			regsAlm[0x0A] = 0x00;
 			regsAlm[0x0B] = 0x00;
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)alarm.AlarmThreshold1Property).RawValue, regsAlm, 0x0C);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)alarm.AlarmThreshold2Property).RawValue, regsAlm, 0x10);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)alarm.HysteresisAmplitudeProperty).RawValue, regsAlm, 0x14);
+			ModbusToolkit.FloatToBytes((float)alarm.AlarmThreshold1Property.RawValue, regsAlm, 0x0C);
+			ModbusToolkit.FloatToBytes((float)alarm.AlarmThreshold2Property.RawValue, regsAlm, 0x10);
+			ModbusToolkit.FloatToBytes((float)alarm.HysteresisAmplitudeProperty.RawValue, regsAlm, 0x14);
 			WriteRegisters(0x3a + ((alarmId - 1) * 0x0C), 0x0C, regsAlm);
 		}
 
@@ -1085,16 +1085,16 @@ namespace DrareNo.SETLINE2.Devices
 				float lowerOutputLimit = ModbusToolkit.BytesToFloat(regs, 0x18);
 				float higherOutputLimit = ModbusToolkit.BytesToFloat(regs, 0x1C);
 
-				analogOutput.OutputCaliberProperty.Update((int)outputCaliber);
-				((ScalableValue)analogOutput.OutputLowerCaliberProperty).RawUpdate(outputLowerCaliber);
-				((ScalableValue)analogOutput.OutputHigherCaliberProperty).RawUpdate(outputHigherCaliber);
-				((ScalableValue)analogOutput.LowerInputProperty).RawUpdate(lowerInput);
-				((ScalableValue)analogOutput.HigherInputProperty).RawUpdate(higherInput);
+				analogOutput.OutputCaliberProperty.Update(outputCaliber);
+				analogOutput.OutputLowerCaliberProperty.RawUpdate(outputLowerCaliber);
+				analogOutput.OutputHigherCaliberProperty.RawUpdate(outputHigherCaliber);
+				analogOutput.LowerInputProperty.RawUpdate(lowerInput);
+				analogOutput.HigherInputProperty.RawUpdate(higherInput);
 				analogOutput.OutputLimitationProperty.Update(outputLimitationEnabled == 0 ? false : true);
 				analogOutput.MemorizeLastValueProperty.Update(memorizeLastValueEnabled == 0 ? false : true);
 				analogOutput.FallbackValueProperty.RawUpdate((int)fallbackValue);
-				((ScalableValue)analogOutput.LowerOutputLimitProperty).RawUpdate(lowerOutputLimit);
-				((ScalableValue)analogOutput.HigherOutputLimitProperty).RawUpdate(higherOutputLimit);
+				analogOutput.LowerOutputLimitProperty.RawUpdate(lowerOutputLimit);
+				analogOutput.HigherOutputLimitProperty.RawUpdate(higherOutputLimit);
 			}
 		}
 
@@ -1107,15 +1107,15 @@ namespace DrareNo.SETLINE2.Devices
 			byte[] regsOut = new byte[0x20];
 			ZENRETIX_AnalogOutput analogOutput = device.AnalogOutputs[analogOutputId];
 			regsOut[0x00] = (byte)analogOutput.OutputCaliberProperty.Value;
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)analogOutput.OutputLowerCaliberProperty).RawValue, regsOut, 0x04);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)analogOutput.OutputHigherCaliberProperty).RawValue, regsOut, 0x08);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)analogOutput.LowerInputProperty).RawValue, regsOut, 0x0C);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)analogOutput.HigherInputProperty).RawValue, regsOut, 0x10);
+			ModbusToolkit.FloatToBytes((float)analogOutput.OutputLowerCaliberProperty.RawValue, regsOut, 0x04);
+			ModbusToolkit.FloatToBytes((float)analogOutput.OutputHigherCaliberProperty.RawValue, regsOut, 0x08);
+			ModbusToolkit.FloatToBytes((float)analogOutput.LowerInputProperty.RawValue, regsOut, 0x0C);
+			ModbusToolkit.FloatToBytes((float)analogOutput.HigherInputProperty.RawValue, regsOut, 0x10);
 			regsOut[0x14] = analogOutput.OutputLimitationProperty.Value ? (byte)01 : (byte)00;
 			regsOut[0x15] = analogOutput.MemorizeLastValueProperty.Value ? (byte)01 : (byte)00;
-			ModbusToolkit.UShortToBytes((ushort)((ScalableValue)analogOutput.FallbackValueProperty).RawValue, regsOut, 0x16);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)analogOutput.LowerOutputLimitProperty).RawValue, regsOut, 0x18);
-			ModbusToolkit.FloatToBytes((float)((ScalableValue)analogOutput.HigherOutputLimitProperty).RawValue, regsOut, 0x1C);
+			ModbusToolkit.UShortToBytes((ushort)analogOutput.FallbackValueProperty.RawValue, regsOut, 0x16);
+			ModbusToolkit.FloatToBytes((float)analogOutput.LowerOutputLimitProperty.RawValue, regsOut, 0x18);
+			ModbusToolkit.FloatToBytes((float)analogOutput.HigherOutputLimitProperty.RawValue, regsOut, 0x1C);
 			switch (analogOutputId)
 			{
 				case 1: 
@@ -1159,24 +1159,24 @@ namespace DrareNo.SETLINE2.Devices
 			// regs[0x6] à regs[0x08]: Reserved
 			byte alarm1Simulation = regs[0x12];
 			byte autoAbortSim = regs[0x13];
-			device.ModbusAddressProperty.Update((decimal)modbusSlaveAddress);
-			device.ModbusBaudrateProperty.Update((decimal)modbusSlaveSpeed);
+			device.ModbusAddressProperty.Update(modbusSlaveAddress);
+			device.ModbusBaudrateProperty.Update(modbusSlaveSpeed);
 			device.ConfigurationAccessLevelProperty.Update((int)confAccess);
 			// With readAll false only the address, baud rate and access level are refreshed, which
 			// is what WriteEntireConfiguration needs.
 			if(readAll)
 			{
 				device.ConfigurationAccessProperty.Update((int)confAccess2);
-				((ZENRETIX_Input)device.AnalogInput).SimulationEnabledProperty.Update(alarm1Simulation == 0x01 ? true : false);
+				device.AnalogInput.SimulationEnabledProperty.Update(alarm1Simulation == 0x01 ? true : false);
 				device.Hmi.MaintainDisplayProperty.Update(maintainDisplay == 0x01 ? true : false);
-				device.Hmi.DisplayContrastProperty.Update((int)displayContrast);
+				device.Hmi.DisplayContrastProperty.Update(displayContrast);
 				device.AutoAbortSimulationProperty.Update(autoAbortSim == 0x01 ? true : false);
 				// TypeUnite comes from the input block, so the text is only meaningful after
 				// ReadInputConfig has run.
 				if (device.AnalogInput.TypeUnite == 2)
 				{
 					string str = ModbusToolkit.BytesToString(regs, 0x09, 5);
-					((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Update(str.Trim());
+					device.AnalogInput.FormattedValueCustomUnitProperty.Update(str.Trim());
 				}
 			}
 		}
@@ -1203,13 +1203,13 @@ namespace DrareNo.SETLINE2.Devices
 			// Write custom unit string
 			if (device.AnalogInput.TypeUnite == 2)
 			{
-				string temp = ((ZENRETIX_ScalableInput)device.AnalogInput).FormattedValueCustomUnitProperty.Value;
+				string temp = device.AnalogInput.FormattedValueCustomUnitProperty.Value;
 				// The unit is right-aligned in 5 characters, so "kg" is sent as "   kg".
 				string temp2 = temp.PadLeft(5, ' ');
 				byte[] buf = DrareNo.Toolkit.StringToBytes_ASCII(temp2, 5, 5);
 				Array.Copy(buf, 0, regs, 7, 5); //copy 5R to 7 7+5 = 12
 			}
-			regs[0x10] = ((ZENRETIX_Input)device.AnalogInput).SimulationEnabledProperty.Value ? (byte)01 : (byte)00;
+			regs[0x10] = device.AnalogInput.SimulationEnabledProperty.Value ? (byte)01 : (byte)00;
 			regs[0x11] = device.AutoAbortSimulationProperty.Value ? (byte)01 : (byte)00;
 			WriteRegisters(28, 9, regs);
 
@@ -1491,7 +1491,7 @@ namespace DrareNo.SETLINE2.Devices
 			byte[] regs = new byte[device.ModbusRemappingProperty.Size];
 			for (int i = 0; i < regs.Length; i++)
 			{
-				regs[i] = (byte)(decimal)device.ModbusRemappingProperty.GetY(i);
+				regs[i] = (byte)device.ModbusRemappingProperty.GetY(i);
 			}
 			WriteRemappingRegisters(6000, 77, regs);
 		}
