@@ -370,8 +370,8 @@ namespace DrareNo.SETLINE2.Devices
 			}
 			else
 			{
-				string temp = s.PadLeft(5, ' ');
-				byte[] chSpecial = Toolkit.StringToBytes_ASCII(temp, 5, 5);
+				string paddedUnit = s.PadLeft(5, ' ');
+				byte[] chSpecial = Toolkit.StringToBytes_ASCII(paddedUnit, 5, 5);
 				// These are 40 coils, i.e. 5 ASCII bytes, at coil 504 (byte 63).
 				WriteCoils(0x1F8, 0x28, chSpecial); // 40 Bits à l'adresse 504 -> Z19...Z23
 				WriteEightBits(0x02, 0x250);
@@ -471,7 +471,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
-		private void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+		private void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
 		{
 			float alarmThreshold1 = (float)device.Alarms[1].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(alarmThreshold1, 64);
@@ -568,7 +568,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
-		private void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+		private void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
 		{
 			float AlarmThreshold1 = (float)device.Alarms[2].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(AlarmThreshold1, 76);
@@ -687,7 +687,7 @@ namespace DrareNo.SETLINE2.Devices
 			float fmtMinVal = ModbusToolkit.BytesToFloat(regs, 0x04);
 			float fmtMaxVal = ModbusToolkit.BytesToFloat(regs, 0x08);
 			float grsInputVal = ModbusToolkit.BytesToFloat(regs, 0x0C);
-			float simAnalogOut = ModbusToolkit.BytesToFloat(regs, 0x10);
+			float simInputVal = ModbusToolkit.BytesToFloat(regs, 0x10);
 			// The formatted and gross values pass through AlignInputConditions before they are
 			// stored.
 			ZENRETIX_Mapping.AlignInputConditions(device.AnalogInput, ref fmtInputVal, ref grsInputVal);
@@ -695,7 +695,7 @@ namespace DrareNo.SETLINE2.Devices
 			device.AnalogInput.FormattedValueMinimumProperty.RawUpdate(fmtMinVal);
 			device.AnalogInput.FormattedValueMaximumProperty.RawUpdate(fmtMaxVal);
 			device.AnalogInput.MeasuredValueProperty.RawUpdate(grsInputVal);
-			device.AnalogInput.SimulatedValueProperty.RawUpdate(simAnalogOut);
+			device.AnalogInput.SimulatedValueProperty.RawUpdate(simInputVal);
 
 			// Read Alarm & Output Status
 			regs = ReadRegisters(0x0012, 4);
@@ -1152,22 +1152,22 @@ namespace DrareNo.SETLINE2.Devices
 			byte[] regs = ReadRegisters(0x1B, 0x0A);
 			byte modbusSlaveAddress = regs[0x00];
 			byte modbusSlaveSpeed = regs[0x01];
-			byte confAccess = regs[0x02];
-			byte confAccess2 = regs[0x03];
+			byte confAccessLevel = regs[0x02];
+			byte confAccess = regs[0x03];
 			byte maintainDisplay = regs[0x04];
 			byte displayContrast = regs[0x05];
 			// regs[0x6] à regs[0x08]: Reserved
-			byte alarm1Simulation = regs[0x12];
+			byte simulationEnabled = regs[0x12];
 			byte autoAbortSim = regs[0x13];
 			device.ModbusAddressProperty.Update(modbusSlaveAddress);
 			device.ModbusBaudrateProperty.Update(modbusSlaveSpeed);
-			device.ConfigurationAccessLevelProperty.Update((int)confAccess);
+			device.ConfigurationAccessLevelProperty.Update((int)confAccessLevel);
 			// With readAll false only the address, baud rate and access level are refreshed, which
 			// is what WriteEntireConfiguration needs.
 			if(readAll)
 			{
-				device.ConfigurationAccessProperty.Update((int)confAccess2);
-				device.AnalogInput.SimulationEnabledProperty.Update(alarm1Simulation == 0x01 ? true : false);
+				device.ConfigurationAccessProperty.Update((int)confAccess);
+				device.AnalogInput.SimulationEnabledProperty.Update(simulationEnabled == 0x01 ? true : false);
 				device.Hmi.MaintainDisplayProperty.Update(maintainDisplay == 0x01 ? true : false);
 				device.Hmi.DisplayContrastProperty.Update(displayContrast);
 				device.AutoAbortSimulationProperty.Update(autoAbortSim == 0x01 ? true : false);
@@ -1203,10 +1203,10 @@ namespace DrareNo.SETLINE2.Devices
 			// Write custom unit string
 			if (device.AnalogInput.TypeUnite == 2)
 			{
-				string temp = device.AnalogInput.FormattedValueCustomUnitProperty.Value;
+				string customUnit = device.AnalogInput.FormattedValueCustomUnitProperty.Value;
 				// The unit is right-aligned in 5 characters, so "kg" is sent as "   kg".
-				string temp2 = temp.PadLeft(5, ' ');
-				byte[] buf = DrareNo.Toolkit.StringToBytes_ASCII(temp2, 5, 5);
+				string paddedUnit = customUnit.PadLeft(5, ' ');
+				byte[] buf = DrareNo.Toolkit.StringToBytes_ASCII(paddedUnit, 5, 5);
 				Array.Copy(buf, 0, regs, 7, 5); //copy 5R to 7 7+5 = 12
 			}
 			regs[0x10] = device.AnalogInput.SimulationEnabledProperty.Value ? (byte)01 : (byte)00;
@@ -1312,18 +1312,18 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		public override bool WriteRegisters(int address, int quantity, byte[] data, int dataOffset)
 		{
-			foreach (int id in BrokenRegisters)
+			foreach (int brokenRegister in BrokenRegisters)
 			{
-				if (id >= address && id < address + quantity)
+				if (brokenRegister >= address && brokenRegister < address + quantity)
 				{
-					// Write everything until id
-					int quantity2 = id - address;
-					base.WriteRegisters(address, quantity2, data, dataOffset);
-					address += quantity2;
-					quantity -= quantity2;
+					// Write everything until brokenRegister
+					int quantityBefore = brokenRegister - address;
+					base.WriteRegisters(address, quantityBefore, data, dataOffset);
+					address += quantityBefore;
+					quantity -= quantityBefore;
 					// dataOffset counts bytes, two per register, while address and quantity count
 					// registers.
-					dataOffset += quantity2 * 2;
+					dataOffset += quantityBefore * 2;
 
 					// Write bits
 					base.WriteCoils((address * 16) + 0, 8, data, dataOffset + 0);
