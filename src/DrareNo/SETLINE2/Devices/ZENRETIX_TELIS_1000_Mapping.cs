@@ -197,8 +197,8 @@ namespace DrareNo.SETLINE2.Devices
 		}
 		private void ConfigurationAccessLevelProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			byte confAccess = (byte)device.ConfigurationAccessLevelProperty.Index;
-			WriteEightBits(confAccess, 0x1C0);	
+			byte confAccessLevel = (byte)device.ConfigurationAccessLevelProperty.Index;
+			WriteEightBits(confAccessLevel, 0x1C0);	
 		}
 
 		private void ConfigurationAccessProperty_PropertyWritten(object sender, EventArgs args)
