@@ -674,7 +674,7 @@ namespace DrareNo.SETLINE2.Devices
 				output1UnitLabel.Text = u;
 			});
 
-			((SupervOutputPrototype)outputs[0]).UpdateUnit(u);
+			outputs[0].UpdateUnit(u);
 		}
 
 		private void Output2CaliberProperty_PropertyUpdated(Object sender, EventArgs e)
@@ -686,7 +686,7 @@ namespace DrareNo.SETLINE2.Devices
 				output2UnitLabel.Text = u;
 			});
 
-			((SupervOutputPrototype)outputs[1]).UpdateUnit(u);
+			outputs[1].UpdateUnit(u);
 		}
 
 		private void UpdateUnitLabels_ch1(string measured, string displayed)
@@ -734,8 +734,8 @@ namespace DrareNo.SETLINE2.Devices
 				UpdateUnitLabels_ch1(measuredUnit, displayUnit);
 			}
 
-			((SupervInputPrototype)input1Measure).UpdateUnit(measuredUnit);
-			((SupervInputPrototype)input1Display).UpdateUnit(displayUnit);
+			input1Measure.UpdateUnit(measuredUnit);
+			input1Display.UpdateUnit(displayUnit);
 
 			// Alarm charts plot an input's displayed or simulated value, so alarms assigned to
 			// this channel take the display unit. With no alarms the loop does nothing.
@@ -743,7 +743,7 @@ namespace DrareNo.SETLINE2.Devices
 			{
 				if (alarmView.Alarm.AssignedAnalogInput == 1)
 				{
-					((SupervAlarmPrototype)alarmView).UpdateUnit(displayUnit);
+					alarmView.UpdateUnit(displayUnit);
 				}
 			}
 		}
@@ -768,14 +768,14 @@ namespace DrareNo.SETLINE2.Devices
 				UpdateUnitLabels_ch2(measuredUnit, displayUnit);
 			}
 
-			((SupervInputPrototype)input2Measure).UpdateUnit(measuredUnit);
-			((SupervInputPrototype)input2Display).UpdateUnit(displayUnit);
+			input2Measure.UpdateUnit(measuredUnit);
+			input2Display.UpdateUnit(displayUnit);
 
 			foreach (SupervAlarmPrototype alarmView in alarms)
 			{
 				if (alarmView.Alarm.AssignedAnalogInput == 2)
 				{
-					((SupervAlarmPrototype)alarmView).UpdateUnit(displayUnit);
+					alarmView.UpdateUnit(displayUnit);
 				}
 			}
 		}
@@ -929,31 +929,31 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			if (telis.MaxAnalogInputs >= 1)
 			{
-				((SupervInputPrototype)input1Measure).UpdateValue(mesurePhysiqueTextBox);
+				input1Measure.UpdateValue(mesurePhysiqueTextBox);
 				// The display view fills the value, minimum and maximum boxes from one update.
 				input1Display.UpdateValue(valeurAffichageTextBox, minAffichageTextBox, maxAffichageTextBox);
 			}
 
 			if (telis.MaxAnalogInputs >= 2)
 			{
-				((SupervInputPrototype)input2Measure).UpdateValue(mesurePhysiqueTextBox_ch2);
+				input2Measure.UpdateValue(mesurePhysiqueTextBox_ch2);
 				input2Display.UpdateValue(valeurAffichageTextBox_ch2, minAffichageTextBox_ch2, maxAffichageTextBox_ch2);
 			}
 
 			if (telis.MaxAnalogInputs >= 3)
 			{
-				((SupervInputPrototype)input3Measure).UpdateValue(mesurePhysiqueTextBox_ch3);
+				input3Measure.UpdateValue(mesurePhysiqueTextBox_ch3);
 				input3Display.UpdateValue(valeurAffichageTextBox_ch3, minAffichageTextBox_ch3, maxAffichageTextBox_ch3);
 			}
 
 			if (telis.AnalogOutputsCount >= 1)
 			{
-				((SupervOutputPrototype)outputs[0]).UpdateValue(output1TextBox);
+				outputs[0].UpdateValue(output1TextBox);
 			}
 
 			if (telis.AnalogOutputsCount >= 2)
 			{
-				((SupervOutputPrototype)outputs[1]).UpdateValue(output2TextBox);
+				outputs[1].UpdateValue(output2TextBox);
 			}
 		}
 
@@ -965,30 +965,30 @@ namespace DrareNo.SETLINE2.Devices
 
 			if (telis.MaxAnalogInputs >= 1)
 			{
-				((SupervInputPrototype)input1Measure).Start(period_s, window);
-				((SupervInputPrototype)input1Display).Start(period_s, window);
+				input1Measure.Start(period_s, window);
+				input1Display.Start(period_s, window);
 			}
 
 			if (telis.MaxAnalogInputs >= 2)
 			{
-				((SupervInputPrototype)input2Measure).Start(period_s, window);
-				((SupervInputPrototype)input2Display).Start(period_s, window);
+				input2Measure.Start(period_s, window);
+				input2Display.Start(period_s, window);
 			}
 
 			if (telis.MaxAnalogInputs >= 3)
 			{
-				((SupervInputPrototype)input3Measure).Start(period_s, window);
-				((SupervInputPrototype)input3Display).Start(period_s, window);
+				input3Measure.Start(period_s, window);
+				input3Display.Start(period_s, window);
 			}
 
 			foreach (SupervAlarmPrototype view in alarms)
 			{
-				((SupervAlarmPrototype)view).Start(period_s, window);
+				view.Start(period_s, window);
 			}
 
 			foreach (SupervOutputPrototype view in outputs)
 			{
-				((SupervOutputPrototype)view).Start(period_s, window);
+				view.Start(period_s, window);
 			}
 		}
 
@@ -999,30 +999,30 @@ namespace DrareNo.SETLINE2.Devices
 
 			if (telis.MaxAnalogInputs >= 1)
 			{
-				((SupervInputPrototype)input1Measure).Clear();
-				((SupervInputPrototype)input1Display).Clear();
+				input1Measure.Clear();
+				input1Display.Clear();
 			}
 
 			if (telis.MaxAnalogInputs >= 2)
 			{
-				((SupervInputPrototype)input2Measure).Clear();
-				((SupervInputPrototype)input2Display).Clear();
+				input2Measure.Clear();
+				input2Display.Clear();
 			}
 
 			if (telis.MaxAnalogInputs >= 3)
 			{
-				((SupervInputPrototype)input3Measure).Clear();
-				((SupervInputPrototype)input3Display).Clear();
+				input3Measure.Clear();
+				input3Display.Clear();
 			}
 
 			foreach (SupervAlarmPrototype view in alarms)
 			{
-				((SupervAlarmPrototype)view).Clear();
+				view.Clear();
 			}
 
 			foreach (SupervOutputPrototype view in outputs)
 			{
-				((SupervOutputPrototype)view).Clear();
+				view.Clear();
 			}
 		}
 
@@ -1038,30 +1038,30 @@ namespace DrareNo.SETLINE2.Devices
 
 			if (telis.MaxAnalogInputs >= 1)
 			{
-				((SupervInputPrototype)input1Measure).BreakChart(ts);
-				((SupervInputPrototype)input1Display).BreakChart(ts);
+				input1Measure.BreakChart(ts);
+				input1Display.BreakChart(ts);
 			}
 
 			if (telis.MaxAnalogInputs >= 2)
 			{
-				((SupervInputPrototype)input2Measure).BreakChart(ts);
-				((SupervInputPrototype)input2Display).BreakChart(ts);
+				input2Measure.BreakChart(ts);
+				input2Display.BreakChart(ts);
 			}
 
 			if (telis.MaxAnalogInputs >= 3)
 			{
-				((SupervInputPrototype)input3Measure).BreakChart(ts);
-				((SupervInputPrototype)input3Display).BreakChart(ts);
+				input3Measure.BreakChart(ts);
+				input3Display.BreakChart(ts);
 			}
 
 			foreach (SupervAlarmPrototype alarmView in alarms)
 			{
-				((SupervAlarmPrototype)alarmView).BreakChart(ts);	
+				alarmView.BreakChart(ts);	
 			}
 
 			foreach (SupervOutputPrototype outputView in outputs)
 			{
-				((SupervOutputPrototype)outputView).BreakChart(ts);
+				outputView.BreakChart(ts);
 			}
 		}
 
@@ -1074,30 +1074,30 @@ namespace DrareNo.SETLINE2.Devices
 
 			if (telis.MaxAnalogInputs >= 1)
 			{
-				((SupervInputPrototype)input1Measure).UpdateChart(ts);
-				((SupervInputPrototype)input1Display).UpdateChart(ts);
+				input1Measure.UpdateChart(ts);
+				input1Display.UpdateChart(ts);
 			}
 
 			if (telis.MaxAnalogInputs >= 2)
 			{
-				((SupervInputPrototype)input2Measure).UpdateChart(ts);
-				((SupervInputPrototype)input2Display).UpdateChart(ts);
+				input2Measure.UpdateChart(ts);
+				input2Display.UpdateChart(ts);
 			}
 
 			if (telis.MaxAnalogInputs >= 3)
 			{
-				((SupervInputPrototype)input3Measure).UpdateChart(ts);
-				((SupervInputPrototype)input3Display).UpdateChart(ts);
+				input3Measure.UpdateChart(ts);
+				input3Display.UpdateChart(ts);
 			}
 
 			foreach (SupervAlarmPrototype alarmView in alarms)
 			{
-				((SupervAlarmPrototype)alarmView).UpdateChart(ts);
+				alarmView.UpdateChart(ts);
 			}
 
 			foreach (SupervOutputPrototype outputView in outputs)
 			{
-				((SupervOutputPrototype)outputView).UpdateChart(ts);
+				outputView.UpdateChart(ts);
 			}
 		}
 
@@ -1257,7 +1257,7 @@ namespace DrareNo.SETLINE2.Devices
 				// Absolute time is the start time plus the relative seconds. A relative time of 75
 				// gives a time 1 min 15 s after the start.
 				DateTime absoluteTime = new DateTime(startTime.Ticks);
-				absoluteTime = absoluteTime.AddSeconds((double)(double)relativeTime);
+				absoluteTime = absoluteTime.AddSeconds((double)relativeTime);
 				values.SetValue("abs_time", absoluteTime.ToString());
 
 				if (telis.MaxAnalogInputs >= 1)
