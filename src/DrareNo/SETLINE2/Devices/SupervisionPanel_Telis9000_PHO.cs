@@ -1329,14 +1329,13 @@ namespace DrareNo.SETLINE2.Devices
 		private void taring_ch1_button_Click(object sender, EventArgs e)
 		{
 			// Taring subtracts the current displayed value from the offset. For example, a display
-			// of 12.5 with an offset of 2 writes an offset of -10.5. The cast needs the formatted
-			// value property to be an InteractiveDecimal.
-			telis.AnalogInputs[1].Offset -= ((DrareNo.SETLINE2.InteractiveDecimal)telis.AnalogInputs[1].FormattedValueProperty).Value;
+			// of 12.5 with an offset of 2 writes an offset of -10.5.
+			telis.AnalogInputs[1].Offset -= telis.AnalogInputs[1].FormattedValueProperty.Value;
 		}
 
 		private void taring_ch2_button_Click(object sender, EventArgs e)
 		{
-			telis.AnalogInputs[2].Offset -= ((DrareNo.SETLINE2.InteractiveDecimal)telis.AnalogInputs[2].FormattedValueProperty).Value;
+			telis.AnalogInputs[2].Offset -= telis.AnalogInputs[2].FormattedValueProperty.Value;
 		}
 
 		protected override void OnLoad()
@@ -1360,10 +1359,10 @@ namespace DrareNo.SETLINE2.Devices
 			// runs, not when it is queued.
 			BeginInvoke((MethodInvoker)delegate
 			{
-				taring_ch1_button.Visible = ((DrareNo.SETLINE2.InteractiveProperty)telis.AnalogInputs[1].FormattedValueOffsetProperty).IsSupported;
+				taring_ch1_button.Visible = telis.AnalogInputs[1].FormattedValueOffsetProperty.IsSupported;
 				// Taring is allowed only when the offset can be written and the current displayed
 				// value is valid. An invalid reading would otherwise be folded into the offset.
-				taring_ch1_button.Enabled = (false == ((DrareNo.SETLINE2.InteractiveProperty)telis.AnalogInputs[1].FormattedValueOffsetProperty).IsReadOnly) && ((DrareNo.SETLINE2.InteractiveProperty)telis.AnalogInputs[1].FormattedValueProperty).Valid;
+				taring_ch1_button.Enabled = (false == telis.AnalogInputs[1].FormattedValueOffsetProperty.IsReadOnly) && telis.AnalogInputs[1].FormattedValueProperty.Valid;
 			});
 		}
 
@@ -1371,8 +1370,8 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			BeginInvoke((MethodInvoker)delegate
 			{
-				taring_ch2_button.Visible = ((DrareNo.SETLINE2.InteractiveProperty)telis.AnalogInputs[2].FormattedValueOffsetProperty).IsSupported;
-				taring_ch2_button.Enabled = (false == ((DrareNo.SETLINE2.InteractiveProperty)telis.AnalogInputs[2].FormattedValueOffsetProperty).IsReadOnly) && ((DrareNo.SETLINE2.InteractiveProperty)telis.AnalogInputs[2].FormattedValueProperty).Valid;
+				taring_ch2_button.Visible = telis.AnalogInputs[2].FormattedValueOffsetProperty.IsSupported;
+				taring_ch2_button.Enabled = (false == telis.AnalogInputs[2].FormattedValueOffsetProperty.IsReadOnly) && telis.AnalogInputs[2].FormattedValueProperty.Valid;
 			});
 		}
 
