@@ -170,11 +170,11 @@ namespace DrareNo.SETLINE2.Devices
             // this method returns. The unit is read first, so the queued delegate does not query
             // the device again.
             this.output1UnitLabel.BeginInvoke
-                (new System.Windows.Forms.MethodInvoker((System.Action)(() =>
+                (new System.Windows.Forms.MethodInvoker(() =>
                     {
                         this.output1UnitLabel.Text = unit;
                     }
-                )));
+                ));
             // outputs is zero-based while AnalogOutputs is one-based, so output 1 is outputs[0].
             this.outputs[0].UpdateUnit(unit);
         }
@@ -184,11 +184,11 @@ namespace DrareNo.SETLINE2.Devices
             string unit = this.telis.AnalogOutputs[2].CaliberUnit;
 
             this.output2UnitLabel.BeginInvoke
-                (new System.Windows.Forms.MethodInvoker((System.Action)(() =>
+                (new System.Windows.Forms.MethodInvoker(() =>
                     {
                         this.output2UnitLabel.Text = unit;
                     }
-                )));
+                ));
             this.outputs[1].UpdateUnit(unit);
         }
 
@@ -665,17 +665,16 @@ namespace DrareNo.SETLINE2.Devices
         {
             if(this.telis.MaxAnalogInputs >= 1)
             {
-                // The cast goes through object because the element type of AnalogInputs does not
-                // convert statically to the concrete channel interface. If the instance at index 1
-                // is not an ZENRETIX_TELIS_9000_AI, this throws InvalidCastException.
-                var ai = (ZENRETIX_TELIS_9000_AI)(object)this.telis.AnalogInputs[1];
+                // If the instance at index 1 is not an ZENRETIX_TELIS_9000_AI, this throws
+                // InvalidCastException.
+                var ai = (ZENRETIX_TELIS_9000_AI)this.telis.AnalogInputs[1];
                 this.input1Measure = new Input1MeasurePrototype(ai.MeasuredValueProperty);
                 this.input1Display = new Input1DisplayPrototype(ai);
             }
 
             if(this.telis.MaxAnalogInputs >= 2)
             {
-                var ai2 = (ZENRETIX_TELIS_9000_AI2)(object)this.telis.AnalogInputs[2];
+                var ai2 = (ZENRETIX_TELIS_9000_AI2)this.telis.AnalogInputs[2];
                 this.input2Measure = new Input2MeasurePrototype(ai2.MeasuredValueProperty);
                 this.input2Display = new Input2DisplayPrototype(ai2);
             }
@@ -686,7 +685,7 @@ namespace DrareNo.SETLINE2.Devices
                 // Index 3 holds the calculated channel, not a third physical input, so it is cast
                 // to the CALC interface. Its display chart is built from the three formatted
                 // properties rather than from the channel object.
-                var calc = (ZENRETIX_TELIS_9000_CALC)(object)this.telis.AnalogInputs[3];
+                var calc = (ZENRETIX_TELIS_9000_CALC)this.telis.AnalogInputs[3];
                 this.input3Measure = new Input3MeasurePrototype(calc.MeasuredValueProperty);
                 this.input3Display = new Input3DisplayPrototype(calc.FormattedValueProperty, calc.FormattedValueMinimumProperty, calc.FormattedValueMaximumProperty);
             }
