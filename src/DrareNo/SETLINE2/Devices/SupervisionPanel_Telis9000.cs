@@ -17,11 +17,11 @@ namespace DrareNo.SETLINE2.Devices
         /// </summary>
         protected static readonly TRANSLATIONS.Trad m_traduction = new TRANSLATIONS.Trad(System.Threading.Thread.CurrentThread.CurrentUICulture);
 
-        public SupervisionPanel_Telis9000(ZENRETIX_TELIS_9000_A x) :
+        public SupervisionPanel_Telis9000(ZENRETIX_TELIS_9000_A device) :
 
-            base(x)
+            base(device)
         {
-            this.telis = x;
+            this.telis = device;
             // InitializeComponent must run before InitializeCharts, because InitializeCharts sets
             // Visible on designer-created controls such as alarme12Panel and the output
             // separators.
@@ -332,13 +332,13 @@ namespace DrareNo.SETLINE2.Devices
             /// A null or empty unit is replaced with the translated generic display text, so the
             /// chart axis never shows a blank unit.
             /// </summary>
-            public override void UpdateUnit(string u)
+            public override void UpdateUnit(string unit)
             {
-                if(string.IsNullOrEmpty(u))
+                if(string.IsNullOrEmpty(unit))
                 {
-                    u = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
+                    unit = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
                 }
-                base.UpdateUnit(u);
+                base.UpdateUnit(unit);
             }
 
             protected override string ReportKey { get { return "formatted_value"; } }
@@ -402,13 +402,13 @@ namespace DrareNo.SETLINE2.Devices
                 this.minMaxBand.Brush = new System.Drawing.SolidBrush(ZENRETIX_TELIS_Const.SecondaryColor);
             }
 
-            public override void UpdateUnit(string u)
+            public override void UpdateUnit(string unit)
             {
-                if(string.IsNullOrEmpty(u))
+                if(string.IsNullOrEmpty(unit))
                 {
-                    u = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
+                    unit = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
                 }
-                base.UpdateUnit(u);
+                base.UpdateUnit(unit);
             }
 
             protected override string ReportKey { get { return "formatted_value_ch2"; } }
@@ -464,13 +464,13 @@ namespace DrareNo.SETLINE2.Devices
                 this.minMaxBand.Brush = new System.Drawing.SolidBrush(ZENRETIX_TELIS_Const.SecondaryColor);
             }
 
-            public override void UpdateUnit(string u)
+            public override void UpdateUnit(string unit)
             {
-                if(string.IsNullOrEmpty(u))
+                if(string.IsNullOrEmpty(unit))
                 {
-                    u = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
+                    unit = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
                 }
-                base.UpdateUnit(u);
+                base.UpdateUnit(unit);
             }
 
             protected override string ReportKey { get { return "calculated_value"; } }
@@ -1097,9 +1097,9 @@ namespace DrareNo.SETLINE2.Devices
                 // is the start plus the relative seconds; for example, a start of 10:00:00 with t
                 // = 90 gives 10:01:30. It is written in the current culture, while rel_time uses
                 // the invariant culture.
-                System.DateTime ct = new System.DateTime(startTime.Ticks);
-                ct = ct.AddSeconds((double)t);
-                historicRow.SetValue("abs_time", ct.ToString());
+                System.DateTime absoluteTime = new System.DateTime(startTime.Ticks);
+                absoluteTime = absoluteTime.AddSeconds((double)t);
+                historicRow.SetValue("abs_time", absoluteTime.ToString());
                 if(this.telis.MaxAnalogInputs >= 1)
                 {
                     this.input1Measure.UpdateReport(historicRow, i);

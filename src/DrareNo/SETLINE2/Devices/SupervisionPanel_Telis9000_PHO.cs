@@ -112,16 +112,16 @@ namespace DrareNo.SETLINE2.Devices
 				this.minMaxBand.Brush = new SolidBrush(ZENRETIX_TELIS_Const.SecondaryColor);
 			}
 
-			public override void UpdateUnit(string u)
+			public override void UpdateUnit(string unit)
 			{
 				// An empty or null unit falls back to the translated ZENRETIX_DISPLAY text, so the
 				// chart never gets an empty unit.
-				if (String.IsNullOrEmpty(u))
+				if (String.IsNullOrEmpty(unit))
 				{
-					u = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
+					unit = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
 				}
 
-				base.UpdateUnit(u);
+				base.UpdateUnit(unit);
 			}
 
 			/// <summary>
@@ -208,14 +208,14 @@ namespace DrareNo.SETLINE2.Devices
 				this.minMaxBand.Brush = new SolidBrush(ZENRETIX_TELIS_Const.SecondaryColor);
 			}
 
-			public override void UpdateUnit(string u)
+			public override void UpdateUnit(string unit)
 			{
-				if (String.IsNullOrEmpty(u))
+				if (String.IsNullOrEmpty(unit))
 				{
-					u = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
+					unit = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
 				}
 
-				base.UpdateUnit(u);
+				base.UpdateUnit(unit);
 			}
 
 			/// <summary>
@@ -289,14 +289,14 @@ namespace DrareNo.SETLINE2.Devices
 				this.minMaxBand.Brush = new SolidBrush(ZENRETIX_TELIS_Const.SecondaryColor);
 			}
 
-			public override void UpdateUnit(string u)
+			public override void UpdateUnit(string unit)
 			{
-				if (String.IsNullOrEmpty(u))
+				if (String.IsNullOrEmpty(unit))
 				{
-					u = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
+					unit = TRANSLATIONS.Trad.GetString("ZENRETIX_DISPLAY");
 				}
 
-				base.UpdateUnit(u);
+				base.UpdateUnit(unit);
 			}
 
 			/// <summary>
@@ -530,10 +530,10 @@ namespace DrareNo.SETLINE2.Devices
 
 		#endregion
 
-		public SupervisionPanel_Telis9000_PHO(ZENRETIX_TELIS_9000_PHO_A x) : base(x)
+		public SupervisionPanel_Telis9000_PHO(ZENRETIX_TELIS_9000_PHO_A device) : base(device)
 		{
 			// InitializeCharts reads telis, so it is assigned first.
-			telis = x;
+			telis = device;
 			// Controls must exist before InitializeCharts, which sets panel and separator
 			// visibility.
 			InitializeComponent();
@@ -665,28 +665,28 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			// The unit is read once, so the label set later and the chart unit set now show the
 			// same string.
-			string u = telis.AnalogOutputs[1].CaliberUnit;
+			string unit = telis.AnalogOutputs[1].CaliberUnit;
 
 			// Label text is posted to the UI thread. The chart unit below is updated
 			// synchronously.
 			output1UnitLabel.BeginInvoke((MethodInvoker)delegate
 			{
-				output1UnitLabel.Text = u;
+				output1UnitLabel.Text = unit;
 			});
 
-			outputs[0].UpdateUnit(u);
+			outputs[0].UpdateUnit(unit);
 		}
 
 		private void Output2CaliberProperty_PropertyUpdated(Object sender, EventArgs e)
 		{
-			string u = telis.AnalogOutputs[2].CaliberUnit;
+			string unit = telis.AnalogOutputs[2].CaliberUnit;
 
 			output2UnitLabel.BeginInvoke((MethodInvoker)delegate
 			{
-				output2UnitLabel.Text = u;
+				output2UnitLabel.Text = unit;
 			});
 
-			outputs[1].UpdateUnit(u);
+			outputs[1].UpdateUnit(unit);
 		}
 
 		private void UpdateUnitLabels_ch1(string measured, string displayed)
