@@ -81,7 +81,7 @@ using System;
             }
             set
             {
-                WriteOrUpdate(AnalogInputsCountProperty, (decimal)value);
+                WriteOrUpdate(AnalogInputsCountProperty, value);
             }
         }
 

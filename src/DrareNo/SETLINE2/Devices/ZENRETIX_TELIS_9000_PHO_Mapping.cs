@@ -562,27 +562,27 @@ namespace DrareNo.SETLINE2.Devices
 
 		void ch1_FormattedValueHigherLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInput.FormattedValueHigherLimitProperty.RawValue;
+			float val = (float)device.AnalogInput.FormattedValueHigherLimitProperty.RawValue;
 			WriteOneFloat(val, 40);
 		}
 
 		void ch2_FormattedValueHigherLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			ZENRETIX_TELIS_9000_AI2 ch2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-			float val = (float)(float)ch2.FormattedValueHigherLimitProperty.RawValue;
+			float val = (float)ch2.FormattedValueHigherLimitProperty.RawValue;
 			WriteOneFloat(val, 57);
 		}
 
 		void ch1_FormattedValueLowerLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInput.FormattedValueLowerLimitProperty.RawValue;
+			float val = (float)device.AnalogInput.FormattedValueLowerLimitProperty.RawValue;
 			WriteOneFloat(val, 38);
 		}
 
 		void ch2_FormattedValueLowerLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			ZENRETIX_TELIS_9000_AI2 ch2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-			float val = (float)(float)ch2.FormattedValueLowerLimitProperty.RawValue;
+			float val = (float)ch2.FormattedValueLowerLimitProperty.RawValue;
 			WriteOneFloat(val, 55);
 		}
 
@@ -593,7 +593,7 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		void ch1_MeasuredValueHigherCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue;
+			float val = (float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue;
 			WriteOneFloat(val, 36);
 
 			if (device.AnalogInput.Caliber.IsSpecial)
@@ -601,15 +601,15 @@ namespace DrareNo.SETLINE2.Devices
 				if (device.AnalogInput.Caliber.Unit == "mV")
 				{
 					device.AnalogOutputs[1].OutputHigherCaliberProperty.Write(
-										  (float)(float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / (float)10);
-					device.AnalogOutputs[1].OutputLowerCaliberProperty.Write((float)(float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / (float)10);
+										  (float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / 10);
+					device.AnalogOutputs[1].OutputLowerCaliberProperty.Write((float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / 10);
 				}
 				else if (device.AnalogInput.Caliber.Unit == "V")
 				{
 					device.AnalogOutputs[1].OutputHigherCaliberProperty.Write(
-										  (float)(float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / (float)100);
+										  (float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / 100);
 					device.AnalogOutputs[1].OutputLowerCaliberProperty.Write(
-										  (float)(float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / (float)100);
+										  (float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / 100);
 				}
 			}
 		}
@@ -617,7 +617,7 @@ namespace DrareNo.SETLINE2.Devices
 		void ch2_MeasuredValueHigherCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			ZENRETIX_TELIS_9000_AI2 ch2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-			float val = (float)(float)ch2.MeasuredValueHigherCaliberProperty.RawValue;
+			float val = (float)ch2.MeasuredValueHigherCaliberProperty.RawValue;
 			WriteOneFloat(val, 53);
 		}
 
@@ -627,7 +627,7 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		void ch1_MeasuredValueLowerCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue;
+			float val = (float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue;
 			WriteOneFloat(val, 34);
 
 			if (device.AnalogInput.Caliber.IsSpecial)
@@ -635,15 +635,15 @@ namespace DrareNo.SETLINE2.Devices
 				if (device.AnalogInput.Caliber.Unit == "mV")
 				{
 					device.AnalogOutputs[1].OutputHigherCaliberProperty.Write(
-										  (float)(float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / (float)10);
-					device.AnalogOutputs[1].OutputLowerCaliberProperty.Write((float)(float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / (float)10);
+										  (float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / 10);
+					device.AnalogOutputs[1].OutputLowerCaliberProperty.Write((float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / 10);
 				}
 				else if (device.AnalogInput.Caliber.Unit == "V")
 				{
 					device.AnalogOutputs[1].OutputHigherCaliberProperty.Write(
-										  (float)(float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / (float)100);
+										  (float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue / 100);
 					device.AnalogOutputs[1].OutputLowerCaliberProperty.Write(
-										  (float)(float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / (float)100);
+										  (float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue / 100);
 				}
 			}
 		}
@@ -651,33 +651,33 @@ namespace DrareNo.SETLINE2.Devices
 		void ch2_MeasuredValueLowerCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			ZENRETIX_TELIS_9000_AI2 ch2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-			float val = (float)(float)ch2.MeasuredValueLowerCaliberProperty.RawValue;
+			float val = (float)ch2.MeasuredValueLowerCaliberProperty.RawValue;
 			WriteOneFloat(val, 51);
 		}
 
 		void ch1_FormattedValueOffsetProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInput.FormattedValueOffsetProperty.RawValue;
+			float val = (float)device.AnalogInput.FormattedValueOffsetProperty.RawValue;
 			WriteOneFloat(val, 44);
 		}
 
 		void ch2_FormattedValueOffsetProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			ZENRETIX_TELIS_9000_AI2 ch2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-			float val = (float)(float)ch2.FormattedValueOffsetProperty.RawValue;
+			float val = (float)ch2.FormattedValueOffsetProperty.RawValue;
 			WriteOneFloat(val, 61);
 		}
 
 		void ch1_FormattedValueCutOffProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInput.CutOffValueProperty.RawValue;
+			float val = (float)device.AnalogInput.CutOffValueProperty.RawValue;
 			WriteOneFloat(val, 42);
 		}
 
 		void ch2_FormattedValueCutOffProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			ZENRETIX_TELIS_9000_AI2 ch2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-			float val = (float)(float)ch2.CutOffValueProperty.RawValue;
+			float val = (float)ch2.CutOffValueProperty.RawValue;
 			WriteOneFloat(val, 59);
 		}
 
@@ -696,13 +696,13 @@ namespace DrareNo.SETLINE2.Devices
 
 		void ch1_SimulatedValueProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInputs[1].SimulatedValueProperty.RawValue;
+			float val = (float)device.AnalogInputs[1].SimulatedValueProperty.RawValue;
 			WriteOneFloat(val, 97);
 		}
 
 		void ch2_SimulatedValueProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogInputs[2].SimulatedValueProperty.RawValue;
+			float val = (float)device.AnalogInputs[2].SimulatedValueProperty.RawValue;
 			WriteOneFloat(val, 93);
 		}
 
@@ -748,7 +748,7 @@ namespace DrareNo.SETLINE2.Devices
 
 		void AL1_HysteresisAmplitudeProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.Alarms[1].HysteresisAmplitudeProperty.RawValue;
+			float val = (float)device.Alarms[1].HysteresisAmplitudeProperty.RawValue;
 			WriteOneFloat(val, 138);
 		}
 
@@ -825,7 +825,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			if (device.Alarms[1].MemorizedAlarmStateProperty.Value == false)
 			{
-				byte data = (byte)(1);
+				byte data = 1;
                 WriteEightBits(data, 1312);
 			}
 		}
@@ -903,7 +903,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			if (device.Alarms[2].MemorizedAlarmStateProperty.Value == false)
 			{
-				byte data = (byte)(2);
+				byte data = 2;
                 WriteEightBits(data, 1312);
 			}
 		}
@@ -924,7 +924,7 @@ namespace DrareNo.SETLINE2.Devices
 
 		void AL2_HysteresisAmplitudeProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.Alarms[2].HysteresisAmplitudeProperty.RawValue;
+			float val = (float)device.Alarms[2].HysteresisAmplitudeProperty.RawValue;
 			WriteOneFloat(val, 149);
 		}
 
@@ -993,7 +993,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			if (device.Alarms[3].MemorizedAlarmStateProperty.Value == false)
 			{
-				byte data = (byte)(3);
+				byte data = 3;
 				WriteEightBits(data, 1312);
 			}
 		}
@@ -1014,7 +1014,7 @@ namespace DrareNo.SETLINE2.Devices
 
 		void AL3_HysteresisAmplitudeProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.Alarms[3].HysteresisAmplitudeProperty.RawValue;
+			float val = (float)device.Alarms[3].HysteresisAmplitudeProperty.RawValue;
 			WriteOneFloat(val, 160);
 		}
 
@@ -1083,7 +1083,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			if (device.Alarms[4].MemorizedAlarmStateProperty.Value == false)
 			{
-				byte data = (byte)(4);
+				byte data = 4;
                 WriteEightBits(data, 1312);
 			}
 		}
@@ -1104,7 +1104,7 @@ namespace DrareNo.SETLINE2.Devices
 
 		void AL4_HysteresisAmplitudeProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.Alarms[4].HysteresisAmplitudeProperty.RawValue;
+			float val = (float)device.Alarms[4].HysteresisAmplitudeProperty.RawValue;
 			WriteOneFloat(val, 171);
 		}
 
@@ -1150,34 +1150,34 @@ namespace DrareNo.SETLINE2.Devices
 
 		void AO1_LowerOutputLimitProperty_PropertyWritten(object sender, EventArgs args) // 110
 		{
-			float val = (float)(float)device.AnalogOutputs[1].LowerOutputLimitProperty.RawValue;
+			float val = (float)device.AnalogOutputs[1].LowerOutputLimitProperty.RawValue;
 			WriteOneFloat(val, 110);
 		}
 
 		void AO1_HigherOutputLimitProperty_PropertyWritten(object sender, EventArgs args) // 112
 		{
-			float val = (float)(float)device.AnalogOutputs[1].HigherOutputLimitProperty.RawValue;
+			float val = (float)device.AnalogOutputs[1].HigherOutputLimitProperty.RawValue;
 			WriteOneFloat(val, 112);
 		}
 
 		void AO1_HigherInputProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[1].HigherInputProperty.RawValue, 106); // 106
+			WriteOneFloat((float)device.AnalogOutputs[1].HigherInputProperty.RawValue, 106); // 106
 		}
 
 		void AO1_LowerInputProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[1].LowerInputProperty.RawValue, 104); // 104
+			WriteOneFloat((float)device.AnalogOutputs[1].LowerInputProperty.RawValue, 104); // 104
 		}
 
 		void AO1_OutputLowerCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[1].OutputLowerCaliberProperty.RawValue, 100);
+			WriteOneFloat((float)device.AnalogOutputs[1].OutputLowerCaliberProperty.RawValue, 100);
 		}
 
 		void AO1_OutputHigherCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[1].OutputHigherCaliberProperty.RawValue, 102);
+			WriteOneFloat((float)device.AnalogOutputs[1].OutputHigherCaliberProperty.RawValue, 102);
 		}
 
 		void AO2_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
@@ -1214,34 +1214,34 @@ namespace DrareNo.SETLINE2.Devices
 
 		void AO2_LowerOutputLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogOutputs[2].LowerOutputLimitProperty.RawValue;
+			float val = (float)device.AnalogOutputs[2].LowerOutputLimitProperty.RawValue;
 			WriteOneFloat(val, 110 + 15);
 		}
 
 		void AO2_HigherOutputLimitProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			float val = (float)(float)device.AnalogOutputs[2].HigherOutputLimitProperty.RawValue;
+			float val = (float)device.AnalogOutputs[2].HigherOutputLimitProperty.RawValue;
 			WriteOneFloat(val, 112 + 15);
 		}
 
 		void AO2_HigherInputProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[2].HigherInputProperty.RawValue, 106 + 15);
+			WriteOneFloat((float)device.AnalogOutputs[2].HigherInputProperty.RawValue, 106 + 15);
 		}
 
 		void AO2_LowerInputProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[2].LowerInputProperty.RawValue, 104 + 15);
+			WriteOneFloat((float)device.AnalogOutputs[2].LowerInputProperty.RawValue, 104 + 15);
 		}
 
 		void AO2_OutputLowerCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[2].OutputLowerCaliberProperty.RawValue, 100 + 15);
+			WriteOneFloat((float)device.AnalogOutputs[2].OutputLowerCaliberProperty.RawValue, 100 + 15);
 		}
 
 		void AO2_OutputHigherCaliberProperty_PropertyWritten(object sender, EventArgs args)
 		{
-			WriteOneFloat((float)(float)device.AnalogOutputs[2].OutputHigherCaliberProperty.RawValue, 102 + 15);
+			WriteOneFloat((float)device.AnalogOutputs[2].OutputHigherCaliberProperty.RawValue, 102 + 15);
 		}
 
 		void TagProperty_PropertyWritten(object sender, EventArgs e)
@@ -1479,7 +1479,7 @@ namespace DrareNo.SETLINE2.Devices
 			device.Identity.AlarmsCountProperty.Update(analog_alarms);
 			device.Identity.AnalogOutputsCountProperty.Update(analog_outs);
 
-			device.Identity.FirmwareIndexProperty.Update((decimal)FirmwareVersion);
+			device.Identity.FirmwareIndexProperty.Update(FirmwareVersion);
 			// The firmware byte encodes major*100 + minor. For example, 123 is shown as "1.23" and
 			// 5 as "0.05".
 			int major = FirmwareVersion / 100;
@@ -1693,14 +1693,14 @@ namespace DrareNo.SETLINE2.Devices
             config1[12] = device.AnalogInput.CutOffEnabledProperty.Value ? (byte)1 : (byte)0;
             config1[13] = (byte)device.AnalogInput.FormattedValueFilterProperty.Value;
 
-            ModbusToolkit.FloatToBytes((float)(float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue, config1, 14);
-            ModbusToolkit.FloatToBytes((float)(float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue, config1, 18);
+            ModbusToolkit.FloatToBytes((float)device.AnalogInput.MeasuredValueLowerCaliberProperty.RawValue, config1, 14);
+            ModbusToolkit.FloatToBytes((float)device.AnalogInput.MeasuredValueHigherCaliberProperty.RawValue, config1, 18);
 
-            ModbusToolkit.FloatToBytes((float)(float)device.AnalogInput.FormattedValueLowerLimitProperty.RawValue, config1, 22);
-            ModbusToolkit.FloatToBytes((float)(float)device.AnalogInput.FormattedValueHigherLimitProperty.RawValue, config1, 26);
+            ModbusToolkit.FloatToBytes((float)device.AnalogInput.FormattedValueLowerLimitProperty.RawValue, config1, 22);
+            ModbusToolkit.FloatToBytes((float)device.AnalogInput.FormattedValueHigherLimitProperty.RawValue, config1, 26);
 
-            ModbusToolkit.FloatToBytes((float)(float)device.AnalogInput.CutOffValueProperty.RawValue, config1, 30);
-            ModbusToolkit.FloatToBytes((float)(float)device.AnalogInput.FormattedValueOffsetProperty.RawValue, config1, 34);
+            ModbusToolkit.FloatToBytes((float)device.AnalogInput.CutOffValueProperty.RawValue, config1, 30);
+            ModbusToolkit.FloatToBytes((float)device.AnalogInput.FormattedValueOffsetProperty.RawValue, config1, 34);
             
             WriteRegisters(27, 19, config1);
 
@@ -1716,12 +1716,12 @@ namespace DrareNo.SETLINE2.Devices
                 config2[2] = localchannel2.FormattedValueResolutionProperty.Value ? (byte)1 : (byte)0;
                 config2[3] = localchannel2.CutOffEnabledProperty.Value ? (byte)1 : (byte)0;
                 config2[4] = (byte)localchannel2.FormattedValueFilterProperty.Value;
-                ModbusToolkit.FloatToBytes((float)(float)localchannel2.MeasuredValueLowerCaliberProperty.RawValue, config2, 6);
-                ModbusToolkit.FloatToBytes((float)(float)localchannel2.MeasuredValueHigherCaliberProperty.RawValue,config2, 10);
-                ModbusToolkit.FloatToBytes((float)(float)localchannel2.FormattedValueLowerLimitProperty.RawValue, config2, 14);
-                ModbusToolkit.FloatToBytes((float)(float)localchannel2.FormattedValueHigherLimitProperty.RawValue, config2, 18);
-                ModbusToolkit.FloatToBytes((float)(float)localchannel2.CutOffValueProperty.RawValue, config2, 22);
-                ModbusToolkit.FloatToBytes((float)(float)localchannel2.FormattedValueOffsetProperty.RawValue, config2, 26);
+                ModbusToolkit.FloatToBytes((float)localchannel2.MeasuredValueLowerCaliberProperty.RawValue, config2, 6);
+                ModbusToolkit.FloatToBytes((float)localchannel2.MeasuredValueHigherCaliberProperty.RawValue,config2, 10);
+                ModbusToolkit.FloatToBytes((float)localchannel2.FormattedValueLowerLimitProperty.RawValue, config2, 14);
+                ModbusToolkit.FloatToBytes((float)localchannel2.FormattedValueHigherLimitProperty.RawValue, config2, 18);
+                ModbusToolkit.FloatToBytes((float)localchannel2.CutOffValueProperty.RawValue, config2, 22);
+                ModbusToolkit.FloatToBytes((float)localchannel2.FormattedValueOffsetProperty.RawValue, config2, 26);
             }
             
             if (device.MaxAnalogInputs >= 3)
@@ -1731,8 +1731,8 @@ namespace DrareNo.SETLINE2.Devices
 				// Byte 5 of this block is the calculation operator, register 50 high byte, i.e.
 				// coil 808 as in CalculationOperator_PropertyWritten.
 				config2[5] = (byte)calc_channel.CalculationOperatorProperty.Index;
-				ModbusToolkit.FloatToBytes((float)(float)calc_channel.CalculationScalar1Property.RawValue, config2, 34);
-				ModbusToolkit.FloatToBytes((float)(float)calc_channel.CalculationScalar2Property.RawValue, config2, 38);
+				ModbusToolkit.FloatToBytes((float)calc_channel.CalculationScalar1Property.RawValue, config2, 34);
+				ModbusToolkit.FloatToBytes((float)calc_channel.CalculationScalar2Property.RawValue, config2, 38);
             }
             WriteRegisters(48, 25, config2);
 
@@ -1806,9 +1806,9 @@ namespace DrareNo.SETLINE2.Devices
             // The 1-based input assignment is converted to the device's 0-based byte. A value of 0
             // would wrap to 255.
             regs[9] = (byte)(device.Alarms[alarmId].InputAssignmentProperty.Value - 1.0M);
-            ModbusToolkit.FloatToBytes((float)(float)alarm.AlarmThreshold1Property.RawValue, regs, 10);
-            ModbusToolkit.FloatToBytes((float)(float)alarm.AlarmThreshold2Property.RawValue, regs, 10 + 4);
-            ModbusToolkit.FloatToBytes((float)(float)alarm.HysteresisAmplitudeProperty.RawValue, regs, 10 + 4 + 4);
+            ModbusToolkit.FloatToBytes((float)alarm.AlarmThreshold1Property.RawValue, regs, 10);
+            ModbusToolkit.FloatToBytes((float)alarm.AlarmThreshold2Property.RawValue, regs, 10 + 4);
+            ModbusToolkit.FloatToBytes((float)alarm.HysteresisAmplitudeProperty.RawValue, regs, 10 + 4 + 4);
 
             WriteRegisters(129 + (alarmId - 1) * 11, 11, regs);
         }
@@ -1875,16 +1875,16 @@ namespace DrareNo.SETLINE2.Devices
 
             regs[0] = (byte)analogOutput.OutputCaliberProperty.Value;
             regs[1] = (byte)(analogOutput.InputAssignmentProperty.Value - 1.0M);
-            ModbusToolkit.FloatToBytes((float)(float)analogOutput.OutputLowerCaliberProperty.RawValue, regs, 2);
-            ModbusToolkit.FloatToBytes((float)(float)analogOutput.OutputHigherCaliberProperty.RawValue, regs, 2 + 4);
-            ModbusToolkit.FloatToBytes((float)(float)analogOutput.LowerInputProperty.RawValue, regs, 2 + 4 + 4);
-            ModbusToolkit.FloatToBytes((float)(float)analogOutput.HigherInputProperty.RawValue, regs, 2 + 4 + 4 + 4);
+            ModbusToolkit.FloatToBytes((float)analogOutput.OutputLowerCaliberProperty.RawValue, regs, 2);
+            ModbusToolkit.FloatToBytes((float)analogOutput.OutputHigherCaliberProperty.RawValue, regs, 2 + 4);
+            ModbusToolkit.FloatToBytes((float)analogOutput.LowerInputProperty.RawValue, regs, 2 + 4 + 4);
+            ModbusToolkit.FloatToBytes((float)analogOutput.HigherInputProperty.RawValue, regs, 2 + 4 + 4 + 4);
             regs[18] = analogOutput.OutputLimitationProperty.Value ? (byte)1 : (byte)0;
             regs[19] = analogOutput.MemorizeLastValueProperty.Value ? (byte)1 : (byte)0;
-            ModbusToolkit.UShortToBytes((ushort)(ushort)analogOutput.FallbackValueProperty.RawValue, regs, 20);
-            ModbusToolkit.FloatToBytes((float)(float)analogOutput.LowerOutputLimitProperty.RawValue, regs, 22);
+            ModbusToolkit.UShortToBytes((ushort)analogOutput.FallbackValueProperty.RawValue, regs, 20);
+            ModbusToolkit.FloatToBytes((float)analogOutput.LowerOutputLimitProperty.RawValue, regs, 22);
 
-            ModbusToolkit.FloatToBytes((float)(float)analogOutput.HigherOutputLimitProperty.RawValue, regs, 26);
+            ModbusToolkit.FloatToBytes((float)analogOutput.HigherOutputLimitProperty.RawValue, regs, 26);
 
             switch (analogOutputId)
             {
@@ -2274,13 +2274,13 @@ namespace DrareNo.SETLINE2.Devices
 			switch (inputId)
 			{
 				case 1:
-					WriteEightBits((byte)5, 1312);
+					WriteEightBits(5, 1312);
 					break;
 				case 2:
-					WriteEightBits((byte)6, 1312);
+					WriteEightBits(6, 1312);
 					break;
 				case 3:
-					WriteEightBits((byte)7, 1312);
+					WriteEightBits(7, 1312);
 					break;
 				default:
 					throw new IndexOutOfRangeException();
@@ -2290,14 +2290,14 @@ namespace DrareNo.SETLINE2.Devices
 	    void CalculationScalar2_PropertyWritten(object sender, EventArgs e)
 	    {
 	        var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
-	        float val = (float)(float)calcdevice.CalculationScalar2Property.RawValue;
+	        float val = (float)calcdevice.CalculationScalar2Property.RawValue;
 	        WriteOneFloat(val, 67);
 	    }
 
 	    void CalculationScalar1_PropertyWritten(object sender, EventArgs e)
 	    {
 	        var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
-	        float val = (float)(float)calcdevice.CalculationScalar1Property.RawValue;
+	        float val = (float)calcdevice.CalculationScalar1Property.RawValue;
 	        WriteOneFloat(val, 65);
 	    }
 
