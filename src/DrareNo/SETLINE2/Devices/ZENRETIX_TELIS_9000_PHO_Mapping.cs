@@ -788,8 +788,7 @@ namespace DrareNo.SETLINE2.Devices
 		void AL1_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			byte data = (byte)( device.Alarms[1].InputAssignmentProperty.Value - 1.0M);
-			int address = 2136;
-			WriteEightBits(data, address);
+			WriteEightBits(data, 2136);
 		}
 
 		void AL1_AlarmMemorizingProperty_PropertyWritten(object sender, EventArgs args)
@@ -931,8 +930,7 @@ namespace DrareNo.SETLINE2.Devices
 		void AL2_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			byte data = (byte)(device.Alarms[2].InputAssignmentProperty.Value - 1.0M);
-            int address = 2312; 
-			WriteEightBits(data, address);
+			WriteEightBits(data, 2312);
 		}
 
 		void AL3_HysteresisTypeProperty_PropertyWritten(object sender, EventArgs args)
@@ -1021,8 +1019,7 @@ namespace DrareNo.SETLINE2.Devices
 		void AL3_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			byte data = (byte)(device.Alarms[3].InputAssignmentProperty.Value - 1.0M);
-			int address = 2488;
-			WriteEightBits(data, address);
+			WriteEightBits(data, 2488);
 		}
 
 		void AL4_HysteresisTypeProperty_PropertyWritten(object sender, EventArgs args)
@@ -1111,15 +1108,13 @@ namespace DrareNo.SETLINE2.Devices
 		void AL4_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			byte data = (byte)(device.Alarms[4].InputAssignmentProperty.Value - 1.0M);
-			int address = 2664;
-			WriteEightBits(data, address);
+			WriteEightBits(data, 2664);
 		}
 
 		void AO1_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			byte data = (byte)(device.AnalogOutputs[1].InputAssignmentProperty.Value - 1.0M);
-            int address = 1592;
-            WriteEightBits(data, address);
+            WriteEightBits(data, 1592);
 		}
 
 		void AO1_FallbackValueProperty_PropertyWritten(object sender, EventArgs args)
@@ -1183,8 +1178,7 @@ namespace DrareNo.SETLINE2.Devices
 		void AO2_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
 		{
 			byte data = (byte)(device.AnalogOutputs[2].InputAssignmentProperty.Value - 1.0M);
-			int address = 1832;
-			WriteEightBits(data, address);
+			WriteEightBits(data, 1832);
 		}
 
 		void AO2_FallbackValueProperty_PropertyWritten(object sender, EventArgs args)
