@@ -395,11 +395,11 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		void AnalogInputsCountProperty_PropertyWritten(object sender, EventArgs e)
 		{
-			int nbchannel = (int)device.Identity.AnalogInputsCountProperty.Value;
-			byte v = (byte)(nbchannel - 1);
+			int inputCount = (int)device.Identity.AnalogInputsCountProperty.Value;
+			byte data = (byte)(inputCount - 1);
 			// Byte writes use coil addresses, register*16 for the high byte and +8 for the low
 			// byte. 432 is register 27, the first byte of the input block.
-			WriteEightBits(v, 432);
+			WriteEightBits(data, 432);
 		}
 
 		void ConfigurationAccessLevelProperty_PropertyWritten(object sender, EventArgs args)
@@ -829,7 +829,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
-		void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+		void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
 		{
 			var val = (float)device.Alarms[1].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(val, 134);
@@ -907,7 +907,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
-		void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+		void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
 		{
 			var val = (float)device.Alarms[2].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(val, 145);
@@ -996,7 +996,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
-		void AL3_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+		void AL3_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
 		{
 			var val = (float)device.Alarms[3].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(val, 156);
@@ -1085,7 +1085,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
-		void AL4_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+		void AL4_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
 		{
 			var val = (float)device.Alarms[4].AlarmThreshold1Property.RawValue;
 			WriteOneFloat(val, 167);
@@ -1420,16 +1420,16 @@ namespace DrareNo.SETLINE2.Devices
 		protected virtual void ProcessIdentityRegion(byte[] regs)
 		{
             ushort serialnumber = ModbusToolkit.BytesToUShort(regs, 2);
-			ushort productModel = ModbusToolkit.BytesToUShort(regs, 4);
+			ushort productFamily = ModbusToolkit.BytesToUShort(regs, 4);
 
-            byte data = regs[6];
+            byte options = regs[6];
             byte FirmwareVersion = regs[7];
 
-			byte data_low = regs[9];
+			byte flags = regs[9];
 
 			// Bit 0 of the flag byte must be clear. A device with it set is refused with
 			// UnsupportedFeatureException before any property is updated.
-			bool include_telis = (data_low & 1) == 0;
+			bool include_telis = (flags & 1) == 0;
 			if (!include_telis) {
                 throw new UnsupportedFeatureException(TRANSLATIONS.Trad.GetString("IXL_NOT_SUPPORTED"));
 			}
@@ -1437,10 +1437,10 @@ namespace DrareNo.SETLINE2.Devices
 			// Option byte layout: bits 7..6 model_ef, bit 5 model_tp, bits 4..2 alarm count, bits
 			// 1..0 analog output count. For example, 0x2D gives model_ef 0, model_tp 1, 3 alarms
 			// and 1 output.
-			int model_ef = data >> 6 & 3;
-			int model_tp = data >> 5 & 1;
-			int analog_alarms = data >> 2 & 7;
-			int analog_outs = data & 3;
+			int model_ef = options >> 6 & 3;
+			int model_tp = options >> 5 & 1;
+			int analog_alarms = options >> 2 & 7;
+			int analog_outs = options & 3;
 			// Bit 1 of the flag byte selects the "-PHO" suffix. It is used only when model_tp is
 			// 1.
 			byte select_display = (byte)((regs[9] & 2) >> 1);
@@ -1455,9 +1455,9 @@ namespace DrareNo.SETLINE2.Devices
                 case 1:
                     // Example: family 9000, model_tp 1, select_display 1 and one output give
                     // "9000T1-PHO". With model_tp 0 the same values give "9000U1".
-                    if (model_tp == 0) productModelString = string.Format("{0:0000}U{1}", productModel, analog_outs);
-                    else if (select_display == 1) productModelString = string.Format("{0:0000}T{1}-PHO", productModel, analog_outs);
-                    else productModelString = string.Format("{0:0000}T{1}", productModel, analog_outs);
+                    if (model_tp == 0) productModelString = string.Format("{0:0000}U{1}", productFamily, analog_outs);
+                    else if (select_display == 1) productModelString = string.Format("{0:0000}T{1}-PHO", productFamily, analog_outs);
+                    else productModelString = string.Format("{0:0000}T{1}", productFamily, analog_outs);
 					break;
 			}
 
@@ -1469,7 +1469,7 @@ namespace DrareNo.SETLINE2.Devices
 			device.Identity.SerialNumberProperty.Update(sb_serial.ToString());
 
 			device.Identity.ProductModelProperty.Update(productModelString);
-			device.Identity.ProductFamilyProperty.Update((int)productModel);
+			device.Identity.ProductFamilyProperty.Update((int)productFamily);
 			device.Identity.AlarmsCountProperty.Update(analog_alarms);
 			device.Identity.AnalogOutputsCountProperty.Update(analog_outs);
 
@@ -1841,8 +1841,8 @@ namespace DrareNo.SETLINE2.Devices
 				byte ADDR_AO1_LIM = regs[18];
 				byte ADDR_AO1_SI = regs[19];
 				ushort ADDR_AO1_SH = ModbusToolkit.BytesToUShort(regs, 20);
-				float ADDR_AO1_Lim = ModbusToolkit.BytesToFloat(regs, 22);
-				float ADDR_Ao1_Lim = ModbusToolkit.BytesToFloat(regs, 26);
+				float ADDR_AO1_LIM_LOW = ModbusToolkit.BytesToFloat(regs, 22);
+				float ADDR_AO1_LIM_HIGH = ModbusToolkit.BytesToFloat(regs, 26);
 
 				// The 0-based input index from the device becomes the 1-based property value.
 				analogOutput.InputAssignmentProperty.Update(ADDR_AFFECT_AO1 + 1);
@@ -1854,8 +1854,8 @@ namespace DrareNo.SETLINE2.Devices
 				analogOutput.OutputLimitationProperty.Update(ADDR_AO1_LIM != 0);
 				analogOutput.MemorizeLastValueProperty.Update(ADDR_AO1_SI != 0);
 				analogOutput.FallbackValueProperty.RawUpdate((int)ADDR_AO1_SH);
-				analogOutput.LowerOutputLimitProperty.RawUpdate(ADDR_AO1_Lim);
-				analogOutput.HigherOutputLimitProperty.RawUpdate(ADDR_Ao1_Lim);
+				analogOutput.LowerOutputLimitProperty.RawUpdate(ADDR_AO1_LIM_LOW);
+				analogOutput.HigherOutputLimitProperty.RawUpdate(ADDR_AO1_LIM_HIGH);
 			}
 		}
         /// <summary>
@@ -2238,11 +2238,11 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			get
 			{
-				int maxreg = device.Connection.PreferredPacketSize;
+				int packetSize = device.Connection.PreferredPacketSize;
 				// A response carries 3 header bytes (slave address, function code, byte count) and
 				// a 2-byte CRC around 2 bytes per register. For example, a 64-byte packet gives
 				// (64 - 5) / 2 = 29 registers.
-				int potentiallyMax = (maxreg - 3 - 2) / 2;
+				int potentiallyMax = (packetSize - 3 - 2) / 2;
 				return Math.Min(potentiallyMax, base.MaxRegistersToReadAtOnce);
 			}
 		}
@@ -2283,22 +2283,22 @@ namespace DrareNo.SETLINE2.Devices
 
 	    void CalculationScalar2_PropertyWritten(object sender, EventArgs e)
 	    {
-	        var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
-	        float val = (float)calcdevice.CalculationScalar2Property.RawValue;
+	        var calc_channel = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
+	        float val = (float)calc_channel.CalculationScalar2Property.RawValue;
 	        WriteOneFloat(val, 67);
 	    }
 
 	    void CalculationScalar1_PropertyWritten(object sender, EventArgs e)
 	    {
-	        var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
-	        float val = (float)calcdevice.CalculationScalar1Property.RawValue;
+	        var calc_channel = (ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3];
+	        float val = (float)calc_channel.CalculationScalar1Property.RawValue;
 	        WriteOneFloat(val, 65);
 	    }
 
         void CalculationOperator_PropertyWritten(object sender, EventArgs e)
         {
-            var calcdevice = (ZENRETIX_TELIS_9000_PHO_CALC)this.device.AnalogInputs[3];
-            var data = (byte)calcdevice.CalculationOperatorProperty.Index;
+            var calc_channel = (ZENRETIX_TELIS_9000_PHO_CALC)this.device.AnalogInputs[3];
+            var data = (byte)calc_channel.CalculationOperatorProperty.Index;
             WriteEightBits(data   , 808);
         }
 
