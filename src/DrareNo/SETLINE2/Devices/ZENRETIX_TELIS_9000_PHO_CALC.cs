@@ -128,12 +128,12 @@ using TRANSLATIONS;
 
         protected override void PrintConfig(AbstractReport report)
         {
-            ReportTable sec = report.GetTable(PRINT_CONFIG_TABLE_NAME);
+            ReportTable table = report.GetTable(PRINT_CONFIG_TABLE_NAME);
             string name = DisplayName;
 
-            AddConfigRow_AutoValue(sec, name, CalculationOperatorProperty);
-            AddConfigRow_AutoValue(sec, name, CalculationScalar1Property);
-            AddConfigRow_AutoValue(sec, name, CalculationScalar2Property);
+            AddConfigRow_AutoValue(table, name, CalculationOperatorProperty);
+            AddConfigRow_AutoValue(table, name, CalculationScalar1Property);
+            AddConfigRow_AutoValue(table, name, CalculationScalar2Property);
         }
 
         public override Types Type

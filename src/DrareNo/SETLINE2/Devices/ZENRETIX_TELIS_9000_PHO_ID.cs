@@ -53,11 +53,11 @@ using System;
         }
         protected override void ProductModelProperty_PropertyWritten(object sender, EventArgs args)
         {
-            int i = ProductModelProperty.Index;
+            int model = ProductModelProperty.Index;
             // An index outside the model tables throws IndexOutOfRangeException.
-            ProductFamilyProperty.Update(ModelType[i]);
-            AlarmsCountProperty.Update(ModelRelaysCount[i]);
-            AnalogOutputsCountProperty.Update(ModelAnalogOutputsCount[i]);
+            ProductFamilyProperty.Update(ModelType[model]);
+            AlarmsCountProperty.Update(ModelRelaysCount[model]);
+            AnalogOutputsCountProperty.Update(ModelAnalogOutputsCount[model]);
         }
         protected override void AnalogInputsCountProperty_PropertyUpdated(object sender, EventArgs args)
         {
