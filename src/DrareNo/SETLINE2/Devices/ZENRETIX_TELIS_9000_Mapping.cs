@@ -743,7 +743,7 @@ namespace DrareNo.SETLINE2.Devices
             }
         }
 
-        private void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+        private void AL1_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
         {
             float f = (float)device.Alarms[1].AlarmThreshold1Property.RawValue;
             base.WriteOneFloat(f, 134);
@@ -818,7 +818,7 @@ namespace DrareNo.SETLINE2.Devices
             }
         }
 
-        private void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+        private void AL2_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
         {
             float f = (float)device.Alarms[2].AlarmThreshold1Property.RawValue;
             base.WriteOneFloat(f, 145);
@@ -907,7 +907,7 @@ namespace DrareNo.SETLINE2.Devices
             }
         }
 
-        private void AL3_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+        private void AL3_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
         {
             float f = (float)device.Alarms[3].AlarmThreshold1Property.RawValue;
             base.WriteOneFloat(f, 156);
@@ -997,7 +997,7 @@ namespace DrareNo.SETLINE2.Devices
             }
         }
 
-        private void AL4_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs argsr)
+        private void AL4_AlarmThreshold1Property_PropertyWritten(object sender, EventArgs args)
         {
             float f = (float)device.Alarms[4].AlarmThreshold1Property.RawValue;
             base.WriteOneFloat(f, 167);
