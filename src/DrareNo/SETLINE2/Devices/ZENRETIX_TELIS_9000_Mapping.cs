@@ -1540,11 +1540,11 @@ namespace DrareNo.SETLINE2.Devices
                 }
                 if (device.MaxAnalogInputs >= 3)
                 {
-                    ZENRETIX_TELIS_9000_AI2 CAL1 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-                    ZENRETIX_TELIS_9000_CALC CAL2 = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
-                    CAL2.CalculationOperatorProperty.Update(ch2_fid);
-                    CAL2.CalculationScalar1Property.RawUpdate(mth1);
-                    CAL2.CalculationScalar2Property.RawUpdate(mth2);
+                    ZENRETIX_TELIS_9000_AI2 ai2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
+                    ZENRETIX_TELIS_9000_CALC calcInput = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
+                    calcInput.CalculationOperatorProperty.Update(ch2_fid);
+                    calcInput.CalculationScalar1Property.RawUpdate(mth1);
+                    calcInput.CalculationScalar2Property.RawUpdate(mth2);
                 }
                 base.ReadProcessInputSegments(device.AnalogInput.ProcessInputSegmentsProperty, 2768, 174);
                 // Resistance linearization segments are only read on release 'B' and later. The
@@ -1593,27 +1593,27 @@ namespace DrareNo.SETLINE2.Devices
             byte[] regs2 = new byte[50];
             if (device.MaxAnalogInputs >= 2)
             {
-                ZENRETIX_TELIS_9000_AI2 CAL1 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
-                regs2[0] = (byte)CAL1.CurrentCaliberProperty.Value;
-                regs2[1] = (byte)CAL1.FormattedValueDecimalsProperty.Value;
-                regs2[2] = CAL1.FormattedValueResolutionProperty.Value ? (byte)1 : (byte)0;
-                regs2[3] = CAL1.CutOffEnabledProperty.Value ? (byte)1 : (byte)0;
-                regs2[4] = (byte)CAL1.FormattedValueFilterProperty.Value;
-                ModbusToolkit.FloatToBytes((float)CAL1.MeasuredValueLowerCaliberProperty.RawValue, regs2, 6);
-                ModbusToolkit.FloatToBytes((float)CAL1.MeasuredValueHigherCaliberProperty.RawValue, regs2, 10);
-                ModbusToolkit.FloatToBytes((float)CAL1.FormattedValueLowerLimitProperty.RawValue, regs2, 14);
-                ModbusToolkit.FloatToBytes((float)CAL1.FormattedValueHigherLimitProperty.RawValue, regs2, 18);
-                ModbusToolkit.FloatToBytes((float)CAL1.CutOffValueProperty.RawValue, regs2, 22);
-                ModbusToolkit.FloatToBytes((float)CAL1.FormattedValueOffsetProperty.RawValue, regs2, 26);
+                ZENRETIX_TELIS_9000_AI2 ai2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
+                regs2[0] = (byte)ai2.CurrentCaliberProperty.Value;
+                regs2[1] = (byte)ai2.FormattedValueDecimalsProperty.Value;
+                regs2[2] = ai2.FormattedValueResolutionProperty.Value ? (byte)1 : (byte)0;
+                regs2[3] = ai2.CutOffEnabledProperty.Value ? (byte)1 : (byte)0;
+                regs2[4] = (byte)ai2.FormattedValueFilterProperty.Value;
+                ModbusToolkit.FloatToBytes((float)ai2.MeasuredValueLowerCaliberProperty.RawValue, regs2, 6);
+                ModbusToolkit.FloatToBytes((float)ai2.MeasuredValueHigherCaliberProperty.RawValue, regs2, 10);
+                ModbusToolkit.FloatToBytes((float)ai2.FormattedValueLowerLimitProperty.RawValue, regs2, 14);
+                ModbusToolkit.FloatToBytes((float)ai2.FormattedValueHigherLimitProperty.RawValue, regs2, 18);
+                ModbusToolkit.FloatToBytes((float)ai2.CutOffValueProperty.RawValue, regs2, 22);
+                ModbusToolkit.FloatToBytes((float)ai2.FormattedValueOffsetProperty.RawValue, regs2, 26);
             }
             if (device.MaxAnalogInputs >= 3)
             {
-                ZENRETIX_TELIS_9000_CALC CAL2 = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
+                ZENRETIX_TELIS_9000_CALC calcInput = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
                 // The operator is written as its Index. On read it is loaded with Update from the
                 // raw byte.
-                regs2[5] = (byte)CAL2.CalculationOperatorProperty.Index;
-                ModbusToolkit.FloatToBytes((float)CAL2.CalculationScalar1Property.RawValue, regs2, 34);
-                ModbusToolkit.FloatToBytes((float)CAL2.CalculationScalar2Property.RawValue, regs2, 38);
+                regs2[5] = (byte)calcInput.CalculationOperatorProperty.Index;
+                ModbusToolkit.FloatToBytes((float)calcInput.CalculationScalar1Property.RawValue, regs2, 34);
+                ModbusToolkit.FloatToBytes((float)calcInput.CalculationScalar2Property.RawValue, regs2, 38);
             }
             base.WriteRegisters(48, 25, regs2);
 
@@ -2195,22 +2195,22 @@ namespace DrareNo.SETLINE2.Devices
 
         private void CalculationScalar2_PropertyWritten(object sender, EventArgs e)
         {
-            ZENRETIX_TELIS_9000_CALC AI1 = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
-            float lambda2 = (float)AI1.CalculationScalar2Property.RawValue;
+            ZENRETIX_TELIS_9000_CALC calcInput = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
+            float lambda2 = (float)calcInput.CalculationScalar2Property.RawValue;
             base.WriteOneFloat(lambda2, 67);
         }
 
         private void CalculationScalar1_PropertyWritten(object sender, EventArgs e)
         {
-            ZENRETIX_TELIS_9000_CALC AI1 = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
-            float lambda1 = (float)AI1.CalculationScalar1Property.RawValue;
+            ZENRETIX_TELIS_9000_CALC calcInput = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
+            float lambda1 = (float)calcInput.CalculationScalar1Property.RawValue;
             base.WriteOneFloat(lambda1, 65);
         }
 
         private void CalculationOperator_PropertyWritten(object sender, EventArgs e)
         {
-            ZENRETIX_TELIS_9000_CALC AI1 = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
-            byte calc = (byte)AI1.CalculationOperatorProperty.Index;
+            ZENRETIX_TELIS_9000_CALC calcInput = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
+            byte calc = (byte)calcInput.CalculationOperatorProperty.Index;
             base.WriteEightBits(calc, 808);
         }
 
