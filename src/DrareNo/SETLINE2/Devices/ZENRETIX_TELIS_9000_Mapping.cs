@@ -1468,11 +1468,11 @@ namespace DrareNo.SETLINE2.Devices
                 byte ch2_range = regs[42];
                 byte ch2_dec = regs[43];
                 byte ch2_res = regs[44];
-                byte ch2_filt = regs[45];
-                byte ch2_fn = regs[46];
+                byte ch2_lcen = regs[45];
+                byte ch2_filter = regs[46];
                 // Byte 47 is the low byte of register 50, which is bit address 808. That is where
                 // CalculationOperator_PropertyWritten writes.
-                byte ch2_fid = regs[47]; 
+                byte calc_operator = regs[47]; 
                 float ch2_lcal = ModbusToolkit.BytesToFloat(regs, 48);
                 float ch2_hcal = ModbusToolkit.BytesToFloat(regs, 52);
                 float ch2_llim = ModbusToolkit.BytesToFloat(regs, 56);
@@ -1525,8 +1525,8 @@ namespace DrareNo.SETLINE2.Devices
                         inp2.CurrentCaliberProperty.Update(ch2_range);
                         inp2.FormattedValueDecimalsProperty.Update(ch2_dec);
                         inp2.FormattedValueResolutionProperty.Update(ch2_res == 0 ? false : true);
-                        inp2.CutOffEnabledProperty.Update(ch2_filt == 0 ? false : true);
-                        inp2.FormattedValueFilterProperty.Update((decimal)ch2_fn);
+                        inp2.CutOffEnabledProperty.Update(ch2_lcen == 0 ? false : true);
+                        inp2.FormattedValueFilterProperty.Update((decimal)ch2_filter);
                         inp2.MeasuredValueLowerCaliberProperty.RawUpdate(ch2_lcal);
                         inp2.MeasuredValueHigherCaliberProperty.RawUpdate(ch2_hcal);
                         inp2.MeasuredValueProperty.Minimum = inp2.LowerCaliber;
@@ -1542,7 +1542,7 @@ namespace DrareNo.SETLINE2.Devices
                 {
                     ZENRETIX_TELIS_9000_AI2 ai2 = (ZENRETIX_TELIS_9000_AI2)device.AnalogInputs[2];
                     ZENRETIX_TELIS_9000_CALC calcInput = (ZENRETIX_TELIS_9000_CALC)device.AnalogInputs[3];
-                    calcInput.CalculationOperatorProperty.Update(ch2_fid);
+                    calcInput.CalculationOperatorProperty.Update(calc_operator);
                     calcInput.CalculationScalar1Property.RawUpdate(mth1);
                     calcInput.CalculationScalar2Property.RawUpdate(mth2);
                 }
