@@ -1320,9 +1320,9 @@ namespace DrareNo.SETLINE2.Devices
             byte pg2 = regs[1];
             ushort sn = ModbusToolkit.BytesToUShort(regs, 2);
 
-            ushort val2 = ModbusToolkit.BytesToUShort(regs, 4);
+            ushort family = ModbusToolkit.BytesToUShort(regs, 4);
             byte nb_ai = regs[6];
-            byte typ = regs[7];
+            byte firmware = regs[7];
             byte flags = regs[9];
             bool standard_config_mode = (flags & 0x01) == 0;
             // The device is rejected unless bit 0 of the flags byte is clear.
@@ -1350,21 +1350,21 @@ namespace DrareNo.SETLINE2.Devices
                 case 0:
                     if (display_type == 0)
                     {
-                        modelName = String.Format("{0:0000}U{1}", val2, nb_AO);
+                        modelName = String.Format("{0:0000}U{1}", family, nb_AO);
                     }
                     else
                     {
-                        modelName = String.Format("{0:0000}T{1}", val2, nb_AO);
+                        modelName = String.Format("{0:0000}T{1}", family, nb_AO);
                     }
                     break;
                 case 1:
                     if (display_type == 0)
                     {
-                        modelName = String.Format("{0:0000}U{1}", val2, nb_AO);
+                        modelName = String.Format("{0:0000}U{1}", family, nb_AO);
                     }
                     else
                     {
-                        modelName = String.Format("{0:0000}T{1}", val2, nb_AO);
+                        modelName = String.Format("{0:0000}T{1}", family, nb_AO);
                     }
                     break;
             }
@@ -1378,15 +1378,15 @@ namespace DrareNo.SETLINE2.Devices
 
             device.Identity.ProductModelProperty.Update(modelName);
 
-            device.Identity.ProductFamilyProperty.Update((int)val2);
+            device.Identity.ProductFamilyProperty.Update((int)family);
 
             device.Identity.AlarmsCountProperty.Update(nb_AL);
             device.Identity.AnalogOutputsCountProperty.Update(nb_AO);
-            device.Identity.FirmwareIndexProperty.Update((decimal)typ);
+            device.Identity.FirmwareIndexProperty.Update((decimal)firmware);
 
             // The firmware byte encodes major * 100 + minor, for example 123 gives "1.23".
-            int iMajor = typ / 100;
-            int iMinor = typ % 100;
+            int iMajor = firmware / 100;
+            int iMinor = firmware % 100;
             device.Identity.FirmwareVersionProperty.Update(iMajor.ToString("0") + "." + iMinor.ToString("00"));
 
 		}
