@@ -1723,7 +1723,7 @@ namespace DrareNo.SETLINE2.Devices
 				float hlim = ModbusToolkit.BytesToFloat(regs, 14);
 				byte outm = regs[18];
 				byte usml = regs[19];
-				UInt16 efoo = ModbusToolkit.BytesToUShort(regs, 20);
+				UInt16 fallback = ModbusToolkit.BytesToUShort(regs, 20);
 				float olim = ModbusToolkit.BytesToFloat(regs, 22);
 				float hlim2 = ModbusToolkit.BytesToFloat(regs, 26);
 				
@@ -1735,7 +1735,7 @@ namespace DrareNo.SETLINE2.Devices
 				AO.HigherInputProperty.RawUpdate(hlim);
 				AO.OutputLimitationProperty.Update(outm==0?false:true);
 				AO.MemorizeLastValueProperty.Update(usml==0?false:true);
-				AO.FallbackValueProperty.RawUpdate((int)efoo);
+				AO.FallbackValueProperty.RawUpdate((int)fallback);
 				AO.LowerOutputLimitProperty.RawUpdate(olim);
 				AO.HigherOutputLimitProperty.RawUpdate(hlim2);
 			}
