@@ -1378,11 +1378,11 @@ namespace DrareNo.SETLINE2.Devices
 
             device.Identity.ProductModelProperty.Update(modelName);
 
-            device.Identity.ProductFamilyProperty.Update((int)family);
+            device.Identity.ProductFamilyProperty.Update(family);
 
             device.Identity.AlarmsCountProperty.Update(nb_AL);
             device.Identity.AnalogOutputsCountProperty.Update(nb_AO);
-            device.Identity.FirmwareIndexProperty.Update((decimal)firmware);
+            device.Identity.FirmwareIndexProperty.Update(firmware);
 
             // The firmware byte encodes major * 100 + minor, for example 123 gives "1.23".
             int iMajor = firmware / 100;
@@ -1493,14 +1493,14 @@ namespace DrareNo.SETLINE2.Devices
 					device.AnalogInput.ThermocoupleProperty.Update( tcouple );
 					device.AnalogInput.FormattedValueFunctionProperty.Update( fmode );
 					// The device stores the input count minus one, so 0 means one input.
-					device.Identity.AnalogInputsCountProperty.Update((int)(nb_input+1));
+					device.Identity.AnalogInputsCountProperty.Update(nb_input+1);
 					device.AnalogInput.MeasuredValueTypeProperty.Update( unit_type );
 					device.AnalogInput.FormattedValueResolutionProperty.Update( fres == 0 ? false : true );
 					device.AnalogInput.FormattedValueDecimalsProperty.Update( fdec );
 					device.AnalogInput.TemperatureUnitProperty.Update( tu );
 					device.AnalogInput.ExternalColdJunctionCompensationProperty.Update( ejc == 0 ? false : true );
 					device.AnalogInput.CutOffEnabledProperty.Update( lcen == 0 ? false : true );
-					device.AnalogInput.FormattedValueFilterProperty.Update( (decimal)filter );
+					device.AnalogInput.FormattedValueFilterProperty.Update( filter );
 
 					device.AnalogInput.MeasuredValueLowerCaliberProperty.RawUpdate(lcal);
 					device.AnalogInput.MeasuredValueHigherCaliberProperty.RawUpdate(hcal);
@@ -1526,7 +1526,7 @@ namespace DrareNo.SETLINE2.Devices
                         inp2.FormattedValueDecimalsProperty.Update(ch2_dec);
                         inp2.FormattedValueResolutionProperty.Update(ch2_res == 0 ? false : true);
                         inp2.CutOffEnabledProperty.Update(ch2_lcen == 0 ? false : true);
-                        inp2.FormattedValueFilterProperty.Update((decimal)ch2_filter);
+                        inp2.FormattedValueFilterProperty.Update(ch2_filter);
                         inp2.MeasuredValueLowerCaliberProperty.RawUpdate(ch2_lcal);
                         inp2.MeasuredValueHigherCaliberProperty.RawUpdate(ch2_hcal);
                         inp2.MeasuredValueProperty.Minimum = inp2.LowerCaliber;
@@ -1662,8 +1662,8 @@ namespace DrareNo.SETLINE2.Devices
 				AL.RelayLogicProperty.Update(reped==0?false:true);
 				AL.TriggerModeProperty.Update(rstm);
 				AL.TriggerOnRuptureProperty.Update(rop==0?false:true);
-				AL.OnDelayProperty.Update((decimal)udt);
-				AL.OffDelayProperty.Update((decimal)dft);
+				AL.OnDelayProperty.Update(udt);
+				AL.OffDelayProperty.Update(dft);
 				AL.HysteresisTypeProperty.Update(hstm);
 				AL.HysteresisAmplitudeProperty.RawUpdate(amp);
 			}
@@ -1798,17 +1798,17 @@ namespace DrareNo.SETLINE2.Devices
 			byte mcsel = regs[5];
 			byte vtype = regs[6];
 			byte ltime = regs[7];
-			device.ModbusAddressProperty.Update((decimal)modaddr);
-			device.ModbusBaudrateProperty.Update((decimal)mcbauds);
+			device.ModbusAddressProperty.Update(modaddr);
+			device.ModbusBaudrateProperty.Update(mcbauds);
 			// Address, baud rate and access level are refreshed even when readAll is false.
 			// WriteEntireConfiguration relies on this.
-			device.ConfigurationAccessLevelProperty.Update( (int)cpas );
+			device.ConfigurationAccessLevelProperty.Update( cpas );
 
 			if( readAll )
 			{
-				device.ConfigurationAccessProperty.Update( (int)uscm );
+				device.ConfigurationAccessProperty.Update( uscm );
 				device.Hmi.MaintainDisplayProperty.Update( (disp==1?1:0) == 1);
-				device.Hmi.DisplayContrastProperty.Update( (int)mcsel );
+				device.Hmi.DisplayContrastProperty.Update( mcsel );
 				device.AutoAbortSimulationProperty.Update( (ltime==1?1:0) == 1 );
                 if (device.MaxAnalogInputs >= 1)
                 {                                    
@@ -1986,11 +1986,11 @@ namespace DrareNo.SETLINE2.Devices
 
 			// restore original speed in device object
             if (device.ModbusAddressProperty.IsReadOnly == false)
-			    device.ModbusAddressProperty.Update((decimal)bak_modbus_address);
+			    device.ModbusAddressProperty.Update(bak_modbus_address);
             // The baud rate is restored with Write, which raises PropertyWritten, whereas the
             // address uses Update.
             if (device.ModbusBaudrateProperty.IsReadOnly == false)
-                device.ModbusBaudrateProperty.Write((decimal)bak_modbus_speed);
+                device.ModbusBaudrateProperty.Write(bak_modbus_speed);
 
 			// write other parameters
 			WriteProductConfig();
@@ -2228,7 +2228,7 @@ namespace DrareNo.SETLINE2.Devices
 
             for (int i = 0; i < data.Length; i++)
             {
-                defaultValues[i] = (decimal)data[i];
+                defaultValues[i] = data[i];
             }
 
             device.ModbusRemappingProperty.Update(rangeArr, defaultValues);
