@@ -703,9 +703,8 @@ namespace DrareNo.SETLINE2.Devices
         {
             // The model counts from 1 and the device from 0, so assignment 1 is written as 0.
             byte value = (byte)(device.Alarms[1].InputAssignmentProperty.Value - 1);
-            int address = 2136;
 
-            base.WriteEightBits(value, address);
+            base.WriteEightBits(value, 2136);
         }
 
         private void AL1_AlarmMemorizingProperty_PropertyWritten(object sender, EventArgs args)
@@ -738,8 +737,7 @@ namespace DrareNo.SETLINE2.Devices
             // to true writes nothing.
             if (device.Alarms[1].MemorizedAlarmStateProperty.Value == false)
             {
-                byte b = 1;
-                base.WriteEightBits(b, 1312);
+                base.WriteEightBits(1, 1312);
             }
         }
 
@@ -813,8 +811,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             if (device.Alarms[2].MemorizedAlarmStateProperty.Value == false)
             {
-                byte b = 2;
-                base.WriteEightBits(b, 1312);
+                base.WriteEightBits(2, 1312);
             }
         }
 
@@ -839,9 +836,8 @@ namespace DrareNo.SETLINE2.Devices
         private void AL2_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
         {
             byte value = (byte)(device.Alarms[2].InputAssignmentProperty.Value - 1);
-            int address = 2312;
 
-            base.WriteEightBits(value, address);
+            base.WriteEightBits(value, 2312);
         }
 
         private void AL3_HysteresisTypeProperty_PropertyWritten(object sender, EventArgs args)
@@ -902,8 +898,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             if (device.Alarms[3].MemorizedAlarmStateProperty.Value == false)
             {
-                byte b = 3;
-                base.WriteEightBits(b, 1312);
+                base.WriteEightBits(3, 1312);
             }
         }
 
@@ -928,9 +923,8 @@ namespace DrareNo.SETLINE2.Devices
         private void AL3_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
         {
             byte value = (byte)(device.Alarms[3].InputAssignmentProperty.Value - 1);
-            int address = 2488;
 
-            base.WriteEightBits(value, address);
+            base.WriteEightBits(value, 2488);
         }
 
         private void AL4_HysteresisTypeProperty_PropertyWritten(object sender, EventArgs args)
@@ -992,8 +986,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             if (device.Alarms[4].MemorizedAlarmStateProperty.Value == false)
             {
-                byte b = 4;
-                base.WriteEightBits(b, 1312);
+                base.WriteEightBits(4, 1312);
             }
         }
 
@@ -1018,16 +1011,14 @@ namespace DrareNo.SETLINE2.Devices
         private void AL4_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
         {
             byte value = (byte)(device.Alarms[4].InputAssignmentProperty.Value - 1);
-            int address = 2664;
 
-            base.WriteEightBits(value, address);
+            base.WriteEightBits(value, 2664);
         }
 
         private void AO1_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
         {
             byte value = (byte)(device.AnalogOutputs[1].InputAssignmentProperty.Value - 1);
-            int address = 1592;
-            base.WriteEightBits(value, address);
+            base.WriteEightBits(value, 1592);
         }
 
         private void AO1_FallbackValueProperty_PropertyWritten(object sender, EventArgs args)
@@ -1089,9 +1080,8 @@ namespace DrareNo.SETLINE2.Devices
         private void AO2_AnalogInputAssignmentProperty_PropertyWritten(object sender, EventArgs args)
         {
             byte value = (byte)(device.AnalogOutputs[2].InputAssignmentProperty.Value - 1);
-            int address = 1832;
 
-            base.WriteEightBits(value, address);
+            base.WriteEightBits(value, 1832);
         }
 
         private void AO2_FallbackValueProperty_PropertyWritten(object sender, EventArgs args)
