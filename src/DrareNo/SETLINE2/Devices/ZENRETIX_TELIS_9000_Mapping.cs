@@ -1986,7 +1986,7 @@ namespace DrareNo.SETLINE2.Devices
 			WriteProductConfig();
             WriteIdentity();
 			
-			// With false, the read calls are only a placeholder pairing and load nothing, so the
+			// With false, the read calls load nothing, so the
 			// model values are what gets written.
 			ReadInputConfig(false);
 			WriteInputConfig();
