@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using System.Globalization;
 using TRANSLATIONS;
-    using m_traduction = TRANSLATIONS.Traduction;
 
 
     /// <summary>
