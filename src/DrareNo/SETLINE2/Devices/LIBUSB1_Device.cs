@@ -231,7 +231,7 @@ namespace DrareNo.SETLINE2.Devices
                 
                 // If this is a "whole" usb device (libusb-win32, linux libusb-1.0)
                 // it exposes an IUsbDevice interface. If not (WinUSB) the 
-                // 'wholeUsbDevice' variable will be null indicating this is 
+                // 'wholeDevice' variable will be null indicating this is 
                 // an interface of a device; it does not require or support 
                 // configuration and interface selection.
                 IUsbDevice wholeDevice = usbDevice as IUsbDevice;
@@ -268,7 +268,7 @@ namespace DrareNo.SETLINE2.Devices
                 {
                     // If this is a "whole" usb device (libusb-win32, linux libusb-1.0)
                     // it exposes an IUsbDevice interface. If not (WinUSB) the 
-                    // 'wholeUsbDevice' variable will be null indicating this is 
+                    // 'wholeDevice' variable will be null indicating this is 
                     // an interface of a device; it does not require or support 
                     // configuration and interface selection.
                     IUsbDevice wholeDevice = usbDevice as IUsbDevice;

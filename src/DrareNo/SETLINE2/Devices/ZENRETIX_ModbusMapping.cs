@@ -9,7 +9,7 @@ namespace DrareNo.SETLINE2.Devices
     /// sent through the device's connection. Three address units are used: registers, coils (a
     /// register's high byte holds coils register*16 to +7, its low byte +8 to +15) and bytes
     /// (register*2, +1 for the low byte). Large requests are split; a request that gets no valid
-    /// reply is tried again up to three times.
+    /// reply is tried up to three times in all.
     /// </summary>
     public abstract class ZENRETIX_ModbusMapping : ZENRETIX_Mapping
     {

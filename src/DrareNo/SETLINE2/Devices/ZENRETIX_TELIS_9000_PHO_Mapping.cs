@@ -1722,7 +1722,7 @@ namespace DrareNo.SETLINE2.Devices
             {
 				var calc_channel = ((ZENRETIX_TELIS_9000_PHO_CALC) device.AnalogInputs[3]);
 
-				// Byte 5 of this block is the calculation operator, register 50 high byte, i.e.
+				// Byte 5 of this block is the calculation operator, register 50 low byte, i.e.
 				// coil 808 as in CalculationOperator_PropertyWritten.
 				config2[5] = (byte)calc_channel.CalculationOperatorProperty.Index;
 				ModbusToolkit.FloatToBytes((float)calc_channel.CalculationScalar1Property.RawValue, config2, 34);
@@ -1781,7 +1781,7 @@ namespace DrareNo.SETLINE2.Devices
 
         /// <summary>
         /// The byte layout matches ReadAlarmConfig: ten flag/setting bytes, then threshold 1,
-        /// threshold 2 and the hysteresis float. The last two bytes stay zero.
+        /// threshold 2 and the hysteresis float.
         /// </summary>
         private void WriteAlarmConfig(int alarmId)
         {
